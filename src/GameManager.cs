@@ -1,0 +1,540 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using BestHTTP.SocketIO.Events;
+using BestHTTP.SocketIO;
+using System.Security.Cryptography;
+using System.Text;
+using Newtonsoft.Json.Linq;
+using UnityEngine.UI;
+using SimpleJSON;
+using TMPro;
+using Spine.Unity;
+
+public partial class GameManager : MonoBehaviour {
+
+    /// <summary>
+    /// checkPlaform must run first: it picks the desktop or mobile panels and scroll views that
+    /// later code and the server handlers write into.
+    /// </summary>
+    private void Start() {
+        checkPlaform();
+
+        // When this is false Unity pauses the player on focus loss, so the loop and server events
+        // would stop while unfocused.
+        if (!Application.runInBackground) {
+            Application.runInBackground = true;
+        }
+        if (!_isShowGold()) {
+            instance.panelActionPanelUser.SetActive(false);
+        }
+        loadingPanelConnectNew.SetActive(true);
+        // Each event name must match the server's exactly; a name with no listener is dropped
+        // without notice. Registering in Start puts every handler in place before a room is
+        // joined.
+        Managers.Instance.ClientListenEventFromServer("tai_xiu_join_or_create_room", TAI_XIU_JOIN_OR_CREATE_ROOM);
+        Managers.Instance.ClientListenEventFromServer("tai_xiu_result_notify", TAI_XIU_RESULT_NOTIFY);
+        Managers.Instance.ClientListenEventFromServer("tai_xiu_update_notify", TAI_XIU_UPDATE_NOTIFY);
+        Managers.Instance.ClientListenEventFromServer("tai_xiu_history", TAI_XIU_HISTORY);
+        Managers.Instance.ClientListenEventFromServer("tai_xiu_put", TAI_XIU_PUT);
+        Managers.Instance.ClientListenEventFromServer("update_money", UPDATE_MONEY);
+        Managers.Instance.ClientListenEventFromServer("tai_xiu_play_history", TAI_XIU_PLAY_HISTORY);
+        Managers.Instance.ClientListenEventFromServer("tai_xiu_send_chat_notify", TAI_XIU_SEND_CHAT_NOTIFY);
+        Managers.Instance.ClientListenEventFromServer("convert_money", CONVERT_MONEY);
+        Managers.Instance.ClientListenEventFromServer("tai_xiu_switch_room", TAI_XIU_SWITCH_ROOM);
+        Managers.Instance.ClientListenEventFromServer("tai_xiu_leave_room", TAI_XIU_LEAVE_ROOM);
+        Managers.instance.ClientListenEventFromServer("get_list_agency", GET_LIST_AGENCY);
+        Managers.Instance.ClientListenEventFromServer("change_user_type", CHANGE_USER_TYPE);
+        Managers.Instance.ClientListenEventFromServer("app_config", APP_CONFIG);
+        Managers.Instance.ClientListenEventFromServer("tai_xiu_result_history", TAI_XIU_RESULT_HISTORY);
+        Managers.Instance.ClientListenEventFromServer("mini_poker_start", MINI_POKER_START);
+        Managers.Instance.ClientListenEventFromServer("mini_poker_play_history", MINI_POKER_PLAY_HISTORY);
+        Managers.Instance.ClientListenEventFromServer("mini_ba_cay_start", MINI_BA_CAY_START);
+        Managers.Instance.ClientListenEventFromServer("mini_ba_cay_play_history", MINI_BA_CAY_PLAY_HISTORY);
+        Managers.instance.ClientListenEventFromServer("mini_cao_thap_start", MINI_CAO_THAP_START);
+        Managers.instance.ClientListenEventFromServer("mini_cao_thap_new_turn", MINI_CAO_THAP_NEW_TURN);
+        Managers.instance.ClientListenEventFromServer("mini_cao_thap_choice", MINI_CAO_THAP_CHOICE);
+        Managers.instance.ClientListenEventFromServer("mini_cao_thap_turn_result", MINI_CAO_THAP_TURN_RESULT);
+        Managers.instance.ClientListenEventFromServer("mini_cao_thap_play_history", MINI_CAO_THAP_PLAY_HISTORY);
+
+
+        Managers.Instance.ClientListenEventFromServer("mini_bom_tan_start", MINI_BOM_TAN_START);
+        Managers.Instance.ClientListenEventFromServer("mini_bom_tan_play_history", MINI_BOM_TAN_PLAY_HISTORY);
+
+        
+        // The server's "dialog_message_notify" event is handled by SYSTEM_MAINTENANCE_NOTIFY; the
+        // names differ.
+        Managers.Instance.ClientListenEventFromServer("dialog_message_notify", SYSTEM_MAINTENANCE_NOTIFY);
+        Managers.Instance.ClientListenEventFromServer("message_notify", MESSAGE_NOTIFY);
+
+
+        Managers.Instance.ClientListenEventFromServer("tai_xiu_top", tai_xiu_top);
+        Managers.Instance.ClientListenEventFromServer("tai_xiu_get_details_section", tai_xiu_get_details_section);
+
+
+        Managers.Instance.ClientListenEventFromServer("slot35_start", listen_data_game_slot35);
+        Managers.Instance.ClientListenEventFromServer("get_slot35_log", listen_data_game_slot35_logs);
+
+        Managers.Instance.ClientListenEventFromServer("slot35_get_free_spin", slot35_get_free_spin);
+        Managers.Instance.ClientListenEventFromServer("lucky_spin_start", lucky_spin_start);
+
+
+        Managers.Instance.ClientListenEventFromServer("get_my_du_day", get_my_du_day);
+        Managers.Instance.ClientListenEventFromServer("get_top_du_day", get_top_du_day);
+        Managers.Instance.ClientListenEventFromServer("get_app_config", get_app_config);
+        
+
+        system = EventSystem.current;
+        OneSignal.StartInit("YOUR_ONESIGNAL_APP_ID")
+        .HandleNotificationOpened(HandleNotificationOpened)
+        .EndInit();
+        // Notifications arriving while the app is in focus still appear as system notifications.
+        OneSignal.inFocusDisplayType = OneSignal.OSInFocusDisplayOption.Notification;
+    }
+
+    /// <summary>
+    /// Every handler parses the packet as an array whose element 1 is the payload. Status 0 counts
+    /// as success. The fan page button stays visible only when the call succeeds and appConfig
+    /// carries fanPageLink.
+    /// </summary>
+    private void get_app_config(BestHTTP.SocketIO.Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        Utils.showLog(res[1].ToString());
+        if (res[1]["status"].AsInt == 0) {
+            btnFanPageLink.SetActive(true);
+            if (res[1]["appConfig"]["fanPageLink"] != null) {
+                linkFanpage = (string)res[1]["appConfig"]["fanPageLink"];
+            } else {
+                btnFanPageLink.SetActive(false);
+            }
+
+        } else {
+            btnFanPageLink.SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// A successful reply stores lose, win, maxWin and maxLose. updateMyDuDay runs only on the
+    /// first successful reply; later ones only refresh the fields. A failed reply zeroes all four
+    /// without redrawing.
+    /// </summary>
+    private void get_my_du_day(BestHTTP.SocketIO.Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        Utils.showLog(res[1].ToString());
+        if (res[1]["status"].AsInt == 0) {
+            dayThua = res[1]["txWinLose"]["lose"].AsLong;
+            dayThang = res[1]["txWinLose"]["win"].AsLong;
+            dayMaxThang = res[1]["txWinLose"]["maxWin"].AsLong;
+            dayMaxThua = res[1]["txWinLose"]["maxLose"].AsLong;
+            if(!isFirstLoad){
+                updateMyDuDay();
+                isFirstLoad = true;
+            }
+            
+        } else {
+            dayThua = 0;
+            dayThang = 0;
+            dayMaxThang = 0;
+            dayMaxThua = 0;
+        }
+        
+    }
+
+    /// <summary>
+    /// The loading indicator is hidden and the list cleared before parsing, so an empty duDayTops
+    /// leaves an empty list rather than stale rows.
+    /// </summary>
+    private void get_top_du_day(BestHTTP.SocketIO.Socket socket, Packet packet, params object[] args) {
+
+        instance.loadingData.SetActive(false);
+        JSONNode res = JSON.Parse(packet.ToString());
+        Utils.showLog(res[1].ToString());
+        UIManager.instance._ClearContent(contentEventXH);
+
+        if (res == null) {
+            return;
+        }
+        if (res[1]["duDayTops"].Count == 0) {
+            return;
+        }
+        
+        for (int j = 0; j < 1; j++) {
+            for (int i = 0; i < res[1]["duDayTops"].Count; i++) {
+               
+                GameObject item = Instantiate(itemDuDayTaiXiu);
+                // SetParent keeps the world transform, so scale is reset to one and local z to 0
+                // afterwards, keeping the x and y the layout gave.
+                item.transform.SetParent(contentEventXH.transform);
+                item.transform.localScale = Vector3.one;
+                Vector3 pos = item.transform.localPosition;
+                // Rows alternate shades: index 1, 3, … get (3,23,43) and index 0, 2, … get
+                // (4,31,57). The rank shown is i+1, so the first entry reads "1".
+                if (i % 2 != 0) {
+                    item.GetComponent<Image>().color = new Color32(3, 23, 43, 255);
+                } else {
+                    item.GetComponent<Image>().color = new Color32(4, 31, 57, 255);
+                }
+                 item.transform.localPosition = new Vector3(pos.x, pos.y, 0);             
+                item.transform.Find("STT").GetComponent<Text>().text = (i + 1) + "";
+                item.transform.Find("money").GetComponent<Text>().text = instance._toPrettyString(res[1]["duDayTops"][i]["money"].AsLong);
+                item.transform.Find("Day").GetComponent<Text>().text = (string)res[1]["duDayTops"][i]["value"];
+                item.transform.Find("NAME").GetComponent<Text>().text = (string)res[1]["duDayTops"][i]["nickname"];
+                
+            }
+        }
+    }
+
+    /// <summary>
+    /// The target game comes from DoProgress.instance.typeGameGetFreeSpin, not from the payload. A
+    /// reply for any other game type is ignored.
+    /// </summary>
+    private void slot35_get_free_spin(BestHTTP.SocketIO.Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        Debug.Log(res[1]);
+        if (DoProgress.instance.typeGameGetFreeSpin == Constant.GAME_TYPE_SU_CLUB) {
+            QuangLacManager.instance.slot35_get_free_spin(socket, packet, args);
+        } else if (DoProgress.instance.typeGameGetFreeSpin == Constant.GAME_TYPE_MINI_POKER) {
+            checkFreeSpinMiniPoker(socket, packet, args);
+        } else if (DoProgress.instance.typeGameGetFreeSpin == Constant.GAME_TYPE_KY_BANG_HA) {
+            SlotMachine3x5Manager.Instance.slot35_get_free_spin(socket, packet, args);
+        } else if (DoProgress.instance.typeGameGetFreeSpin == Constant.GAME_TYPE_MINI_KIM_CUONG) {
+            KimCuongManager.instance.slot35_get_free_spin(socket, packet, args);
+        }
+
+    }
+
+    /// <summary>
+    /// All three room badges are hidden first, and only rooms listed in jackpotEventInfos are shown
+    /// again. On a non-zero status they stay hidden and the free spin panel is left as it was.
+    /// </summary>
+    public void checkFreeSpinMiniPoker(BestHTTP.SocketIO.Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+
+        for (int i = 0; i < lstRoomEventMiniPoker.Length; i++) {
+            lstRoomEventMiniPoker[i].transform.localScale = new Vector3(0f, 0f, 0f);
+        }
+
+        if (res[1]["status"].AsInt == 0) {
+            if (res[1]["freeSpin"] != null) {
+                int totalFreeSpin = res[1]["freeSpin"]["count"].AsInt;
+                // A count of 0 or less hides the panel and shows "0".
+                if (totalFreeSpin > 0) {
+                    panelFreeSpinMiniPoker.gameObject.SetActive(true);
+                    txtFreeSpinMiniPoker.text = totalFreeSpin + "";
+                } else {
+                    panelFreeSpinMiniPoker.gameObject.SetActive(false);
+                    txtFreeSpinMiniPoker.text = 0 + "";
+                }
+
+            } else {
+                panelFreeSpinMiniPoker.gameObject.SetActive(false);
+                txtFreeSpinMiniPoker.text = 0 + "";
+            }
+
+            if (res[1]["jackpotEventInfos"] != null) {
+                panelEventMiniPoker.SetActive(true);
+                checkRenderEventMiniGame(res[1]["jackpotEventInfos"], lstRoomEventMiniPoker);
+            } else {
+                panelEventMiniPoker.SetActive(false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The bet picks the slot: 100 goes to listRoom[0], 1000 to [1], 10000 to [2]. Other bets are
+    /// skipped, and listRoom needs at least three entries. Child 0 holds the TextMeshPro jackpot
+    /// amount and child 1 the text line. For example, multiplier 2 and nextEvent 5 give "X2 sau 5
+    /// hũ" with colour tags.
+    /// </summary>
+    public void checkRenderEventMiniGame(JSONNode res, GameObject[] listRoom) {
+
+        for (int i = 0; i < res.Count; i++) {
+            JSONNode info = res[i];
+
+            if (info["bet"].AsInt == 100) { 
+                Debug.Log(info["bet"].AsInt);
+                listRoom[0].transform.localScale = new Vector3(1f, 1f, 1f);
+                if (info["isJackpotEvent"].AsInt == 1) {
+                    listRoom[0].transform.GetChild(0).GetComponent<TextMeshProUGUI>().SetText(instance._toPrettyString(info["jackpot"].AsInt));
+                    listRoom[0].transform.GetChild(0).transform.gameObject.SetActive(true);
+                    listRoom[0].transform.GetChild(1).transform.gameObject.SetActive(false);
+                    
+                } else {
+                    
+                    listRoom[0].transform.GetChild(0).transform.gameObject.SetActive(false);
+                    listRoom[0].transform.GetChild(1).transform.gameObject.SetActive(true);
+                    listRoom[0].transform.GetChild(1).GetComponent<Text>().text =
+                    "<color=#ffcc00>X" + info["multiplier"] + "</color> sau <color=#96FF00>" + info["nextEvent"] + "</color> hũ";
+                }
+            }else  if (info["bet"].AsInt == 1000) { 
+                listRoom[1].transform.localScale = new Vector3(1f, 1f, 1f);
+                if (info["isJackpotEvent"].AsInt == 1) {
+                    listRoom[1].transform.GetChild(0).GetComponent<TextMeshProUGUI>().SetText(instance._toPrettyString(info["jackpot"].AsInt));
+                    listRoom[1].transform.GetChild(0).transform.gameObject.SetActive(true);
+                    listRoom[1].transform.GetChild(1).transform.gameObject.SetActive(false);
+                    
+                } else {
+                    
+                    listRoom[1].transform.GetChild(0).transform.gameObject.SetActive(false);
+                    listRoom[1].transform.GetChild(1).transform.gameObject.SetActive(true);
+                    listRoom[1].transform.GetChild(1).GetComponent<Text>().text =
+                    "<color=#ffcc00>X" + info["multiplier"] + "</color> sau <color=#96FF00>" + info["nextEvent"] + "</color> hũ";
+                }
+            }else  if (info["bet"].AsInt == 10000) { 
+                listRoom[2].transform.localScale = new Vector3(1f, 1f, 1f);
+                if (info["isJackpotEvent"].AsInt == 1) {
+                    listRoom[2].transform.GetChild(0).GetComponent<TextMeshProUGUI>().SetText(instance._toPrettyString(info["jackpot"].AsInt));
+                    listRoom[2].transform.GetChild(0).transform.gameObject.SetActive(true);
+                    listRoom[2].transform.GetChild(1).transform.gameObject.SetActive(false);
+                    
+                } else {
+                    
+                    listRoom[2].transform.GetChild(0).transform.gameObject.SetActive(false);
+                    listRoom[2].transform.GetChild(1).transform.gameObject.SetActive(true);
+                    listRoom[2].transform.GetChild(1).GetComponent<Text>().text =
+                    "<color=#ffcc00>X" + info["multiplier"] + "</color> sau <color=#96FF00>" + info["nextEvent"] + "</color> hũ";
+                }
+            }
+        }
+
+    }
+
+    private void lucky_spin_start(BestHTTP.SocketIO.Socket socket, Packet packet, params object[] args) {
+        WheelManager.instance.lucky_spin_start(socket, packet, args);
+    }
+
+
+
+    /// <summary>
+    /// Unlike free spins, the game here is chosen by gameType in the payload. Types other than the
+    /// two below are ignored.
+    /// </summary>
+    private void listen_data_game_slot35(BestHTTP.SocketIO.Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        Utils.showLog(res[1].ToString());
+        int typeGame = res[1]["gameType"].AsInt;
+        if (typeGame == Constant.GAME_TYPE_KY_BANG_HA) {
+            SlotMachine3x5Manager.Instance.OnTamQuocStart(socket, packet, args);
+        } else if (typeGame == Constant.GAME_TYPE_SU_CLUB) {
+            QuangLacManager.instance.OnQuangLacStart(socket, packet, args);
+        }
+    }
+
+    private void listen_data_game_slot35_logs(BestHTTP.SocketIO.Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        Utils.showLog(res[1].ToString());
+        int typeGame = res[1]["gameType"].AsInt;
+        if (typeGame == Constant.GAME_TYPE_KY_BANG_HA) {
+            SlotMachine3x5Manager.Instance.OnTamQuocPlayHistory(socket, packet, args);
+        } else if (typeGame == Constant.GAME_TYPE_SU_CLUB) {
+            QuangLacManager.instance.OnQuangLacHistory(socket, packet, args);
+        }
+    }
+
+
+    /// <summary>
+    /// Requests the first page of 50 entries. The panel opens at once, before the reply arrives.
+    /// </summary>
+    public void getTopTrungHuGame(int service) {
+        typeShowNoHuList = 1;
+        Dictionary<string, object> data = new Dictionary<string, object>();
+        data.Add("service", service);
+        data.Add("page", 1);
+        data.Add("pageSize", 50);
+        Managers.Instance.ClientSendEventToServer("get_no_hu_list", data);
+        MoneyTopHu.instance.topHuListPanel.SetActive(true);
+
+    }
+
+    private void get_no_hu_list_game(BestHTTP.SocketIO.Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+    }
+    /// <summary>
+    /// Desktop and web builds (WebGL, Windows) shrink the dice game to 0.6 and help to 0.7, and
+    /// swap in the Web panel variants. Other platforms keep full scale and use the Mobile variants.
+    /// Detail texts, dice images and light images are only reassigned here; on mobile they keep
+    /// their inspector values.
+    /// </summary>
+    public void checkPlaform() {
+        if (Application.platform == RuntimePlatform.WebGLPlayer || Application.platform == RuntimePlatform.WebGLPlayer || Application.platform == RuntimePlatform.WindowsPlayer) {
+            isMobile = false;
+            allGamePlayTaiXiu.transform.localScale = new Vector3(0.6f, 0.6f, 0f);
+            allPanelHelp.transform.localScale = new Vector3(0.7f, 0.7f, 0f);
+            scrollResultHistory = PanelManager.instance.historyTaiXiuWeb;
+            panelActiveHistoryTaiXiu = PanelManager.instance.panelActiveHistoryTaiXiuWeb;
+            objectHelp = PanelManager.instance.panelHelpTaiXiuWeb;
+            chiTietPhienPanel = PanelManager.instance.panelChiTietTaiXiuWeb;
+            chiTietPhienTaiContent = PanelManager.instance.chiTietPhienTaiContentWeb;
+            chiTietPhienXiuContent = PanelManager.instance.chiTietPhienXiuContentWeb;
+            scrollViewChiTietTai = PanelManager.instance.scrollViewChiTietTaiWeb;
+            scrollViewChiTietXiu = PanelManager.instance.scrollViewChiTietXiuWeb;
+            chiTietPhienTaiItem = PanelManager.instance.chiTietPhienTaiItemWeb;
+            chiTietPhienXiuItem = PanelManager.instance.chiTietPhienXiuItemWeb;
+            chiTietPhienSectionText = PanelManager.instance.chiTietPhienSectionTextWeb;
+            chiTietPhienTaiDatText = PanelManager.instance.chiTietPhienTaiDatTextWeb;
+            chiTietPhienTaiHoanText = PanelManager.instance.chiTietPhienTaiHoanTextWeb;
+            chiTietPhienXiuDatText = PanelManager.instance.chiTietPhienXiuDatTextWeb;
+            chiTietPhienXiuHoanText = PanelManager.instance.chiTietPhienXiuHoanTextWeb;
+            chiTietPhienDice1ImageView = PanelManager.instance.chiTietPhienDice1ImageViewWeb;
+            chiTietPhienDice2ImageView = PanelManager.instance.chiTietPhienDice2ImageViewWeb;
+            chiTietPhienDice3ImageView = PanelManager.instance.chiTietPhienDice3ImageViewWeb;
+            chiTietPhienTongText = PanelManager.instance.chiTietPhienTongTextWeb;
+            imgLightTai = PanelManager.instance.imgLightTaiWeb;
+            imgLightXiu = PanelManager.instance.imgLightXiuWeb;
+            // Every entry of allGamePlay except index 5 gets the 0.6 desktop scale.
+            for (int i = 0; i < allGamePlay.Length; i++) {
+                if (i != 5) {
+                    allGamePlay[i].transform.localScale =new Vector3(0.6f, 0.6f, 0f);
+                }
+            }
+        } else {
+            scrollResultHistory = PanelManager.instance.historyTaiXiuMobile;
+            panelActiveHistoryTaiXiu = PanelManager.instance.panelActiveHistoryTaiXiuMobile;
+            objectHelp = PanelManager.instance.panelHelpTaiXiuMobile;
+            chiTietPhienPanel = PanelManager.instance.panelChiTietTaiXiuMobile;
+            chiTietPhienTaiContent = PanelManager.instance.chiTietPhienTaiContentMobile;
+            chiTietPhienXiuContent = PanelManager.instance.chiTietPhienXiuContentMobile;
+            scrollViewChiTietTai = PanelManager.instance.scrollViewChiTietTaiMobile;
+            scrollViewChiTietXiu = PanelManager.instance.scrollViewChiTietXiuMobile;
+            chiTietPhienTaiItem = PanelManager.instance.chiTietPhienTaiItemMobile;
+            chiTietPhienXiuItem = PanelManager.instance.chiTietPhienXiuItemMobile;
+            isMobile = true;
+        }
+        // Listeners are attached after the branch so they bind to whichever Tai/Xiu scroll view
+        // was chosen above.
+        scrollRectChiTietTai = scrollViewChiTietTai.transform.GetComponent<ScrollRect>();
+        scrollRectChiTietTai.onValueChanged.AddListener(ScrollViewChiTietTaiListen);
+        scrollRectChiTietXiu = scrollViewChiTietXiu.transform.GetComponent<ScrollRect>();
+        scrollRectChiTietXiu.onValueChanged.AddListener(ScrollViewChiTietXiuListen);
+
+        scrollReactListGame = scrollListGame.transform.GetComponent<ScrollRect>();
+        scrollReactListGame.onValueChanged.AddListener(ScrollViewListGameListen);
+        // Holds the enum name of the platform, for example "WindowsPlayer".
+        device = "" + Application.platform;
+    }
+
+    /// <summary>
+    /// A y below 0 means the list is pulled past its bottom. isScroll allows one request per pull,
+    /// and any other position re-arms it.
+    /// </summary>
+    public void ScrollViewChiTietTaiListen(Vector2 value) {
+        if (value.y < 0 && !isLoadDataTai && isScroll) {
+            isScroll = false;
+            getDataDetailSectionTai(1, 0);
+        } else {
+            isScroll = true;
+        }
+    }
+
+    /// <summary>
+    /// The first dot stays lit until the list is scrolled fully right (x reaches 1).
+    /// </summary>
+    public void ScrollViewListGameListen(Vector2 value) {
+        if (value.x < 1) {
+            dotListGameOne.transform.GetChild(0).transform.gameObject.SetActive(true);
+            dotListGameTwo.transform.GetChild(0).transform.gameObject.SetActive(false);
+        } else {
+            dotListGameOne.transform.GetChild(0).transform.gameObject.SetActive(false);
+            dotListGameTwo.transform.GetChild(0).transform.gameObject.SetActive(true);
+        }
+    }
+
+    public void ScrollViewChiTietXiuListen(Vector2 value) {
+        if (value.y < 0 && !isLoadDataXiu && isScroll) {
+            isScroll = false;
+            getDataDetailSectionXiu(1, 0);
+        } else {
+            isScroll = true;
+        }
+    }
+    private static void HandleNotificationOpened(OSNotificationOpenedResult result) {
+    }
+
+    /// <summary>
+    /// Ticks once per second and exposes the seconds left in countdownValueTime. Chat is re-enabled
+    /// only when the value lands exactly on 0. With the value 2 passed by sendChat, chat opens
+    /// after two seconds.
+    /// </summary>
+    public IEnumerator StartCountdownChat(float countdownValue = 2) {
+        while (countdownValue > 0) {
+            yield return new WaitForSeconds(1.0f);
+            countdownValue--;
+            countdownValueTime = countdownValue;
+            if (countdownValue == 0) {
+                statusChat = true;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Empty text is not sent and starts no cooldown. statusChat is cleared before the coroutine
+    /// starts, so a second send within the cooldown shows the wait message instead.
+    /// </summary>
+    public void sendChat() {
+        if (statusChat) {
+            string text = instance.inputChat.text + "";
+            if (text != null && text.Length > 0) {
+                Dictionary<string, object> data = new Dictionary<string, object>();
+                data.Add("text", text);
+                Managers.Instance.ClientSendEventToServer("tai_xiu_send_chat",
+                data);
+                instance.inputField.GetComponentInChildren<UnityEngine.UI.InputField>().text = "";
+                statusChat = false;
+                StartCoroutine(StartCountdownChat(2));
+            }
+
+        } else {
+            DoProgress.instance._AddTaiXiuChat("", "Bạn phải đợi thêm " + countdownValueTime + "s để gửi tin nhắn", 101);
+        }
+
+    }
+
+    public void JoinRoomMiniCaoThap(int roomId, int roomType) {
+        Dictionary<string, object> data = new Dictionary<string, object>();
+        data.Add("roomId", roomId);
+        data.Add("roomType", roomType);
+        Managers.Instance.ClientSendEventToServer("mini_cao_thap_join_room",
+        data);
+    }
+    /// <summary>
+    /// Resets per-session state. indexChoice is stored as -1 so a restart also starts with no
+    /// choice.
+    /// </summary>
+    public void updateData() {
+        ProfileUser.Instance._UpdateData();
+
+        dts = new Dictionary<int, List<int>>();
+        dtsIndex = new Dictionary<int, List<int>>();
+
+        indexChoice = -1;
+        PlayerPrefs.SetInt("indexChoice", indexChoice);
+
+        indexScrollRectItems = new int[3];
+        indexScrollRectBonus = new int[2];
+
+        // GetInt returns 0 for a missing key, so these buttons show only when a version of at
+        // least VERSION has been stored.
+        if (PlayerPrefs.GetInt("version") >= VERSION) {
+            btnGiftCode.SetActive(true);
+            btnShop.SetActive(true);
+            btnEvent.SetActive(true);
+        } else {
+            btnGiftCode.SetActive(false);
+            btnShop.SetActive(false);
+            btnEvent.SetActive(false);
+        }
+
+        indexResultMiniCaoThap = -1;
+
+
+        // The "diamond" key must hold a whole number that fits in a long. Otherwise long.Parse
+        // throws and checkInRoom is not reached.
+        gold = long.Parse(PlayerPrefs.GetString("diamond"));
+
+        checkInRoom();
+    }
+
+    void get_chat_thread(BestHTTP.SocketIO.Socket socket, Packet packet, params object[] args) {
+    }
+}
