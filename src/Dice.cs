@@ -23,10 +23,10 @@ public class Dice : MonoBehaviour {
     {
         // Without three child images nothing is updated and neither flag is set.
         if (transform == null || transform.childCount < 3) return;
-        // a, b and c must run from 1 to faceOfDice.Length. A 0 would index -1 and throw.
-        transform.GetChild(0).GetComponent<Image>().sprite = faceOfDice[GameManager.instance.a - 1];
-        transform.GetChild(1).GetComponent<Image>().sprite = faceOfDice[GameManager.instance.b - 1];
-        transform.GetChild(2).GetComponent<Image>().sprite = faceOfDice[GameManager.instance.c - 1];
+        // dice1, dice2 and dice3 must run from 1 to faceOfDice.Length. A 0 would index -1 and throw.
+        transform.GetChild(0).GetComponent<Image>().sprite = faceOfDice[GameManager.instance.dice1 - 1];
+        transform.GetChild(1).GetComponent<Image>().sprite = faceOfDice[GameManager.instance.dice2 - 1];
+        transform.GetChild(2).GetComponent<Image>().sprite = faceOfDice[GameManager.instance.dice3 - 1];
 
         // A total up to 10 counts as low, 11 or more as high; for example 3+4+3=10 sets isXiu.
         // Flags are only set here, never cleared.

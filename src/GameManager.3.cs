@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using SimpleJSON;
 using System;
@@ -8,11 +7,9 @@ using BestHTTP.SocketIO;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine.UI;
-using Assets.Framework;
 using DG.Tweening;
 using Random = UnityEngine.Random;
 using Image = UnityEngine.UI.Image;
-using Facebook.MiniJSON;
 
 public partial class GameManager : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.SceneManagement;
-using MiniJSON;
 using System;
 using Random = System.Random;
 using System.Security.Policy;

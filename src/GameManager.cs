@@ -10,9 +10,328 @@ using Newtonsoft.Json.Linq;
 using UnityEngine.UI;
 using SimpleJSON;
 using TMPro;
-using Spine.Unity;
 
 public partial class GameManager : MonoBehaviour {
+
+    public static GameManager instance;
+
+    [Header("Mini Bom Tan")]
+    public bool _checktimer;
+    public ScrollRect[] _scrollRectBonus;
+    public ScrollRect[] _scrollRectItems;
+    public float _timer;
+    public int baseMoneyWin;
+    public List<GameObject> bonusElement;
+    public float currCountdownValueBonus;
+    public float currCountdownValueItems;
+    public List<GameObject> diamondElement;
+    public List<int> indexResultMiniBomTanBonus;
+    public List<int> indexResultMiniBomTanItems;
+    public List<int> indexResultWinLines;
+    public int[] indexScrollRectBonus;
+    public int[] indexScrollRectItems;
+    public bool lockUpdateMoney;
+    public List<GameObject> lstPanelHistoryMiniBomTan;
+    public List<GameObject> lstSprResutWinlLine;
+    public List<int> moneyWinBomTan;
+    public int pageBomTan;
+    public GameObject panelActionHisBomTan;
+    public GameObject panelHisroryMiniBomTan;
+    public GameObject prefabHisroryMiniBomTan;
+    public Sprite[] sprBonus;
+    public Sprite[] sprItems;
+    public int totalBonusMoneyWin1;
+    public int totalBonusMoneyWin2;
+    public List<GameObject> txtMoneyWinBomTan;
+
+    [Header("Core / singleton / platform")]
+    public string device;
+    public int Height;
+    public bool isMobile;
+    public UnityEngine.EventSystems.EventSystem system;
+    public int Width;
+
+    [Header("Server message ticker (MESSAGE_NOTIFY / displayCharacter)")]
+    public List<string> _lstString;
+    public bool checkMess;
+    public bool checkMess1;
+    public bool checkMessage;
+    public int countOfList;
+    public Text mess;
+    public Text mess1;
+
+    [Header("Tai Xiu - table, bets, dice, timer, result")]
+    public GameObject animationDice;
+    public GameObject[] BaAt;
+    public GameObject bowl;
+    public GameObject[] btnButton;
+    public int countAt;
+    public Text countTai;
+    public Text countXiu;
+    public GameObject cricleTaiXiu;
+    public int currentDepositsTai;
+    public int currentDepositsXiu;
+    public int currentSectionId;
+    public int dice1;
+    public int dice2;
+    public int dice3;
+    public long firstDepositsTai;
+    public long firstDepositsXiu;
+    public int idSet;
+    public GameObject imgMess;
+    public int indexState;
+    public bool isTai;
+    public bool isXiu;
+    public GameObject lightTai;
+    public GameObject lightXiu;
+    public GameObject nextTurn;
+    public int oldState;
+    public long put_DepositsTai1;
+    public long put_DepositsTai2;
+    public long put_DepositsXiu1;
+    public long put_DepositsXiu2;
+    public int result;
+    public GameObject resultOfDice;
+    public Text sectionId;
+    public int stateTaiXiu;
+    public GameObject sumResult;
+    public GameObject TAI;
+    public long timeLeft;
+    public Text txtDepositsTai;
+    public Text txtDepositsXiu;
+    public Text txtMessTaiXiu;
+    public Text txtResult;
+    public TextMeshProUGUI txtSumTai;
+    public TextMeshProUGUI txtSumXiu;
+    public Text txtTime;
+    public Text txtTimeNextTurn;
+    public Text txtTimeTaiXiu;
+    public TextMeshProUGUI txtTotalTai;
+    public TextMeshProUGUI txtTotalXiu;
+    public float valueCricleTaiXiu;
+    public GameObject XIU;
+
+    [Header("Mini Ba Cay (Mini3Cay)")]
+    public long addMoneyMini3Cay;
+    public GameObject[] allCardChildMini3Cay;
+    public GameObject[] allCardInGameMini3Cay;
+    public bool checkAutoRotateMini3Cay;
+    public bool checkCardAnimMini3Cay;
+    public bool checkTangToc3Cay;
+    public GameObject contentHistoryMini3Cay;
+    public GameObject imageArrow3Cay;
+    public int indexResultMini3Cay;
+    public int[] lstResultIndexCardMini3Cay;
+    public int pageHistoryGame3Cay;
+    public GameObject panelActionHistory3Cay;
+    public GameObject panelHitoryMini3Cay;
+    public GameObject prefabHistoryMini3Cay;
+    public int roomIDMini3Cay;
+    public int roomTypeMini3Cay;
+    public long sessionFakeMini3Cay;
+    public float timeCheckCardAnimMini3Cay;
+    public TextMeshProUGUI txtAddMoneyMini3Cay;
+    public Text txtCongratulationMini3Cay;
+
+    [Header("Mini Poker")]
+    public long addMoneyMiniPoker;
+    public GameObject[] allCardChildMiniPoker;
+    public GameObject[] allCardInGameMiniPoker;
+    public bool checkAutoRotateMiniPoker;
+    public bool checkCardAnimMiniPoker;
+    public bool checkTangtocPoker;
+    public GameObject imageArrowMiniPoker;
+    public int indexResultMiniPoker;
+    public int[] lstResultIndexCard;
+    public GameObject[] lstRoomEventMiniPoker;
+    public GameObject panelEventMiniPoker;
+    public GameObject panelFreeSpinMiniPoker;
+    public GameObject panelWinMiniPoker;
+    public int roomIDMiniPoker;
+    public int roomTypeMiniPoker;
+    public float timeCheckCardAnim;
+    public TextMeshProUGUI txtAddMoneyMiniPoker;
+    public Text txtCongratulationMiniPoker;
+    public Text txtFreeSpinMiniPoker;
+
+    [Header("Lobby / general UI, loading, decorations")]
+    public GameObject[] allGamePlay;
+    public GameObject allGamePlayParent;
+    public GameObject allGamePlayTaiXiu;
+    public GameObject allMiniGame;
+    public GameObject allPanelHelp;
+    public GameObject btnEvent;
+    public GameObject btnFanPageLink;
+    public GameObject btnGiftCode;
+    public GameObject btnMiniGame;
+    public GameObject btnShop;
+    public GameObject dotListGameOne;
+    public GameObject dotListGameTwo;
+    public GameObject imageLoadingData;
+    public GameObject imageLoadingNew;
+    public GameObject imgAniSpinWheel;
+    public GameObject imgLightOne;
+    public GameObject imgLightTwo;
+    public bool isZoomMiniGame;
+    public GameObject lightBtnTopHu;
+    public string linkFanpage;
+    public GameObject loadingData;
+    public GameObject loadingPanelConnectNew;
+    public GameObject loadingPanelNew;
+    public GameObject[] lstTabEvent;
+    public GameObject objectHelp;
+    public GameObject panelHistoryKimCuong;
+    public float rotationsPerMinute;
+    public GameObject scrollListGame;
+    public ScrollRect scrollReactListGame;
+    public Text txtTotalLuckWheel;
+
+    [Header("Mini Cao Thap")]
+    public List<JSONNode> baiDaBiet;
+    public GameObject btnPlayCaoThap;
+    public bool checkCardAnimMiniCaoThap;
+    public bool checkTimeCountDownCaoThap;
+    public GameObject contentHistoryCapThap;
+    public long depositsCaoThap;
+    public GameObject imgCardDown;
+    public GameObject imgCardUp;
+    public int indexCardMiniCaoThap;
+    public int indexChoice;
+    public int indexResultMiniCaoThap;
+    public GameObject itemHistoryCapThap;
+    public List<GameObject> lstPanelHistoryMiniCaoThap;
+    public long moneyCao;
+    public long moneyThap;
+    public int pageHistoryMiniCaoThap;
+    public GameObject panelActionHistoryMiniCapThap;
+    public GameObject panelHisroryMiniCaoThap;
+    public GameObject prefabCardKnow;
+    public int roomIDMiniCaoThap;
+    public GameObject scrollViewCardKnow;
+    public long sessionFakeCaoThap;
+    public float timeCheckCardAnimMiniCaoThap;
+    public float timeCountDownCaoThap;
+    public Text txtMoneyBank;
+    public Text txtMoneyCao;
+    public Text txtMoneyThap;
+    public Text txtNoHu;
+    public Text txtTimeCountDownCaoThap;
+
+    [Header("Tai Xiu - session details (chi tiet phien)")]
+    public Sprite[] bigFaceOfDice;
+    public Image chiTietPhienDice1ImageView;
+    public Image chiTietPhienDice2ImageView;
+    public Image chiTietPhienDice3ImageView;
+    public GameObject chiTietPhienPanel;
+    public Text chiTietPhienSectionText;
+    public GameObject chiTietPhienTaiContent;
+    public Text chiTietPhienTaiDatText;
+    public Text chiTietPhienTaiHoanText;
+    public GameObject chiTietPhienTaiItem;
+    public Text chiTietPhienTongText;
+    public GameObject chiTietPhienXiuContent;
+    public Text chiTietPhienXiuDatText;
+    public Text chiTietPhienXiuHoanText;
+    public GameObject chiTietPhienXiuItem;
+    public GameObject imgLightTai;
+    public GameObject imgLightXiu;
+    public bool isLoadDataTai;
+    public bool isLoadDataXiu;
+    public bool isScroll;
+    public int pageSesstionDetailTai;
+    public int pageSesstionDetailXiu;
+    public GameObject panelActionSesstionDetailTaiXiu;
+    public ScrollRect scrollRectChiTietTai;
+    public ScrollRect scrollRectChiTietXiu;
+    public GameObject scrollViewChiTietTai;
+    public GameObject scrollViewChiTietXiu;
+    public int selectedSectionId;
+
+    [Header("Panel Set Money (bet amount number buttons)")]
+    public GameObject[] btnBigNumber;
+    public GameObject[] btnGeneral;
+    public GameObject[] btnSmallNumber;
+
+    [Header("Tai Xiu - top winners and du day (win/lose streak) event")]
+    public GameObject btnDuDay;
+    public GameObject contentEventXH;
+    public long dayMaxThang;
+    public long dayMaxThua;
+    public long dayThang;
+    public long dayThua;
+    public Sprite[] imgTop;
+    public bool isFirstLoad;
+    public GameObject itemDuDayTaiXiu;
+    public GameObject topTaiXiuContent;
+    public GameObject topTaiXiuItem;
+    public GameObject topTaiXiuPanel;
+    public Text txtLoseDuDay;
+    public Text txtLoseMaxDuDay;
+    public Text txtWinDuDay;
+    public Text txtWinMaxDuDay;
+
+    [Header("Tai Xiu - soi cau (result history / road charts)")]
+    public GameObject btnSoiCau;
+    public List<GameObject> col;
+    public GameObject contentSoiCau;
+    public Text countSoiCauTai;
+    public Text countSoiCauXiu;
+    public Text countTaiSoiCauText;
+    public Text countXiuSoiCauText;
+    public Dictionary<int, List<int>> dts;
+    public Dictionary<int, List<int>> dtsIndex;
+    public Sprite[] imgDayKq;
+    public bool isFirst;
+    public bool isShowCauTo;
+    public GameObject itemTaiSoiCau;
+    public GameObject itemXiuSoiCau;
+    public JSONNode jSONNode;
+    public GameObject panelActiveHistoryTaiXiu;
+    public GameObject panelSoiCau22;
+    public GameObject scrollResultHistory;
+    public GameObject soiCauContent;
+    public GameObject soiCauItem;
+    public GameObject soiCauItemLast;
+    private Dictionary<int, TaiXiuResult> taiXiuResultDic;
+    public Text titleSoiCauText;
+
+    [Header("Tai Xiu - chat")]
+    public GameObject content;
+    public float countdownValueTime;
+    public InputField inputChat;
+    public GameObject inputField;
+    public bool isFocusedChat;
+    public bool statusChat;
+
+    [Header("Profile, user money and alert/dialog panels")]
+    public Text currentDiamond;
+    public long gold;
+    public GameObject panelActionPanelUser;
+    public GameObject panelAlertInformation;
+    public GameObject panelContentAlertInformation;
+    public GameObject panelDialogTranferMoney;
+    public Text txtContentAlertInfo;
+    public Text txtDialogTranferMoney;
+    public Text txtGold;
+    public GameObject typeCharacter;
+
+    [Header("Jackpot (hu) money labels and updates")]
+    public long huMoneyBaCay;
+    public long huMoneyMiniPoker;
+    public long moneyCaoThap;
+    public TextMeshProUGUI txtMoneyMini3Cay;
+    public TextMeshProUGUI txtQuyThuong;
+    public TextMeshProUGUI txtQuyThuongCaoThap;
+    public int typeShowNoHuList;
+
+    [Header("Card sprites shared by Mini Poker / Mini Ba Cay / Cao Thap")]
+    public Sprite[] lstCard;
+
+    void Awake() {
+        if (instance != null)
+            return;
+        instance = this;
+    }
 
     /// <summary>
     /// checkPlaform must run first: it picks the desktop or mobile panels and scroll views that
@@ -44,7 +363,7 @@ public partial class GameManager : MonoBehaviour {
         Managers.Instance.ClientListenEventFromServer("convert_money", CONVERT_MONEY);
         Managers.Instance.ClientListenEventFromServer("tai_xiu_switch_room", TAI_XIU_SWITCH_ROOM);
         Managers.Instance.ClientListenEventFromServer("tai_xiu_leave_room", TAI_XIU_LEAVE_ROOM);
-        Managers.instance.ClientListenEventFromServer("get_list_agency", GET_LIST_AGENCY);
+        Managers.Instance.ClientListenEventFromServer("get_list_agency", GET_LIST_AGENCY);
         Managers.Instance.ClientListenEventFromServer("change_user_type", CHANGE_USER_TYPE);
         Managers.Instance.ClientListenEventFromServer("app_config", APP_CONFIG);
         Managers.Instance.ClientListenEventFromServer("tai_xiu_result_history", TAI_XIU_RESULT_HISTORY);
@@ -52,11 +371,11 @@ public partial class GameManager : MonoBehaviour {
         Managers.Instance.ClientListenEventFromServer("mini_poker_play_history", MINI_POKER_PLAY_HISTORY);
         Managers.Instance.ClientListenEventFromServer("mini_ba_cay_start", MINI_BA_CAY_START);
         Managers.Instance.ClientListenEventFromServer("mini_ba_cay_play_history", MINI_BA_CAY_PLAY_HISTORY);
-        Managers.instance.ClientListenEventFromServer("mini_cao_thap_start", MINI_CAO_THAP_START);
-        Managers.instance.ClientListenEventFromServer("mini_cao_thap_new_turn", MINI_CAO_THAP_NEW_TURN);
-        Managers.instance.ClientListenEventFromServer("mini_cao_thap_choice", MINI_CAO_THAP_CHOICE);
-        Managers.instance.ClientListenEventFromServer("mini_cao_thap_turn_result", MINI_CAO_THAP_TURN_RESULT);
-        Managers.instance.ClientListenEventFromServer("mini_cao_thap_play_history", MINI_CAO_THAP_PLAY_HISTORY);
+        Managers.Instance.ClientListenEventFromServer("mini_cao_thap_start", MINI_CAO_THAP_START);
+        Managers.Instance.ClientListenEventFromServer("mini_cao_thap_new_turn", MINI_CAO_THAP_NEW_TURN);
+        Managers.Instance.ClientListenEventFromServer("mini_cao_thap_choice", MINI_CAO_THAP_CHOICE);
+        Managers.Instance.ClientListenEventFromServer("mini_cao_thap_turn_result", MINI_CAO_THAP_TURN_RESULT);
+        Managers.Instance.ClientListenEventFromServer("mini_cao_thap_play_history", MINI_CAO_THAP_PLAY_HISTORY);
 
 
         Managers.Instance.ClientListenEventFromServer("mini_bom_tan_start", MINI_BOM_TAN_START);
@@ -536,5 +855,81 @@ public partial class GameManager : MonoBehaviour {
     }
 
     void get_chat_thread(BestHTTP.SocketIO.Socket socket, Packet packet, params object[] args) {
+    }
+
+    public static bool _isShowGold() {
+        return false;
+    }
+
+    public void StartMini3Cay(int roomId, int roomType) {
+    }
+
+    public void StartMiniPoker(int roomId, int roomType) {
+    }
+
+    public void APP_CONFIG(Socket socket, Packet packet, params object[] args) {
+    }
+
+    public void CHANGE_USER_TYPE(Socket socket, Packet packet, params object[] args) {
+    }
+
+    public void CONVERT_MONEY(Socket socket, Packet packet, params object[] args) {
+    }
+
+    public void GET_LIST_AGENCY(Socket socket, Packet packet, params object[] args) {
+    }
+
+    public void MINI_BA_CAY_START(Socket socket, Packet packet, params object[] args) {
+    }
+
+    public void MINI_CAO_THAP_CHOICE(Socket socket, Packet packet, params object[] args) {
+    }
+
+    public void MINI_CAO_THAP_NEW_TURN(Socket socket, Packet packet, params object[] args) {
+    }
+
+    public void MINI_CAO_THAP_TURN_RESULT(Socket socket, Packet packet, params object[] args) {
+    }
+
+    public void MINI_POKER_PLAY_HISTORY(Socket socket, Packet packet, params object[] args) {
+    }
+
+    public void MINI_POKER_START(Socket socket, Packet packet, params object[] args) {
+    }
+
+    public void TAI_XIU_LEAVE_ROOM(Socket socket, Packet packet, params object[] args) {
+    }
+
+    public void TAI_XIU_PLAY_HISTORY(Socket socket, Packet packet, params object[] args) {
+    }
+
+    public void TAI_XIU_SWITCH_ROOM(Socket socket, Packet packet, params object[] args) {
+    }
+
+    public void xoaLichSuCaoThap() {
+    }
+
+    public void logicHideShowBtnNextBackSesstionTX(JSONNode data, GameObject panelAction) {
+    }
+
+    public void updateHuMoneyMiniBaCay() {
+    }
+
+    public void updateHuMoneyMiniCaoThap() {
+    }
+
+    public void updateHuMoneyMinpoker() {
+    }
+
+    public void logicHideShowBtnNextBack(JSONNode data, GameObject panelAction, int page) {
+    }
+
+    public void hideTxtCongratulationMiniPoker() {
+    }
+
+    public void hideTxtCongratulationMini3Cay() {
+    }
+
+    public void hideTxtAddMoneyMini3Cay() {
     }
 }

@@ -676,7 +676,7 @@ public class KimCuongManager : MonoBehaviour
             // Line indices are zero-based (0–19) and listed in the order they were picked.
             data.Add("choiceLines", lstChoiceLines);
             isGame = true;
-            Managers.instance.ClientSendEventToServer("mini_kim_cuong_start", data);
+            Managers.Instance.ClientSendEventToServer("mini_kim_cuong_start", data);
         }
         // Runs on both paths, including the refused one.
         GameManager.instance._lockUpdateMoney();
@@ -828,7 +828,7 @@ public class KimCuongManager : MonoBehaviour
         }
         data.Add("page", pageHistoryKC);
 
-        Managers.instance.ClientSendEventToServer("mini_kim_cuong_play_history", data);
+        Managers.Instance.ClientSendEventToServer("mini_kim_cuong_play_history", data);
         GameManager.instance.panelHistoryKimCuong.SetActive(true);
     }
 
@@ -854,7 +854,7 @@ public class KimCuongManager : MonoBehaviour
         {
 
             Dictionary<string, object> data = new Dictionary<string, object>();
-            Managers.instance.ClientSendEventToServer("mini_kim_cuong_leave_room", data);
+            Managers.Instance.ClientSendEventToServer("mini_kim_cuong_leave_room", data);
 
             StopAllCoroutines();
             _btnTuQuay.transform.GetChild(0).gameObject.SetActive(false);

@@ -111,8 +111,8 @@ public class MoneyTopHu : MonoBehaviour
     { 
          
         // These are the same three registrations Start makes.
-        Managers.instance.ClientListenEventFromServer("update_mini_game_room_money", OnUpdateMoneyHu);
-        Managers.instance.ClientListenEventFromServer("get_no_hu_list", get_no_hu_list);
+        Managers.Instance.ClientListenEventFromServer("update_mini_game_room_money", OnUpdateMoneyHu);
+        Managers.Instance.ClientListenEventFromServer("get_no_hu_list", get_no_hu_list);
 
         Managers.Instance.ClientListenEventFromServer("get_event", GET_EVENT); 
 
@@ -121,8 +121,8 @@ public class MoneyTopHu : MonoBehaviour
     void Start()
     {
          
-        Managers.instance.ClientListenEventFromServer("update_mini_game_room_money", OnUpdateMoneyHu);
-        Managers.instance.ClientListenEventFromServer("get_no_hu_list", get_no_hu_list);
+        Managers.Instance.ClientListenEventFromServer("update_mini_game_room_money", OnUpdateMoneyHu);
+        Managers.Instance.ClientListenEventFromServer("get_no_hu_list", get_no_hu_list);
 
         Managers.Instance.ClientListenEventFromServer("get_event", GET_EVENT); 
         

@@ -4,7 +4,6 @@ using Facebook.Unity;
 using SimpleJSON;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,0 +1,60 @@
+using UnityEngine;
+using BestHTTP.SocketIO;
+
+public class DoProgress : MonoBehaviour {
+
+    public static DoProgress instance;
+    public int TaiCurrentSortGroup;
+    public int TaiCurrentSortType;
+    public int typeGameGetFreeSpin;
+    public int XiuCurrentSortGroup;
+    public int XiuCurrentSortType;
+
+    void Awake() {
+        if (instance != null)
+            return;
+        instance = this;
+    }
+
+    public void _AddTaiXiuChat(string nickname, string text, int userType) {
+    }
+
+    public void closePanelInfomation() {
+    }
+
+    public void closeResultHistory() {
+    }
+
+    public void displayGamePlayKimCuong() {
+    }
+
+    public void displayHistoryBomTan(string nicknameShow) {
+    }
+
+    public void displayHistoryMini3Cay(string nicknameShow) {
+    }
+
+    public void displayHistoryMiniCaoThap(string nicknameShow) {
+    }
+
+    public void displayResultHistory(string nicknameShow) {
+    }
+
+    public void displayResultHistoryMinipoker(string nicknameShow) {
+    }
+
+    public void get_no_hu_list(Socket socket, Packet packet, params object[] args) {
+    }
+
+    public void getFreeSpinGame(int p0, int p1) {
+    }
+
+    public void getInfomationDuDay() {
+    }
+
+    public void showTabEvent(int p0) {
+    }
+
+    public void taiXiuUpdateRoomTypeUI() {
+    }
+}
