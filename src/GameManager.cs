@@ -921,7 +921,10 @@ public partial class GameManager : MonoBehaviour {
     public void updateHuMoneyMinpoker() {
     }
 
+    // Con 0 của panelAction là nút lùi, con 1 là nút tiếp: lùi ẩn ở trang đầu, tiếp ẩn ở trang cuối.
     public void logicHideShowBtnNextBack(JSONNode data, GameObject panelAction, int page) {
+        panelAction.transform.GetChild(0).gameObject.SetActive(page > 1);
+        panelAction.transform.GetChild(1).gameObject.SetActive(page < data["totalPage"].AsInt);
     }
 
     public void hideTxtCongratulationMiniPoker() {
