@@ -95,11 +95,17 @@ public sealed class Scene : IDisposable {
         server.Dispose();
     }
 
+    // A port not used before in this run: the sockets of earlier scenes still try to reconnect to theirs.
+    static readonly HashSet<int> used = new HashSet<int>();
+
     static int FreePort() {
-        var l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
+        int port;
+        do {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+        } while (!used.Add(port));
         return port;
     }
 
