@@ -20,6 +20,7 @@ public class DoProgress : MonoBehaviour {
     }
 
     public void closePanelInfomation() {
+        GameManager.instance.panelAlertInformation.SetActive(false);
     }
 
     public void closeResultHistory() {

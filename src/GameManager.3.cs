@@ -127,6 +127,7 @@ public partial class GameManager : MonoBehaviour
     private void OnConnected(Socket socket, Packet packet, params object[] args)
     {
         Debug.Log("Conected !!!");
+        loadingPanelConnectNew.SetActive(false);
     }
     public void checkInRoom()
     {

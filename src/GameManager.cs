@@ -402,6 +402,9 @@ public partial class GameManager : MonoBehaviour {
         Managers.Instance.ClientListenEventFromServer("get_my_du_day", get_my_du_day);
         Managers.Instance.ClientListenEventFromServer("get_top_du_day", get_top_du_day);
         Managers.Instance.ClientListenEventFromServer("get_app_config", get_app_config);
+        Managers.Instance.ClientListenEventFromServer("connect", OnConnected);
+        Managers.Instance.ClientListenEventFromServer("disconnect", OnServerDisconnect);
+        Managers.Instance.ClientListenEventFromServer("error", OnError);
         
 
         system = EventSystem.current;

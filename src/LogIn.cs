@@ -99,6 +99,8 @@ public class LogIn : MonoBehaviour
 
     void FBInitCallback()
     {
+        FB.ActivateApp();
+        FB.LogInWithReadPermissions(new List<string>() { "public_profile" }, AuthCallback);
     }
 
     // Use this for initialization
@@ -139,6 +141,9 @@ public class LogIn : MonoBehaviour
 
         Managers.Instance.ClientListenEventFromServer("forgot_password", OnForgotPassword);
         Managers.Instance.ClientListenEventFromServer("enter_code_forgot_password", OnEnterCodeForgotPassword);
+        Managers.Instance.ClientListenEventFromServer("connect", OnConnected);
+        Managers.Instance.ClientListenEventFromServer("disconnect", OnServerDisconnect);
+        Managers.Instance.ClientListenEventFromServer("error", OnError);
     }
 
     void SYSTEM_MAINTENANCE_NOTIFY(Socket socket, Packet packet, params object[] args)
@@ -149,7 +154,7 @@ public class LogIn : MonoBehaviour
         GameObject g = null;
         // GameObject.Find matches the exact name and only active objects. When nothing is found,
         // the maintenance message is not shown.
-        g = GameObject.Find("Panel_DIalog");
+        g = GameObject.Find("Panel_Dialog");
         if (g != null)
         {
             ProfileUser.Instance.showAlertInfomationPanel(jsonResult[1]["message"]);
@@ -201,6 +206,7 @@ public class LogIn : MonoBehaviour
     {
         Debug.Log("Conected !!!");
         GameManager.instance.loadingPanelNew.SetActive(false);
+        LoginListener();
     }
 
     void OnServerDisconnect(Socket socket, Packet packet, params object[] args)
@@ -605,6 +611,7 @@ public class LogIn : MonoBehaviour
     private void AuthCallback(ILoginResult result)
     {
         GameManager.instance.loadingPanelNew.SetActive(false);
+        FB.API("/me?fields=id,name", HttpMethod.GET, ProfileCallback);
     }
 
     /// <summary>
@@ -627,6 +634,12 @@ public class LogIn : MonoBehaviour
         GameManager.instance.loadingPanelNew.SetActive(true);
         yield return new WaitForEndOfFrame();
         GameManager.instance.loadingPanelNew.SetActive(false);
+        if (LoginStatus == 1)
+        {
+            Dictionary<string, object> msg = new Dictionary<string, object>();
+            msg.Add("token", PlayerPrefs.GetString("token"));
+            Managers.Instance.ClientSendEventToServer("login_token", msg);
+        }
     }
 
     public void btnLogIn()
@@ -717,6 +730,15 @@ public class LogIn : MonoBehaviour
 
     private void LogInFaceBook()
     {
+        GameManager.instance.loadingPanelNew.SetActive(true);
+        if (FB.IsInitialized)
+        {
+            FBInitCallback();
+        }
+        else
+        {
+            FB.Init(FBInitCallback, OnHideUnity);
+        }
     }
 
     public void btnBack()

@@ -23,7 +23,7 @@ public sealed class Scene : IDisposable {
     readonly List<JArray> seen = new List<JArray>();
     readonly ManualResetEventSlim listening = new ManualResetEventSlim();
 
-    public Scene() {
+    public Scene(Action beforeAwake = null) {
         int port = FreePort();
         var start = new ProcessStartInfo("node", "server.js " + port) {
             WorkingDirectory = Path.Combine(Root(), "stubs", "server"),
@@ -35,7 +35,7 @@ public sealed class Scene : IDisposable {
         server.BeginOutputReadLine();
         server.BeginErrorReadLine();
         Assert.True(listening.Wait(15000), "the stand-in server did not start");
-        Player.LoadScene("TaiXiu", typeof(GameManager).Assembly, () => FindManagers().urlServer = "http://127.0.0.1:" + port);
+        Player.LoadScene("TaiXiu", typeof(GameManager).Assembly, () => { FindManagers().urlServer = "http://127.0.0.1:" + port; beforeAwake?.Invoke(); });
         Frames(1);
     }
 
