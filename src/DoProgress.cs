@@ -1,5 +1,6 @@
 using UnityEngine;
 using BestHTTP.SocketIO;
+using System.Collections.Generic;
 
 public class DoProgress : MonoBehaviour {
 
@@ -23,6 +24,7 @@ public class DoProgress : MonoBehaviour {
     }
 
     public void closeResultHistory() {
+        GameManager.instance.scrollResultHistory.SetActive(false);
     }
 
     public void displayGamePlayKimCuong() {
@@ -37,7 +39,15 @@ public class DoProgress : MonoBehaviour {
     public void displayHistoryMiniCaoThap(string nicknameShow) {
     }
 
+    // Mở lịch sử Tài Xỉu của nicknameShow; GameManager.TAI_XIU_PLAY_HISTORY điền bảng.
     public void displayResultHistory(string nicknameShow) {
+        PanelManager.instance.panelBackGround.SetActive(true);
+        PanelManager.instance.currentPanel = 1;
+        GameManager.instance.scrollResultHistory.SetActive(true);
+        Dictionary<string, object> data = new Dictionary<string, object>();
+        data.Add("nickname", nicknameShow);
+        data.Add("page", 1);
+        Managers.Instance.ClientSendEventToServer("tai_xiu_play_history", data);
     }
 
     public void displayResultHistoryMinipoker(string nicknameShow) {
@@ -55,6 +65,8 @@ public class DoProgress : MonoBehaviour {
     public void showTabEvent(int p0) {
     }
 
+    // Phòng Tài Xỉu (roomType 0) chơi bằng diamond: hiện số dư diamond của phòng.
     public void taiXiuUpdateRoomTypeUI() {
+        GameManager.instance.currentDiamond.text = GameManager.instance._toPrettyString(GameManager.instance.gold);
     }
 }

@@ -3,6 +3,8 @@ using UnityEngine;
 public class DragHandeler : MonoBehaviour {
 
     public static DragHandeler instance;
+    // Bát đang úp lên kết quả
+    private bool isCover;
 
     void Awake() {
         if (instance != null)
@@ -10,16 +12,29 @@ public class DragHandeler : MonoBehaviour {
         instance = this;
     }
 
+    // Mở bát (người chơi mở, autoHideBat, hoặc ván mới): kết quả hiện ra, tiền đang chờ được cập nhật.
     public void _HideBat() {
+        if (isCover) {
+            isCover = false;
+            GameManager.instance.updateMoney();
+        }
+        gameObject.SetActive(false);
     }
 
     public bool _IsShowKetQua() {
-        return false;
+        return !isCover;
     }
 
-    public void _ShowBat(bool p0) {
+    // newResult: úp bát lên kết quả mới; false: giữ bát như đang có (úp hay đã mở).
+    public void _ShowBat(bool newResult) {
+        if (newResult) {
+            isCover = true;
+            GameManager.instance._lockUpdateMoney();
+        }
+        gameObject.SetActive(isCover);
     }
 
     public void autoHideBat() {
+        _HideBat();
     }
 }

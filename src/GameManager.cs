@@ -898,12 +898,47 @@ public partial class GameManager : MonoBehaviour {
     }
 
     public void TAI_XIU_LEAVE_ROOM(Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        if (res[1]["status"].AsInt == 0) {
+            allGamePlayTaiXiu.SetActive(false);
+        } else {
+            ProfileUser.Instance.showAlertInfomationPanel(res[1]["message"]);
+        }
     }
 
     public void TAI_XIU_PLAY_HISTORY(Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        if (res[1]["status"].AsInt != 0) {
+            ProfileUser.Instance.showAlertInfomationPanel(res[1]["message"]);
+            return;
+        }
+        JSONNode histories = res[1]["taiXiuPlayHistories"];
+        logicHideShowBtnNextBack(res[1], panelActiveHistoryTaiXiu, res[1]["page"].AsInt);
+        // Các dòng có sẵn trong content của bảng: dòng thừa bị ẩn.
+        GameObject content = isMobile ? PanelManager.instance.contentHistoryTaiXiMobile : PanelManager.instance.contentHistoryTaiXiuWeb;
+        for (int i = 0; i < content.transform.childCount; i++) {
+            content.transform.GetChild(i).gameObject.SetActive(i < histories.Count);
+        }
+        for (int i = 0; i < histories.Count; i++) {
+            Transform row = content.transform.GetChild(i);
+            row.Find("phien").GetComponent<Text>().text = "#" + histories[i]["sectionId"].AsInt;
+            row.Find("time").GetComponent<Text>().text = histories[i]["time"];
+            row.Find("cuadat").GetComponent<Text>().text = histories[i]["taiXiu"].AsInt == 1 ? "Tài" : "Xỉu";
+            row.Find("ketqua").GetComponent<Text>().text = histories[i]["dice1"].AsInt + "-" + histories[i]["dice2"].AsInt + "-" + histories[i]["dice3"].AsInt;
+            row.Find("tiendat").GetComponent<Text>().text = _toPrettyString(histories[i]["putted"].AsLong);
+            row.Find("hoan").GetComponent<Text>().text = _toPrettyString(histories[i]["back"].AsLong);
+            row.Find("nhan").GetComponent<Text>().text = _toPrettyString(histories[i]["receiveMoney"].AsLong);
+        }
     }
 
     public void TAI_XIU_SWITCH_ROOM(Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        if (res[1]["status"].AsInt == 0) {
+            // Phòng mới gửi về như khi vào phòng.
+            TAI_XIU_JOIN_OR_CREATE_ROOM(socket, packet, args);
+        } else {
+            ProfileUser.Instance.showAlertInfomationPanel(res[1]["message"]);
+        }
     }
 
     public void xoaLichSuCaoThap() {
