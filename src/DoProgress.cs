@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using BestHTTP.SocketIO;
 
@@ -32,15 +33,33 @@ public class DoProgress : MonoBehaviour {
     }
 
     public void displayHistoryMini3Cay(string nicknameShow) {
+        GameManager.instance.pageHistoryGame3Cay = 1;
+        Dictionary<string, object> data = new Dictionary<string, object>();
+        data.Add("nickname", nicknameShow);
+        data.Add("page", GameManager.instance.pageHistoryGame3Cay);
+        Managers.Instance.ClientSendEventToServer("mini_ba_cay_play_history", data);
+        GameManager.instance.panelHitoryMini3Cay.SetActive(true);
     }
 
     public void displayHistoryMiniCaoThap(string nicknameShow) {
+        GameManager.instance.pageHistoryMiniCaoThap = 1;
+        Dictionary<string, object> data = new Dictionary<string, object>();
+        data.Add("nickname", nicknameShow);
+        data.Add("page", GameManager.instance.pageHistoryMiniCaoThap);
+        Managers.Instance.ClientSendEventToServer("mini_cao_thap_play_history", data);
+        GameManager.instance.panelHisroryMiniCaoThap.SetActive(true);
     }
 
     public void displayResultHistory(string nicknameShow) {
     }
 
     public void displayResultHistoryMinipoker(string nicknameShow) {
+        GameManager.instance.pageHistoryMiniPoker = 1;
+        Dictionary<string, object> data = new Dictionary<string, object>();
+        data.Add("nickname", nicknameShow);
+        data.Add("page", GameManager.instance.pageHistoryMiniPoker);
+        Managers.Instance.ClientSendEventToServer("mini_poker_play_history", data);
+        GameManager.instance.panelHistoryMiniPoker.SetActive(true);
     }
 
     public void get_no_hu_list(Socket socket, Packet packet, params object[] args) {

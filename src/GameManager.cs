@@ -140,13 +140,18 @@ public partial class GameManager : MonoBehaviour {
     public bool checkAutoRotateMiniPoker;
     public bool checkCardAnimMiniPoker;
     public bool checkTangtocPoker;
+    public GameObject contentHistoryMiniPoker;
     public GameObject imageArrowMiniPoker;
     public int indexResultMiniPoker;
     public int[] lstResultIndexCard;
     public GameObject[] lstRoomEventMiniPoker;
+    public int pageHistoryMiniPoker;
+    public GameObject panelActionHistoryMiniPoker;
     public GameObject panelEventMiniPoker;
     public GameObject panelFreeSpinMiniPoker;
+    public GameObject panelHistoryMiniPoker;
     public GameObject panelWinMiniPoker;
+    public GameObject prefabHistoryMiniPoker;
     public int roomIDMiniPoker;
     public int roomTypeMiniPoker;
     public float timeCheckCardAnim;
@@ -813,6 +818,7 @@ public partial class GameManager : MonoBehaviour {
         Dictionary<string, object> data = new Dictionary<string, object>();
         data.Add("roomId", roomId);
         data.Add("roomType", roomType);
+        roomIDMiniCaoThap = roomId;
         Managers.Instance.ClientSendEventToServer("mini_cao_thap_join_room",
         data);
     }
@@ -862,9 +868,17 @@ public partial class GameManager : MonoBehaviour {
     }
 
     public void StartMini3Cay(int roomId, int roomType) {
+        Dictionary<string, object> data = new Dictionary<string, object>();
+        data.Add("roomId", roomId);
+        data.Add("roomType", roomType);
+        Managers.Instance.ClientSendEventToServer("mini_ba_cay_start", data);
     }
 
     public void StartMiniPoker(int roomId, int roomType) {
+        Dictionary<string, object> data = new Dictionary<string, object>();
+        data.Add("roomId", roomId);
+        data.Add("roomType", roomType);
+        Managers.Instance.ClientSendEventToServer("mini_poker_start", data);
     }
 
     public void APP_CONFIG(Socket socket, Packet packet, params object[] args) {
@@ -879,22 +893,104 @@ public partial class GameManager : MonoBehaviour {
     public void GET_LIST_AGENCY(Socket socket, Packet packet, params object[] args) {
     }
 
+    /// <summary>
+    /// The three cards, the hand and the money won go to the fields that setResultMini3Cay reads;
+    /// the frames then turn the cards.
+    /// </summary>
     public void MINI_BA_CAY_START(Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        if (res[1]["status"].AsInt == 0) {
+            JSONNode cards = res[1]["cards"];
+            lstResultIndexCardMini3Cay = new int[cards.Count];
+            for (int i = 0; i < cards.Count; i++) {
+                lstResultIndexCardMini3Cay[i] = cards[i].AsInt;
+            }
+            indexResultMini3Cay = res[1]["result"].AsInt;
+            addMoneyMini3Cay = res[1]["moneyWin"].AsLong;
+            checkCardAnimMini3Cay = true;
+        } else {
+            ProfileUser.Instance.showAlertInfomationPanel(res[1]["message"]);
+        }
     }
 
     public void MINI_CAO_THAP_CHOICE(Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        if (res[1]["status"].AsInt != 0) {
+            ProfileUser.Instance.showAlertInfomationPanel(res[1]["message"]);
+        }
     }
 
     public void MINI_CAO_THAP_NEW_TURN(Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        if (res[1]["status"].AsInt == 0) {
+            displayNewTurnMiniCaoThap();
+        } else {
+            ProfileUser.Instance.showAlertInfomationPanel(res[1]["message"]);
+        }
     }
 
+    /// <summary>
+    /// Fills the card, the outcome, the amounts, the aces and the known cards, then starts the
+    /// reveal that Update runs.
+    /// </summary>
     public void MINI_CAO_THAP_TURN_RESULT(Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        if (res[1]["status"].AsInt == 0) {
+            indexCardMiniCaoThap = res[1]["card"].AsInt;
+            indexResultMiniCaoThap = res[1]["result"].AsInt;
+            depositsCaoThap = res[1]["deposits"].AsLong;
+            moneyCao = res[1]["moneyCao"].AsLong;
+            moneyThap = res[1]["moneyThap"].AsLong;
+            countAt = res[1]["countAt"].AsInt;
+            baiDaBiet = new List<JSONNode>();
+            for (int i = 0; i < res[1]["baiDaBiet"].Count; i++) {
+                baiDaBiet.Add(res[1]["baiDaBiet"][i]);
+            }
+            checkCardAnimMiniCaoThap = true;
+        } else {
+            ProfileUser.Instance.showAlertInfomationPanel(res[1]["message"]);
+        }
     }
 
+    /// <summary>
+    /// One PokerHistoryElement row per play, made from prefabHistoryMiniPoker.
+    /// </summary>
     public void MINI_POKER_PLAY_HISTORY(Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        UIManager.instance._ClearContent(contentHistoryMiniPoker);
+        if (res[1]["status"].AsInt == 0) {
+            logicHideShowBtnNextBack(res[1], panelActionHistoryMiniPoker, pageHistoryMiniPoker);
+            JSONNode histories = res[1]["miniPokerPlayHistories"];
+            for (int i = 0; i < histories.Count; i++) {
+                GameObject item = Instantiate(prefabHistoryMiniPoker);
+                item.transform.SetParent(contentHistoryMiniPoker.transform);
+                item.transform.localScale = Vector3.one;
+                item.GetComponent<PokerHistoryElement>().SetInfoElement(histories[i]["session"], histories[i]["time"], histories[i]["bet"].AsLong,
+                    histories[i]["result"].AsInt, histories[i]["receiveMoney"].AsLong, histories[i]["surplusMoney"].AsLong);
+            }
+        } else {
+            ProfileUser.Instance.showAlertInfomationPanel(res[1]["message"]);
+        }
     }
 
+    /// <summary>
+    /// The five cards, the hand and the money won go to the fields that setResultMiniPoker reads;
+    /// the frames then turn the cards.
+    /// </summary>
     public void MINI_POKER_START(Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        if (res[1]["status"].AsInt == 0) {
+            JSONNode cards = res[1]["cards"];
+            lstResultIndexCard = new int[cards.Count];
+            for (int i = 0; i < cards.Count; i++) {
+                lstResultIndexCard[i] = cards[i].AsInt;
+            }
+            indexResultMiniPoker = res[1]["result"].AsInt;
+            addMoneyMiniPoker = res[1]["moneyWin"].AsLong;
+            checkCardAnimMiniPoker = true;
+        } else {
+            ProfileUser.Instance.showAlertInfomationPanel(res[1]["message"]);
+        }
     }
 
     public void TAI_XIU_LEAVE_ROOM(Socket socket, Packet packet, params object[] args) {
@@ -907,18 +1003,23 @@ public partial class GameManager : MonoBehaviour {
     }
 
     public void xoaLichSuCaoThap() {
+        UIManager.instance._ClearContent(scrollViewCardKnow);
     }
 
     public void logicHideShowBtnNextBackSesstionTX(JSONNode data, GameObject panelAction) {
     }
 
+    // Như KimCuongManager.updateHuMoney: hũ của phòng đang chơi, Update hiện số tiền.
     public void updateHuMoneyMiniBaCay() {
+        DG.Tweening.DOTween.To(() => huMoneyBaCay, x => huMoneyBaCay = x, MoneyTopHu.instance.huInfo.miniBaCayRoom[0][roomIDMini3Cay], 1f);
     }
 
     public void updateHuMoneyMiniCaoThap() {
+        DG.Tweening.DOTween.To(() => moneyCaoThap, x => moneyCaoThap = x, MoneyTopHu.instance.huInfo.miniCaoThapRoom[0][roomIDMiniCaoThap], 1f);
     }
 
     public void updateHuMoneyMinpoker() {
+        DG.Tweening.DOTween.To(() => huMoneyMiniPoker, x => huMoneyMiniPoker = x, MoneyTopHu.instance.huInfo.miniPokerRoom[0][roomIDMiniPoker], 1f);
     }
 
     // Con 0 của panelAction là nút lùi, con 1 là nút tiếp: lùi ẩn ở trang đầu, tiếp ẩn ở trang cuối.
@@ -928,11 +1029,15 @@ public partial class GameManager : MonoBehaviour {
     }
 
     public void hideTxtCongratulationMiniPoker() {
+        panelWinMiniPoker.SetActive(false);
+        txtAddMoneyMiniPoker.gameObject.SetActive(false);
     }
 
     public void hideTxtCongratulationMini3Cay() {
+        txtCongratulationMini3Cay.gameObject.SetActive(false);
     }
 
     public void hideTxtAddMoneyMini3Cay() {
+        txtAddMoneyMini3Cay.gameObject.SetActive(false);
     }
 }
