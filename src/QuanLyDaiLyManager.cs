@@ -49,6 +49,9 @@ public class QuanLyDaiLyManager : MonoBehaviour {
 
     void Start ()
     {
+        Managers.Instance.ClientListenEventFromServer("admin_get_list_agency", new SocketIOCallback(admin_get_list_agency));
+        Managers.Instance.ClientListenEventFromServer("admin_add_agency", new SocketIOCallback(admin_add_agency));
+        Managers.Instance.ClientListenEventFromServer("admin_delete_agency", new SocketIOCallback(admin_delete_agency));
     }
 
     /// <summary>

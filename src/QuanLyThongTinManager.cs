@@ -37,6 +37,7 @@ public class QuanLyThongTinManager : MonoBehaviour {
     void Start()
     {
         Managers.Instance.ClientListenEventFromServer("admin_send_notification", new SocketIOCallback(admin_send_notification));
+        Managers.Instance.ClientListenEventFromServer("admin_get_agency_info", new SocketIOCallback(admin_get_agency_info));
         int oldUserType = PlayerPrefs.GetInt("usertype");
         if (oldUserType == 9999)
         {
