@@ -43,16 +43,48 @@ public class DoProgress : MonoBehaviour {
     public void displayResultHistoryMinipoker(string nicknameShow) {
     }
 
+    // Danh sách nổ hũ của một game: vào bảng hũ trong game (topHuListGame*) của MoneyTopHu.
     public void get_no_hu_list(Socket socket, Packet packet, params object[] args) {
+        SimpleJSON.JSONNode res = SimpleJSON.JSON.Parse(packet.ToString());
+        MoneyTopHu top = MoneyTopHu.instance;
+        UIManager.instance._ClearContent(top.topHuListGameContent);
+        if (res[1]["status"].AsInt != 0) {
+            ProfileUser.Instance.showAlertInfomationPanel(res[1]["message"]);
+            return;
+        }
+        for (int i = 0; i < res[1]["noHuInfos"].Count; i++) {
+            GameObject item = Instantiate(top.topHuListGameItem);
+            item.transform.SetParent(top.topHuListGameContent.transform);
+            item.transform.localScale = Vector3.one;
+            item.transform.Find("STT").GetComponent<UnityEngine.UI.Text>().text = i + 1 + string.Empty;
+            item.transform.Find("money").GetComponent<UnityEngine.UI.Text>().text = GameManager.instance._toPrettyString(res[1]["noHuInfos"][i]["money"].AsLong);
+            item.transform.Find("nickname").GetComponent<UnityEngine.UI.Text>().text = res[1]["noHuInfos"][i]["nickname"];
+            item.transform.Find("time").GetComponent<UnityEngine.UI.Text>().text = res[1]["noHuInfos"][i]["time"];
+        }
+        top.topHuListGamePanel.SetActive(true);
     }
 
-    public void getFreeSpinGame(int p0, int p1) {
+    // Nhớ game đang hỏi: GameManager.slot35_get_free_spin chuyển câu trả lời cho game đó.
+    public void getFreeSpinGame(int gameType, int roomId) {
+        typeGameGetFreeSpin = gameType;
+        System.Collections.Generic.Dictionary<string, object> data = new System.Collections.Generic.Dictionary<string, object>();
+        data.Add("gameType", gameType);
+        data.Add("roomId", roomId);
+        Managers.Instance.ClientSendEventToServer("slot35_get_free_spin", data);
     }
 
     public void getInfomationDuDay() {
     }
 
-    public void showTabEvent(int p0) {
+    public GameObject panelEvent;
+
+    // Mở bảng sự kiện ở tab index: con 0 của tab là dáng được chọn, con 1 là dáng thường.
+    public void showTabEvent(int index) {
+        panelEvent.SetActive(true);
+        for (int i = 0; i < GameManager.instance.lstTabEvent.Length; i++) {
+            GameManager.instance.lstTabEvent[i].transform.GetChild(0).gameObject.SetActive(i == index);
+            GameManager.instance.lstTabEvent[i].transform.GetChild(1).gameObject.SetActive(i != index);
+        }
     }
 
     public void taiXiuUpdateRoomTypeUI() {

@@ -633,6 +633,8 @@ public class MoneyTopHu : MonoBehaviour
                 slot35RoomList1.Add(slot35Room1[i].AsLong);
             }
             slot35RoomList.Add(slot35RoomList1);
+            // Hàng 1 chép hàng 0, như Kỷ Băng Hà: ChangeMoney và bảng xếp hạng đọc cả hai hàng.
+            slot35RoomList.Add(slot35RoomList1);
             huInfo.gameQuangLac = slot35RoomList;
 
             

@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 using BestHTTP.SocketIO;
+using SimpleJSON;
+using TMPro;
 
 public class SlotMachine3x5Manager : MonoBehaviour {
 
@@ -12,27 +16,118 @@ public class SlotMachine3x5Manager : MonoBehaviour {
     public GameObject panelMucCuoc_Silver;
     public Sprite SieuToc_ON;
 
+    [Header("Ket qua quay")]
+    public GameObject[] btnMucCuoc;
+    public List<GameObject> slotElement;
+    public List<Sprite> slotImage;
+    public TextMeshProUGUI txtHu;
+    public TextMeshProUGUI txtMoneyWin;
+    public GameObject panelFreeSpin;
+    public Text txtFreeSpin;
+    public GameObject panelEvent;
+    public GameObject[] lstRoomEvent;
+
+    [Header("Lich su")]
+    public GameObject panelHistory;
+    public GameObject contentHistory;
+    public GameObject itemHistory;
+    public GameObject panelActionHistory;
+
+    // Mức cược 0..2: hũ của game là các phần tử 3..5 của slot35Room (huInfo.miniTamQuocRoom).
+    private int roomId;
+    private long huMoney;
+    private int pageHistory = 1;
+
     void Awake() {
         if (Instance != null)
             return;
         Instance = this;
     }
 
-    public void btnChonMucCuoc(int p0) {
+    void Update() {
+        if (txtHu != null) {
+            txtHu.SetText(GameManager.instance._toPrettyString(huMoney));
+        }
+    }
+
+    // Con 0 của nút mức cược là dấu chọn.
+    public void btnChonMucCuoc(int index) {
+        roomId = index;
+        for (int i = 0; i < btnMucCuoc.Length; i++) {
+            btnMucCuoc[i].transform.GetChild(0).gameObject.SetActive(i == roomId);
+        }
+        updateHuMoney();
     }
 
     public void OnTamQuocPlayHistory(Socket socket, Packet packet, params object[] args) {
+        JSONNode data = JSON.Parse(packet.ToString());
+        UIManager.instance._ClearContent(contentHistory);
+        if (data[1]["status"].AsInt != 0) {
+            ProfileUser.Instance.showAlertInfomationPanel(data[1]["message"]);
+            return;
+        }
+        GameManager.instance.logicHideShowBtnNextBack(data[1], panelActionHistory, pageHistory);
+        JSONNode logs = data[1]["slot35Logs"];
+        for (int i = 0; i < logs.Count; i++) {
+            GameObject g = Instantiate(itemHistory);
+            g.transform.SetParent(contentHistory.transform);
+            g.transform.localScale = Vector3.one;
+            g.transform.Find("phien").GetComponent<Text>().text = logs[i]["session"];
+            g.transform.Find("time").GetComponent<Text>().text = logs[i]["time"];
+            g.transform.Find("cuoc").GetComponent<Text>().text = GameManager.instance._toPrettyString(logs[i]["bet"].AsLong);
+            g.transform.Find("nhan").GetComponent<Text>().text = GameManager.instance._toPrettyString(logs[i]["receiveMoney"].AsLong);
+        }
     }
 
+    // Kết quả lượt quay: biểu tượng 15 ô, tiền thắng và lượt quay miễn phí còn lại.
     public void OnTamQuocStart(Socket socket, Packet packet, params object[] args) {
+        JSONNode data = JSON.Parse(packet.ToString());
+        if (data[1]["status"].AsInt != 0) {
+            ProfileUser.Instance.showAlertInfomationPanel(data[1]["message"]);
+            return;
+        }
+        JSONNode slotMachines = data[1]["slotMachines"];
+        for (int i = 0; i < slotMachines.Count; i++) {
+            slotElement[i].GetComponent<Image>().sprite = slotImage[slotMachines[i].AsInt];
+        }
+        txtMoneyWin.SetText(GameManager.instance._toPrettyString(data[1]["moneyWin"].AsLong));
+        showFreeSpin(data[1]["freeSpin"]);
     }
 
     public void PlayHistory(string nicknameShow) {
+        Dictionary<string, object> data = new Dictionary<string, object>();
+        data.Add("nickname", nicknameShow);
+        data.Add("gameType", Constant.GAME_TYPE_KY_BANG_HA);
+        data.Add("page", pageHistory);
+        Managers.Instance.ClientSendEventToServer("get_slot35_log", data);
+        panelHistory.SetActive(true);
     }
 
     public void slot35_get_free_spin(Socket socket, Packet packet, params object[] args) {
+        JSONNode data = JSON.Parse(packet.ToString());
+        for (int i = 0; i < lstRoomEvent.Length; i++) {
+            lstRoomEvent[i].transform.localScale = new Vector3(0, 0, 0);
+        }
+        if (data[1]["status"].AsInt == 0) {
+            showFreeSpin(data[1]["freeSpin"]);
+            if (data[1]["jackpotEventInfos"] != null) {
+                panelEvent.SetActive(true);
+                GameManager.instance.checkRenderEventMiniGame(data[1]["jackpotEventInfos"], lstRoomEvent);
+            } else {
+                panelEvent.SetActive(false);
+            }
+        }
+    }
+
+    void showFreeSpin(JSONNode freeSpin) {
+        int count = freeSpin["count"].AsInt;
+        panelFreeSpin.SetActive(count > 0);
+        txtFreeSpin.text = count + "";
     }
 
     public void updateHuMoney() {
+        if (MoneyTopHu.instance.huInfo.miniTamQuocRoom.Count == 0)
+            return;
+        DG.Tweening.DOTween.To(() => huMoney, x => huMoney = x, MoneyTopHu.instance.huInfo.miniTamQuocRoom[0][roomId], 1f);
     }
 }
