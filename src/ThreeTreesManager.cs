@@ -125,7 +125,21 @@ public class ThreeTreesManager : MonoBehaviour
 
     private void ThreeTreesListener()
     {
+        Managers.Instance.ClientListenEventFromServer("game_room_list", OnGameRoomList);
+        Managers.Instance.ClientListenEventFromServer("game_create_room", OnGameCreateRoom);
+        Managers.Instance.ClientListenEventFromServer("game_join_room", OnGameJoinRoom);
 
+        Managers.Instance.ClientListenEventFromServer("game_start", OnGameStart);
+        Managers.Instance.ClientListenEventFromServer("game_start_notify", OnGameStartNotify);
+
+        Managers.Instance.ClientListenEventFromServer("game_leave_room", OnGameLeaveRoom);
+        Managers.Instance.ClientListenEventFromServer("game_ready", OnGameReady);
+        Managers.Instance.ClientListenEventFromServer("game_change_bet", OnGameChangeBet);
+        Managers.Instance.ClientListenEventFromServer("game_kick_room", OnGameKickRoom);
+
+        Managers.Instance.ClientListenEventFromServer("game_update_section", OnGameUpdateSection);
+        Managers.Instance.ClientListenEventFromServer("game_lat_bai", OnGameLatBai);
+        Managers.Instance.ClientListenEventFromServer("game_finish", OnGameFinish);
     }
 
     private void ThreeTreesListener_Off()
@@ -378,8 +392,7 @@ public class ThreeTreesManager : MonoBehaviour
 
     public void btnBackToSelectRoom()
     {
-        // During a round, leaving needs confirmation through panelLeaveRoom. Only
-        // btnBackToSelectRoom_OK sends game_leave_room.
+        // During a round, leaving needs confirmation through panelLeaveRoom.
         if (gameState == 1)
         {
             ActiveObject(UIManager.instance.panelLeaveRoom);
@@ -399,9 +412,10 @@ public class ThreeTreesManager : MonoBehaviour
 
             Dictionary<string, object> data = new Dictionary<string, object>();
             data.Add("roomType", UIManager.instance.roomType);
-            data.Add("gameType", this.gameType);
+            data.Add("gameType", UIManager.instance.gameType);
             data.Add("roomId", int.Parse(txtIdTable.text));
       
+            Managers.Instance.ClientSendEventToServer("game_leave_room", data);
             GetRoomList(UIManager.instance.roomType);
 
         }

@@ -72,6 +72,7 @@ public class UIManager : MonoBehaviour {
 	}
 
 	void Start() {
+        Managers.Instance.ClientListenEventFromServer("user_report", OnReport);
     }
 
 	/// <summary>
@@ -454,6 +455,7 @@ public class UIManager : MonoBehaviour {
     public void btnReport_XacNhan() {
         if (inpReport != null && inpReport.text != null && inpReport.text != string.Empty && inpReport.text.Length >= 5 && inpReport.text.Length <= 100) {
             Dictionary<string, object> obj = new Dictionary<string, object>();
+            obj.Add("content", inpReport.text);
             Managers.Instance.ClientSendEventToServer("user_report", obj);
             if (panelReport != null) {
                 DeActiveObject(panelReport);
@@ -477,6 +479,8 @@ public class UIManager : MonoBehaviour {
         JSONNode root_1 = root[1];
         int status = root_1["status"].AsInt;
         if (status == 0) {
+        } else {
+            ProfileUser.Instance.showAlertInfomationPanel(root_1["message"]);
         }
     }
     #endregion
