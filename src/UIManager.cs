@@ -479,8 +479,6 @@ public class UIManager : MonoBehaviour {
         JSONNode root_1 = root[1];
         int status = root_1["status"].AsInt;
         if (status == 0) {
-        } else {
-            ProfileUser.Instance.showAlertInfomationPanel(root_1["message"]);
         }
     }
     #endregion

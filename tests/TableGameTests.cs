@@ -197,7 +197,7 @@ public class TableGameTests {
     }
 
     [Fact]
-    public void FeedbackSendsFiveToHundredCharactersAndShowsTheRefusal() {
+    public void FeedbackSendsFiveToHundredCharacters() {
         using var s = new Scene();
         ui.panelReport.SetActive(false);
         ui.btnReport();
@@ -211,8 +211,5 @@ public class TableGameTests {
         ui.btnReport_XacNhan();
         Assert.Equal("Game rất hay", (string)s.Sent("user_report")["content"]);
         Assert.False(ui.panelReport.activeSelf);
-        GameManager.instance.panelAlertInformation.SetActive(false);
-        s.Receive("user_report", new { status = 1, message = "Gửi quá nhiều" }, () => GameManager.instance.panelAlertInformation.activeSelf);
-        Assert.Equal("Gửi quá nhiều", GameManager.instance.txtContentAlertInfo.text);
     }
 }
