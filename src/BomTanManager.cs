@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using UnityEngine;
+using TMPro;
 
 public class BomTanManager : MonoBehaviour {
 
@@ -9,15 +11,35 @@ public class BomTanManager : MonoBehaviour {
     public bool isPlaying;
     public bool isShowing;
 
+    [SerializeField] private TextMeshProUGUI txtHu;
+    private long huMoney;
+
     void Awake() {
         if (instance != null)
             return;
         instance = this;
     }
 
-    public void _BatDauQuay() {
+    void OnEnable() {
+        isShowing = true;
     }
 
+    void OnDisable() {
+        isShowing = false;
+    }
+
+    // Xin một lượt quay; nút tự quay ẩn đi cho tới khi MINI_BOM_TAN_START trả lời.
+    public void _BatDauQuay() {
+        isPlaying = true;
+        btnTuQuayActive.SetActive(false);
+        GameManager.instance._lockUpdateMoney();
+        Managers.Instance.ClientSendEventToServer("mini_bom_tan_start", new Dictionary<string, object>());
+    }
+
+    // Tiền hũ đến cùng update_mini_game_room_money; trước đó danh sách còn rỗng.
     public void updateHuMoney() {
+        if (MoneyTopHu.instance.huInfo.miniBomTanRoom.Count == 0)
+            return;
+        DG.Tweening.DOTween.To(() => huMoney, x => { huMoney = x; txtHu.SetText(GameManager.instance._toPrettyString(x)); }, MoneyTopHu.instance.huInfo.miniBomTanRoom[0][0], 1f);
     }
 }

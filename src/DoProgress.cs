@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using BestHTTP.SocketIO;
 
@@ -25,10 +26,17 @@ public class DoProgress : MonoBehaviour {
     public void closeResultHistory() {
     }
 
+    // Lịch sử kim cương nằm trong màn chơi kim cương: hiện màn chơi trước khi xin lịch sử.
     public void displayGamePlayKimCuong() {
+        KimCuongManager.instance.gameObject.SetActive(true);
     }
 
     public void displayHistoryBomTan(string nicknameShow) {
+        GameManager.instance.panelHisroryMiniBomTan.SetActive(true);
+        Dictionary<string, object> data = new Dictionary<string, object>();
+        data.Add("nickname", nicknameShow);
+        data.Add("page", GameManager.instance.pageBomTan);
+        Managers.Instance.ClientSendEventToServer("mini_bom_tan_play_history", data);
     }
 
     public void displayHistoryMini3Cay(string nicknameShow) {

@@ -740,7 +740,6 @@ public partial class GameManager : MonoBehaviour
                     item.transform.Find("phien").GetComponent<Text>().text = miniBomTanPlayHistories[i]["session"];
                     item.transform.Find("time").GetComponent<Text>().text = miniBomTanPlayHistories[i]["time"];
                     item.transform.Find("cuoc").GetComponent<Text>().text = instance._toPrettyString(miniBomTanPlayHistories[i]["bet"].AsLong);
-                    item.transform.Find("ketqua").GetComponent<Text>().text = miniBomTanPlayHistories[i]["result"];
                     item.transform.Find("nhan").GetComponent<Text>().text = instance._toPrettyString(miniBomTanPlayHistories[i]["receiveMoney"].AsLong);
                     item.transform.Find("sodu").GetComponent<Text>().text = instance._toPrettyString(miniBomTanPlayHistories[i]["surplusMoney"].AsLong);
                     

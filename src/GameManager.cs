@@ -34,7 +34,7 @@ public partial class GameManager : MonoBehaviour {
     public List<GameObject> lstPanelHistoryMiniBomTan;
     public List<GameObject> lstSprResutWinlLine;
     public List<int> moneyWinBomTan;
-    public int pageBomTan;
+    public int pageBomTan = 1;
     public GameObject panelActionHisBomTan;
     public GameObject panelHisroryMiniBomTan;
     public GameObject prefabHisroryMiniBomTan;

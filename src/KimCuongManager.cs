@@ -259,6 +259,8 @@ public class KimCuongManager : MonoBehaviour
     /// </summary>
     public void updateHuMoney()
     {
+        // The amounts come with update_mini_game_room_money; until then the list is empty.
+        if (MoneyTopHu.instance.huInfo.miniKimCuongRoom.Count == 0) return;
         DG.Tweening.DOTween.To(
                  () => huMoney,
                  x => huMoney = x,

@@ -125,6 +125,9 @@ namespace UnityEngine
         public HeaderAttribute(string header) => this.header = header;
     }
 
+    [AttributeUsage(AttributeTargets.Field)]
+    public class SerializeField : Attribute { }
+
     public class YieldInstruction { }
     public class WaitForEndOfFrame : YieldInstruction { }
 

@@ -72,8 +72,9 @@ namespace UnityPlayer
         // blank placeholders named after the field, arrays and lists of them 64 each.
         static void Fill(Component owner, Dictionary<Type, Component> made)
         {
-            foreach (var f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            foreach (var f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
             {
+                if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
                 if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || f.GetValue(owner) != null) continue;
                 var t = f.FieldType;
                 bool list = t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
