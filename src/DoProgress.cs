@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using UnityEngine;
 using BestHTTP.SocketIO;
 
 public class DoProgress : MonoBehaviour {
 
     public static DoProgress instance;
+    public GameObject itemChatTaiXiu;
     public int TaiCurrentSortGroup;
     public int TaiCurrentSortType;
     public int typeGameGetFreeSpin;
@@ -16,7 +18,16 @@ public class DoProgress : MonoBehaviour {
         instance = this;
     }
 
+    // Dòng chat Tài Xỉu; userType 101 là dòng nhắc của hệ thống, không có tên.
     public void _AddTaiXiuChat(string nickname, string text, int userType) {
+        GameObject item = Instantiate(itemChatTaiXiu);
+        item.transform.SetParent(GameManager.instance.content.transform);
+        item.transform.localScale = Vector3.one;
+        if (userType == 101) {
+            item.GetComponent<UnityEngine.UI.Text>().text = "<color=#ff0000>" + text + "</color>";
+        } else {
+            item.GetComponent<UnityEngine.UI.Text>().text = "<color=#ffcc00>" + nickname + "</color>: " + text;
+        }
     }
 
     public void closePanelInfomation() {
@@ -49,7 +60,10 @@ public class DoProgress : MonoBehaviour {
     public void getFreeSpinGame(int p0, int p1) {
     }
 
+    // Sau đăng nhập: số dây của mình và bảng top sự kiện dư dây.
     public void getInfomationDuDay() {
+        Managers.Instance.ClientSendEventToServer("get_my_du_day", new Dictionary<string, object>());
+        Managers.Instance.ClientSendEventToServer("get_top_du_day", new Dictionary<string, object>());
     }
 
     public void showTabEvent(int p0) {

@@ -435,7 +435,6 @@ public partial class GameManager : MonoBehaviour
     }
     public void openDetailsSectionRequestNextPre(int sectionId)
     {
-        currentSectionId = sectionId;
         clearContent(chiTietPhienTaiContent);
         clearContent(chiTietPhienXiuContent);
         selectedSectionId = sectionId;

@@ -238,8 +238,8 @@ public partial class GameManager : MonoBehaviour {
     public bool isLoadDataTai;
     public bool isLoadDataXiu;
     public bool isScroll;
-    public int pageSesstionDetailTai;
-    public int pageSesstionDetailXiu;
+    public int pageSesstionDetailTai = 1;
+    public int pageSesstionDetailXiu = 1;
     public GameObject panelActionSesstionDetailTaiXiu;
     public ScrollRect scrollRectChiTietTai;
     public ScrollRect scrollRectChiTietXiu;
@@ -281,7 +281,7 @@ public partial class GameManager : MonoBehaviour {
     public Dictionary<int, List<int>> dts;
     public Dictionary<int, List<int>> dtsIndex;
     public Sprite[] imgDayKq;
-    public bool isFirst;
+    public bool isFirst = true;
     public bool isShowCauTo;
     public GameObject itemTaiSoiCau;
     public GameObject itemXiuSoiCau;
@@ -301,7 +301,7 @@ public partial class GameManager : MonoBehaviour {
     public InputField inputChat;
     public GameObject inputField;
     public bool isFocusedChat;
-    public bool statusChat;
+    public bool statusChat = true;
 
     [Header("Profile, user money and alert/dialog panels")]
     public Text currentDiamond;
@@ -857,8 +857,9 @@ public partial class GameManager : MonoBehaviour {
     void get_chat_thread(BestHTTP.SocketIO.Socket socket, Packet packet, params object[] args) {
     }
 
+    // Vàng chỉ hiện khi phiên bản máy chủ lưu lúc đăng nhập đạt VERSION, như các nút cửa hàng ở updateData.
     public static bool _isShowGold() {
-        return false;
+        return PlayerPrefs.GetInt("version") >= VERSION;
     }
 
     public void StartMini3Cay(int roomId, int roomType) {
@@ -867,16 +868,55 @@ public partial class GameManager : MonoBehaviour {
     public void StartMiniPoker(int roomId, int roomType) {
     }
 
+    // Cấu hình ứng dụng mới: lưu các khóa như lúc đăng nhập.
     public void APP_CONFIG(Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        Utils.showLog(res[1].ToString());
+        if (res[1]["status"].AsInt == 0) {
+            JSONNode appConfig = res[1]["appConfig"];
+            PlayerPrefs.SetString("fanPageLink", (string)appConfig["fanPageLink"]);
+            PlayerPrefs.SetString("messageLink", (string)appConfig["messageLink"]);
+            PlayerPrefs.SetString("phoneNumber", (string)appConfig["phoneNumber"]);
+            PlayerPrefs.SetInt("isShowAgency", appConfig["isShowAgency"].AsInt);
+            PlayerPrefs.SetInt("version", appConfig["version"].AsInt);
+        } else {
+            ProfileUser.Instance.showAlertInfomationPanel(res[1]["message"]);
+        }
     }
 
+    // Loại tài khoản đổi: lưu lại và cập nhật màn chuyển tiền theo loại mới.
     public void CHANGE_USER_TYPE(Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        Utils.showLog(res[1].ToString());
+        if (res[1]["status"].AsInt == 0) {
+            ProfileUser.Instance.userType = res[1]["userType"].AsInt;
+            PlayerPrefs.SetInt("usertype", res[1]["userType"].AsInt);
+            ProfileUser.Instance._UpdateData();
+        } else {
+            ProfileUser.Instance.showAlertInfomationPanel(res[1]["message"]);
+        }
     }
 
+    // Đổi tiền xong: lưu số dư mới và hiện lại số kim cương.
     public void CONVERT_MONEY(Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        Utils.showLog(res[1].ToString());
+        if (res[1]["status"].AsInt == 0) {
+            gold = res[1]["diamond"].AsLong;
+            PlayerPrefs.SetString("diamond", res[1]["diamond"]);
+            updateMoney();
+        } else {
+            ProfileUser.Instance.showAlertInfomationPanel(res[1]["message"]);
+        }
     }
 
+    // GameManager không có bảng đại lý (ProfileUser vẽ bảng từ user_get_agency1_list): chỉ báo lỗi.
     public void GET_LIST_AGENCY(Socket socket, Packet packet, params object[] args) {
+        JSONNode res = JSON.Parse(packet.ToString());
+        Utils.showLog(res[1].ToString());
+        if (res[1]["status"].AsInt != 0) {
+            ProfileUser.Instance.showAlertInfomationPanel(res[1]["message"]);
+        }
     }
 
     public void MINI_BA_CAY_START(Socket socket, Packet packet, params object[] args) {
@@ -909,7 +949,10 @@ public partial class GameManager : MonoBehaviour {
     public void xoaLichSuCaoThap() {
     }
 
+    // Như logicHideShowBtnNextBack, cho hai danh sách Tài và Xỉu của chi tiết phiên.
     public void logicHideShowBtnNextBackSesstionTX(JSONNode data, GameObject panelAction) {
+        panelAction.transform.GetChild(0).gameObject.SetActive(pageSesstionDetailTai > 1 || pageSesstionDetailXiu > 1);
+        panelAction.transform.GetChild(1).gameObject.SetActive(pageSesstionDetailTai < data["totalPageTai"].AsInt || pageSesstionDetailXiu < data["totalPageXiu"].AsInt);
     }
 
     public void updateHuMoneyMiniBaCay() {

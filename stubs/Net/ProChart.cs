@@ -1,4 +1,5 @@
-// Stand-in for the ProChart chart package (CP.ProChart): a chart's data keeps its values, nothing is drawn.
+// Stand-in for the ProChart chart package (CP.ProChart): a chart's data keeps its values, a chart keeps
+// the data it is given, nothing is drawn.
 using System.Collections.Generic;
 
 namespace CP.ProChart
@@ -12,5 +13,12 @@ namespace CP.ProChart
             get => values.TryGetValue((row, column), out float v) ? v : 0;
             set => values[(row, column)] = value;
         }
+    }
+
+    public class LineChart : UnityEngine.MonoBehaviour
+    {
+        internal ChartData2D values;
+
+        public void SetValues(ref ChartData2D data) => values = data;
     }
 }

@@ -77,7 +77,9 @@ namespace UnityEngine
         public int childCount => kids.Count;
 
         public void Rotate(float x, float y, float z) => euler = Vector3.Add(euler, new Vector3(x, y, z));
-        public void Translate(Vector3 translation) => localPosition = Vector3.Add(localPosition, translation);
+        // Unity moves by world units. The scene's UI lies on a screen-space camera canvas, where with the
+        // default camera (orthographic size 5) one world unit spans Screen.height / 10 canvas units.
+        public void Translate(Vector3 translation) => localPosition = Vector3.Add(localPosition, translation * (Screen.height / 10f));
         public void SetAsLastSibling() { Siblings.Remove(this); Siblings.Add(this); }
 
         public Transform GetChild(int index)

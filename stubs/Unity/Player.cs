@@ -21,6 +21,7 @@ namespace UnityPlayer
         public static IEnumerable<MonoBehaviour> Behaviours => Engine.behaviours.Where(b => b != null);
         public static string AnimatorState(Animator a) => a.state;
         public static bool AnimatorBool(Animator a, string name) => a.bools.TryGetValue(name, out var v) && v;
+        public static CP.ProChart.ChartData2D ChartValues(CP.ProChart.LineChart c) => c.values;
         public static string PathOf(Transform t) => t.parentT is null ? t.name : PathOf(t.parentT) + "/" + t.name;
 
         // Hands an action (e.g. a network event) to the next frame; safe from any thread.
