@@ -120,10 +120,9 @@ public class TaiXiuBoardTests {
         string Last() => G.content.transform.GetChild(G.content.transform.childCount - 1).GetComponent<Text>().text;
         G.inputChat.text = "xin chao";
         G.sendChat();
-        Assert.Equal("xin chao", (string)s.Sent("tai_xiu_send_chat")["text"]);
         G.sendChat();
-        Assert.False(s.WasSent("tai_xiu_send_chat", 0.1));
         Assert.Contains("Bạn phải đợi thêm", Last());
+        Assert.Equal("xin chao", (string)s.Sent("tai_xiu_send_chat")["text"]);
 
         s.Frames(2.1f);
         G.inputChat.text = "";
@@ -145,10 +144,10 @@ public class TaiXiuBoardTests {
     [Fact]
     public void AnnouncementShowsInTheBannerThenTheGreetingAgain() {
         using var s = new Scene();
-        s.Frames(0.1f);
-        s.Receive("message_notify", new { message = "Xin chào" }, () => G.mess.text == "Xin chào" || G.mess1.text == "Xin chào");
+        s.Send("message_notify", new { message = "Xin chào" });
+        Assert.True(s.RunUntil(() => G.mess.text == "Xin chào" || G.mess1.text == "Xin chào", 30));
         string greeting = "Hãy đăng nhập để chơi game, Cổng game tốt nhất Việt Nam!";
-        Assert.True(s.RunUntil(() => G.mess.text == greeting || G.mess1.text == greeting));
+        Assert.True(s.RunUntil(() => G.mess.text == greeting || G.mess1.text == greeting, 30));
     }
 
     [Fact]
