@@ -5,8 +5,6 @@ using UnityEngine.UI;
 using UnityPlayer;
 using Xunit;
 
-// The boards around the Tài Xỉu table: trend board, session details, leaderboards, streaks, chat,
-// announcements, app settings and the hover on the trend board.
 public class TaiXiuBoardTests {
 
     static GameManager G => GameManager.instance;
@@ -56,9 +54,9 @@ public class TaiXiuBoardTests {
         Assert.Equal(("#999", "3"), (G.chiTietPhienSectionText.text, G.chiTietPhienTongText.text));
         Assert.Same(G.bigFaceOfDice[0], G.chiTietPhienDice1ImageView.sprite);
 
-        var row = new { time = "10:00", nickname = "an", putted = 500, back = 0 };
-        s.Receive("tai_xiu_get_details_section", new { puttedTai = 500, backTai = 0, puttedXiu = 700, backXiu = 100, totalPageTai = 2, totalPageXiu = 1,
-            tai = new[] { row }, xiu = new[] { row } }, () => G.chiTietPhienTaiDatText.text == "500");
+        var row = new[] { new { time = "10:00", nickname = "an", putted = 500, back = 0 } };
+        object Reply() => new { puttedTai = 500, backTai = 0, puttedXiu = 700, backXiu = 100, totalPageTai = 2, totalPageXiu = 1, tai = row, xiu = row };
+        s.Receive("tai_xiu_get_details_section", Reply(), () => G.chiTietPhienTaiDatText.text == "500");
         Assert.Equal(("700", "100"), (G.chiTietPhienXiuDatText.text, G.chiTietPhienXiuHoanText.text));
         Assert.Equal("an", G.chiTietPhienTaiContent.transform.GetChild(0).Find("nickname").GetComponent<Text>().text);
         var buttons = G.panelActionSesstionDetailTaiXiu.transform;
@@ -68,8 +66,7 @@ public class TaiXiuBoardTests {
         G.scrollRectChiTietTai.onValueChanged.Invoke(new Vector2(0, -0.1f));
         asked = s.Sent("tai_xiu_get_details_section");
         Assert.Equal((999, 2, 1), ((int)asked["sectionId"], (int)asked["pageTai"], (int)asked["type"]));
-        s.Receive("tai_xiu_get_details_section", new { puttedTai = 500, backTai = 0, puttedXiu = 700, backXiu = 100, totalPageTai = 2, totalPageXiu = 1, tai = new[] { row } },
-            () => G.chiTietPhienTaiContent.transform.childCount == 2);
+        s.Receive("tai_xiu_get_details_section", Reply(), () => G.chiTietPhienTaiContent.transform.childCount == 2);
         Assert.True(buttons.GetChild(0).gameObject.activeSelf && !buttons.GetChild(1).gameObject.activeSelf);
 
         G._closeChiTietPhienPanel();
