@@ -6,6 +6,7 @@ using System.Collections.Generic;
 public class DoProgress : MonoBehaviour {
 
     public static DoProgress instance;
+    public GameObject itemChatTaiXiu;
     public int TaiCurrentSortGroup;
     public int TaiCurrentSortType;
     public int typeGameGetFreeSpin;
@@ -18,7 +19,16 @@ public class DoProgress : MonoBehaviour {
         instance = this;
     }
 
+    // Dòng chat Tài Xỉu; userType 101 là dòng nhắc của hệ thống, không có tên.
     public void _AddTaiXiuChat(string nickname, string text, int userType) {
+        GameObject item = Instantiate(itemChatTaiXiu);
+        item.transform.SetParent(GameManager.instance.content.transform);
+        item.transform.localScale = Vector3.one;
+        if (userType == 101) {
+            item.GetComponent<UnityEngine.UI.Text>().text = "<color=#ff0000>" + text + "</color>";
+        } else {
+            item.GetComponent<UnityEngine.UI.Text>().text = "<color=#ffcc00>" + nickname + "</color>: " + text;
+        }
     }
 
     public void closePanelInfomation() {
@@ -110,7 +120,10 @@ public class DoProgress : MonoBehaviour {
         Managers.Instance.ClientSendEventToServer("slot35_get_free_spin", data);
     }
 
+    // Sau đăng nhập: số dây của mình và bảng top sự kiện dư dây.
     public void getInfomationDuDay() {
+        Managers.Instance.ClientSendEventToServer("get_my_du_day", new Dictionary<string, object>());
+        Managers.Instance.ClientSendEventToServer("get_top_du_day", new Dictionary<string, object>());
     }
 
     public GameObject panelEvent;
