@@ -52,10 +52,11 @@ public class ProfileTests {
     }
 
     // showPanelTabProfile returns at once while GameManager._isShowGold() is false (issue 5 writes it).
-    [Fact(Skip = "needs GameManager._isShowGold (issue 5)")]
+    [Fact]
     public void ProfileOpensWithTheAccountAndLooksUpTheTransferHistoryOfANickname() {
         using var s = new Scene();
         LogIn(0);
+        PlayerPrefs.SetInt("version", GameManager.VERSION);
         P.panelTabProfile.SetActive(false);
         P.showPanelTabProfile(0);
         Assert.True(P.panelTabProfile.activeSelf);
