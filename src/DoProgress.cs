@@ -1,12 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 using BestHTTP.SocketIO;
-using System.Collections.Generic;
+using SimpleJSON;
 
 public class DoProgress : MonoBehaviour {
 
     public static DoProgress instance;
     public GameObject itemChatTaiXiu;
+    public GameObject panelEvent;
     public int TaiCurrentSortGroup;
     public int TaiCurrentSortType;
     public int typeGameGetFreeSpin;
@@ -25,9 +27,9 @@ public class DoProgress : MonoBehaviour {
         item.transform.SetParent(GameManager.instance.content.transform);
         item.transform.localScale = Vector3.one;
         if (userType == 101) {
-            item.GetComponent<UnityEngine.UI.Text>().text = "<color=#ff0000>" + text + "</color>";
+            item.GetComponent<Text>().text = "<color=#ff0000>" + text + "</color>";
         } else {
-            item.GetComponent<UnityEngine.UI.Text>().text = "<color=#ffcc00>" + nickname + "</color>: " + text;
+            item.GetComponent<Text>().text = "<color=#ffcc00>" + nickname + "</color>: " + text;
         }
     }
 
@@ -92,7 +94,7 @@ public class DoProgress : MonoBehaviour {
 
     // Danh sách nổ hũ của một game: vào bảng hũ trong game (topHuListGame*) của MoneyTopHu.
     public void get_no_hu_list(Socket socket, Packet packet, params object[] args) {
-        SimpleJSON.JSONNode res = SimpleJSON.JSON.Parse(packet.ToString());
+        JSONNode res = JSON.Parse(packet.ToString());
         MoneyTopHu top = MoneyTopHu.instance;
         UIManager.instance._ClearContent(top.topHuListGameContent);
         if (res[1]["status"].AsInt != 0) {
@@ -103,10 +105,10 @@ public class DoProgress : MonoBehaviour {
             GameObject item = Instantiate(top.topHuListGameItem);
             item.transform.SetParent(top.topHuListGameContent.transform);
             item.transform.localScale = Vector3.one;
-            item.transform.Find("STT").GetComponent<UnityEngine.UI.Text>().text = i + 1 + string.Empty;
-            item.transform.Find("money").GetComponent<UnityEngine.UI.Text>().text = GameManager.instance._toPrettyString(res[1]["noHuInfos"][i]["money"].AsLong);
-            item.transform.Find("nickname").GetComponent<UnityEngine.UI.Text>().text = res[1]["noHuInfos"][i]["nickname"];
-            item.transform.Find("time").GetComponent<UnityEngine.UI.Text>().text = res[1]["noHuInfos"][i]["time"];
+            item.transform.Find("STT").GetComponent<Text>().text = i + 1 + string.Empty;
+            item.transform.Find("money").GetComponent<Text>().text = GameManager.instance._toPrettyString(res[1]["noHuInfos"][i]["money"].AsLong);
+            item.transform.Find("nickname").GetComponent<Text>().text = res[1]["noHuInfos"][i]["nickname"];
+            item.transform.Find("time").GetComponent<Text>().text = res[1]["noHuInfos"][i]["time"];
         }
         top.topHuListGamePanel.SetActive(true);
     }
@@ -114,7 +116,7 @@ public class DoProgress : MonoBehaviour {
     // Nhớ game đang hỏi: GameManager.slot35_get_free_spin chuyển câu trả lời cho game đó.
     public void getFreeSpinGame(int gameType, int roomId) {
         typeGameGetFreeSpin = gameType;
-        System.Collections.Generic.Dictionary<string, object> data = new System.Collections.Generic.Dictionary<string, object>();
+        Dictionary<string, object> data = new Dictionary<string, object>();
         data.Add("gameType", gameType);
         data.Add("roomId", roomId);
         Managers.Instance.ClientSendEventToServer("slot35_get_free_spin", data);
@@ -125,8 +127,6 @@ public class DoProgress : MonoBehaviour {
         Managers.Instance.ClientSendEventToServer("get_my_du_day", new Dictionary<string, object>());
         Managers.Instance.ClientSendEventToServer("get_top_du_day", new Dictionary<string, object>());
     }
-
-    public GameObject panelEvent;
 
     // Mở bảng sự kiện ở tab index: con 0 của tab là dáng được chọn, con 1 là dáng thường.
     public void showTabEvent(int index) {
