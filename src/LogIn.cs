@@ -627,7 +627,7 @@ public class LogIn : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the loading panel for one frame only.
+    /// Shows the loading panel for one frame only, then resumes a stored session with its token.
     /// </summary>
     IEnumerator CheckLogIn()
     {

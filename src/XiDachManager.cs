@@ -20,11 +20,9 @@ public class XiDachManager : MonoBehaviour {
         Managers.Instance.ClientListenEventFromServer("game_room_list", OnGameRoomList);
     }
 
+    // Cac yeu cau phong giong ba cay: ThreeTreesManager gui kem UIManager.gameType (13 o day).
     public void btnBack() {
-        for (int i = 0; i < UIManager.instance.lstRoom.Count; ++i) {
-            UIManager.instance.lstRoom[i].SetActive(false);
-        }
-        UIManager.instance.DeActiveObject(UIManager.instance.panelLoading);
+        ThreeTreesManager.Instance.btnBack();
     }
 
     public void btnBackToSelectRoom() {
@@ -41,21 +39,15 @@ public class XiDachManager : MonoBehaviour {
     }
 
     public void btnHelp() {
-        UIManager.instance.txtLog.text = string.Empty;
+        ThreeTreesManager.Instance.btnHelp();
     }
 
     public void btnJoinRoom_NoPass(int id_JoinRoom) {
-        btnJoinRoom_Pass(id_JoinRoom, string.Empty);
+        ThreeTreesManager.Instance.btnJoinRoom_NoPass(id_JoinRoom);
     }
 
     public void btnJoinRoom_Pass(int id_JoinRoom, string txtMatKhauRoom) {
-        Dictionary<string, object> data = new Dictionary<string, object>();
-        data.Add("gameType", gameType);
-        data.Add("roomId", id_JoinRoom);
-        data.Add("roomType", UIManager.instance.roomType);
-        data.Add("password", txtMatKhauRoom);
-
-        Managers.Instance.ClientSendEventToServer("game_join_room", data);
+        ThreeTreesManager.Instance.btnJoinRoom_Pass(id_JoinRoom, txtMatKhauRoom);
     }
 
     public void btnKickRoom() {
@@ -63,36 +55,19 @@ public class XiDachManager : MonoBehaviour {
     }
 
     public void btnPlayNow(int roomType) {
-        Dictionary<string, object> data = new Dictionary<string, object>();
-        data.Add("roomType", roomType);
-        data.Add("gameType", gameType);
-
-        Managers.Instance.ClientSendEventToServer("game_play_now", data);
+        ThreeTreesManager.Instance.btnPlayNow(roomType);
     }
 
     public void btnRefresh() {
-        UIManager.instance.txtLog.text = string.Empty;
-        GameRoomList(UIManager.instance.roomType);
+        ThreeTreesManager.Instance.btnRefresh();
     }
 
     public void GameCreateRoom(int roomType, long bet_CreateRoom, string txtMKCreateRoom) {
-        Dictionary<string, object> data = new Dictionary<string, object>();
-        data.Add("roomType", roomType);
-        data.Add("gameType", gameType);
-        data.Add("bet", bet_CreateRoom);
-        data.Add("password", txtMKCreateRoom);
-
-        Managers.Instance.ClientSendEventToServer("game_create_room", data);
+        ThreeTreesManager.Instance.btnCreateRoom(roomType, bet_CreateRoom, txtMKCreateRoom);
     }
 
     public void GameRoomList(int roomType) {
-        UIManager.instance.DeActiveObject(UIManager.instance.panelLoading);
-
-        Dictionary<string, object> data = new Dictionary<string, object>();
-        data.Add("roomType", roomType);
-        data.Add("gameType", gameType);
-
-        Managers.Instance.ClientSendEventToServer("game_room_list", data);
+        ThreeTreesManager.Instance.GetRoomList(roomType);
     }
 
     // Danh sach phong xi dach, hien o cac dong phong chung voi ba cay

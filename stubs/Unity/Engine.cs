@@ -33,7 +33,7 @@ namespace UnityEngine
         internal static void Run(Action a)
         {
             try { a(); }
-            catch (Exception e) { UnityPlayer.Player.LastException = e; Console.Error.WriteLine(e); }
+            catch (Exception e) { Console.Error.WriteLine(e); }
         }
 
         internal static void Call(MonoBehaviour b, string name)
@@ -130,7 +130,7 @@ namespace UnityEngine
                     return true;
                 }
             }
-            catch (Exception x) { UnityPlayer.Player.LastException = x; Console.Error.WriteLine(x); return false; }
+            catch (Exception x) { Console.Error.WriteLine(x); return false; }
         }
 
         static void Resume(bool endOfFrame)

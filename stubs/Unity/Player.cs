@@ -14,7 +14,6 @@ namespace UnityPlayer
     public static class Player
     {
         static readonly ConcurrentQueue<Action> posted = new();
-        public static Exception LastException { get; set; }
         public static event Action<Component, string> TextChanged;
         public static HashSet<KeyCode> KeysHeld { get; } = new();
         public static RuntimePlatform Platform { get => Application.platform; set => Application.platform = value; }
