@@ -10,22 +10,12 @@ public class JackpotTests {
             () => LogIn.instance.isLogin);
     }
 
-    // A top list slot as the scene holds it: its TopHuElementInfo with icon, name and amount.
-    static TopHuElementInfo Slot(GameObject g) {
-        var t = g.GetComponent<TopHuElementInfo>();
-        t.iconGame = g.GetComponent<Image>();
-        t.nameGame = g.transform.Find("name").GetComponent<Text>();
-        t.moneyHu = g.transform.Find("money").GetComponent<Text>();
-        return t;
-    }
-
     [Fact]
     public void JackpotAmountsRankCountUpAndReachTheGames() {
         using var s = new Scene();
         var top = MoneyTopHu.instance;
-        top.topHuElement = new[] { top.topHuElement[0], top.topHuElement[1] };
-        var first = Slot(top.topHuElement[0]);
-        var second = Slot(top.topHuElement[1]);
+        var first = top.topHuElement[0].GetComponent<TopHuElementInfo>();
+        var second = top.topHuElement[1].GetComponent<TopHuElementInfo>();
         SlotMachine3x5Manager.Instance.btnChonMucCuoc(1);
         long[][] plain = { new long[] { 100, 200, 300 }, new long[] { 10, 20, 30 } };
         s.Receive("update_mini_game_room_money", new {

@@ -71,10 +71,6 @@ public class MiniCardTests {
     public void HistoriesAskForTheNicknameAndFillTheRows() {
         using var s = new Scene();
         ProfileUser.Instance.nicknameShow = "bob";
-        // The row prefab's texts, as the scene would link them.
-        var row = G.prefabHistoryMiniPoker.GetComponent<PokerHistoryElement>();
-        foreach (var f in typeof(PokerHistoryElement).GetFields()) f.SetValue(row, row.transform.Find(f.Name).GetComponent<Text>());
-
         G.panelHistoryMiniPoker.SetActive(false);
         ProfileUser.Instance._historyMiniPocker();
         var ask = s.Sent("mini_poker_play_history");
@@ -128,7 +124,6 @@ public class MiniCardTests {
         G.roomIDMiniPoker = 1;
         G.roomIDMini3Cay = 2;
         G.JoinRoomMiniCaoThap(0, 0);
-        MoneyTopHu.instance.topHuElement = new GameObject[0]; // the jackpot ranking's slots are not linked here
         long[][] Room(long a) => new[] { new[] { a, a + 1, a + 2, a + 3, a + 4, a + 5 }, new long[6] };
         s.Receive("update_mini_game_room_money", new {
             status = 0, miniPokerRoom = Room(1000), miniBaCayRoom = Room(2000), miniCaoThapRoom = Room(3000),

@@ -225,7 +225,6 @@ public class SlotTests {
             status = 0, miniPokerRoom = Room(1), miniBaCayRoom = Room(1), miniCaoThapRoom = Room(1),
             miniKimCuongRoom = Room(2000), miniBomTanRoom = Room(3000), slot35Room = new[] { new long[] { 1, 2, 3, 4, 5, 6 } }
         };
-        MoneyTopHu.instance.topHuElement = new GameObject[0]; // the lobby ranking is not these games' part
         var bomTanHu = BomTanManager.instance.transform.Find("txtHu").GetComponent<TextMeshProUGUI>();
         s.Receive("update_mini_game_room_money", hu, () => k.txtHu.text == "2,000");
         Assert.True(s.RunUntil(() => bomTanHu.text == "3,000"));

@@ -7,18 +7,6 @@ public class TableGameTests {
     static UIManager ui => UIManager.instance;
     static ThreeTreesManager t => ThreeTreesManager.Instance;
 
-    // A row's Text, Image and GameObject fields are wired to children of the same name, as its prefab does.
-    static T Row<T>(GameObject g) where T : Component {
-        var c = g.GetComponent<T>();
-        foreach (var f in typeof(T).GetFields()) {
-            var child = g.transform.Find(f.Name);
-            if (f.FieldType == typeof(GameObject)) f.SetValue(c, child.gameObject);
-            if (f.FieldType == typeof(Text)) f.SetValue(c, child.GetComponent<Text>());
-            if (f.FieldType == typeof(Image)) f.SetValue(c, child.GetComponent<Image>());
-        }
-        return c;
-    }
-
     static object Room(int id, long bet, int pass) => new { roomId = id, bet, currentPlayer = 2, maxPlayer = 6, isPassword = pass };
 
     static object Player(string nick, long money, int banker, int overturn = 0, object cards = null) =>
@@ -27,7 +15,6 @@ public class TableGameTests {
     // Opens ba cây nhất ăn tất and sits at table 7 with "me" and the banker "boss".
     static void Join(Scene s, int state = 0, int meBanker = 0) {
         ui.btnGame_3cay_NhatAnTat();
-        foreach (var g in t.lstPlayer) Row<PlayerObj>(g);
         ui.panel_3cay.SetActive(false);
         s.Receive("game_join_room", new { status = 0, state, gameRoomInfo = new { roomId = 7, bet = 1000, maxPlayer = 6, currentPlayer = 2 },
             gamePlayerInfos = new[] { Player("me", 5000, meBanker), Player("boss", 9000, 1 - meBanker) } }, () => ui.panel_3cay.activeSelf);
@@ -47,8 +34,8 @@ public class TableGameTests {
         ui.btnRefresh();
         Assert.Equal(0, (int)s.Sent("game_room_list")["roomType"]);
 
-        var open = Row<RoomObj>(ui.lstRoom[0]);
-        var locked = Row<RoomObj>(ui.lstRoom[1]);
+        var open = ui.lstRoom[0].GetComponent<RoomObj>();
+        var locked = ui.lstRoom[1].GetComponent<RoomObj>();
         ui.lstRoom[1].SetActive(false);
         s.Receive("game_room_list", new { status = 0, gameRooms = new[] { Room(5, 1000, 0), Room(8, 50000, 1) } }, () => ui.lstRoom[1].activeSelf);
         Assert.Equal("8", locked.txtIdRoom.text);
@@ -99,7 +86,7 @@ public class TableGameTests {
         var list = s.Sent("game_room_list");
         Assert.Equal(13, (int)list["gameType"]);
         Assert.Equal(1, (int)list["roomType"]);
-        var row = Row<RoomObj>(ui.lstRoom[0]);
+        var row = ui.lstRoom[0].GetComponent<RoomObj>();
         s.Receive("game_room_list", new { status = 0, gameRooms = new[] { Room(3, 10000, 1) } }, () => row.txtIdRoom.text == "3");
 
         ui.btnCreateRoom();

@@ -42,6 +42,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(t, true);
             c.go = this;
             comps.Add(c);
+            UnityPlayer.Player.Made(c);
             if (c is MonoBehaviour m) { Engine.behaviours.Add(m); if (!Engine.loading && activeInHierarchy) Engine.Wake(m); }
             return c;
         }

@@ -56,11 +56,13 @@ namespace UnityPlayer
                 .Where(t => new[] { "instance", "Instance" }.Any(n => t.GetField(n, S) != null || t.GetProperty(n, S) != null))
                 .OrderBy(t => t.Name != "Managers").ThenBy(t => t.Name, StringComparer.Ordinal).ToList();
             Engine.loading = true;
-            var made = new Dictionary<Type, Component>();
+            made = null;
+            var scene = new Dictionary<Type, Component>();
             try
             {
-                foreach (var t in types) made[t] = new GameObject(t.Name, null).AddComponent(t);
-                foreach (var t in types) Fill(made[t], made);
+                foreach (var t in types) scene[t] = new GameObject(t.Name, null).AddComponent(t);
+                made = scene;
+                foreach (var t in types) Fill(made[t]);
             }
             finally { Engine.loading = false; }
             beforeAwake?.Invoke();
@@ -68,9 +70,26 @@ namespace UnityPlayer
             Engine.RunStarts();
         }
 
+        // The scene's managers, once made; the fields of their types point at them.
+        static Dictionary<Type, Component> made;
+        static readonly HashSet<Type> filling = new();
+        // The lengths that the scene gives some arrays; the others get 64 slots.
+        static readonly Dictionary<string, int> lengths = new() { ["MoneyTopHu.topHuElement"] = 7 };
+
+        // A script's component that the engine makes (a prefab's or a placeholder's) comes with its
+        // fields set, as a prefab's does; a type that is being filled already stays blank.
+        internal static void Made(Component c)
+        {
+            var t = c.GetType();
+            if (made == null || t.Assembly == typeof(Player).Assembly || !filling.Add(t)) return;
+            try { Fill(c); }
+            finally { filling.Remove(t); }
+        }
+
         // Fills the serialized fields that are null, as Unity deserialises a scene: engine objects get
-        // blank placeholders named after the field, arrays and lists of them 64 each.
-        static void Fill(Component owner, Dictionary<Type, Component> made)
+        // blank placeholders named after the field, arrays and lists of them 64 each unless the scene
+        // gives another length.
+        static void Fill(Component owner)
         {
             foreach (var f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
             {
@@ -79,25 +98,26 @@ namespace UnityPlayer
                 var t = f.FieldType;
                 bool list = t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
                 var e = t.IsArray ? t.GetElementType() : list ? t.GetGenericArguments()[0] : null;
-                int n = e != null && typeof(UnityEngine.Object).IsAssignableFrom(e) ? 64 : 0;
+                int n = e == null || !typeof(UnityEngine.Object).IsAssignableFrom(e) ? 0
+                    : lengths.TryGetValue(owner.GetType().Name + "." + f.Name, out var k) ? k : 64;
                 if (t == typeof(string)) f.SetValue(owner, "");
                 else if (t.IsArray && t.GetArrayRank() == 1)
                 {
                     var a = Array.CreateInstance(e, n);
-                    for (int i = 0; i < n; i++) a.SetValue(Make(e, $"{f.Name}[{i}]", owner, made), i);
+                    for (int i = 0; i < n; i++) a.SetValue(Make(e, $"{f.Name}[{i}]", owner), i);
                     f.SetValue(owner, a);
                 }
                 else if (list)
                 {
                     var l = (IList)Activator.CreateInstance(t);
-                    for (int i = 0; i < n; i++) l.Add(Make(e, $"{f.Name}[{i}]", owner, made));
+                    for (int i = 0; i < n; i++) l.Add(Make(e, $"{f.Name}[{i}]", owner));
                     f.SetValue(owner, l);
                 }
-                else if (Make(t, f.Name, owner, made) is { } v) f.SetValue(owner, v);
+                else if (Make(t, f.Name, owner) is { } v) f.SetValue(owner, v);
             }
         }
 
-        static object Make(Type t, string name, Component owner, Dictionary<Type, Component> made)
+        static object Make(Type t, string name, Component owner)
         {
             if (!typeof(UnityEngine.Object).IsAssignableFrom(t) || t.IsAbstract) return null;
             if (made.TryGetValue(t, out var m)) return m;
