@@ -28,7 +28,7 @@ public class BomTanManager : MonoBehaviour {
         isShowing = false;
     }
 
-    // Xin một lượt quay; nút tự quay ẩn đi cho tới khi MINI_BOM_TAN_START trả lời.
+    // Asks for a spin; the auto-spin button stays hidden until MINI_BOM_TAN_START answers.
     public void _BatDauQuay() {
         isPlaying = true;
         btnTuQuayActive.SetActive(false);
@@ -36,7 +36,7 @@ public class BomTanManager : MonoBehaviour {
         Managers.Instance.ClientSendEventToServer("mini_bom_tan_start", new Dictionary<string, object>());
     }
 
-    // Tiền hũ đến cùng update_mini_game_room_money; trước đó danh sách còn rỗng.
+    // The amounts come with update_mini_game_room_money; until then the list is empty.
     public void updateHuMoney() {
         if (MoneyTopHu.instance.huInfo.miniBomTanRoom.Count == 0)
             return;

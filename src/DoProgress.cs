@@ -21,7 +21,7 @@ public class DoProgress : MonoBehaviour {
         instance = this;
     }
 
-    // Dòng chat Tài Xỉu; userType 101 là dòng nhắc của hệ thống, không có tên.
+    // A Tai Xiu chat line; userType 101 is a system notice, shown without a name.
     public void _AddTaiXiuChat(string nickname, string text, int userType) {
         GameObject item = Instantiate(itemChatTaiXiu);
         item.transform.SetParent(GameManager.instance.content.transform);
@@ -41,7 +41,7 @@ public class DoProgress : MonoBehaviour {
         GameManager.instance.scrollResultHistory.SetActive(false);
     }
 
-    // Lịch sử kim cương nằm trong màn chơi kim cương: hiện màn chơi trước khi xin lịch sử.
+    // The Kim Cuong history lies in its play screen: shows that screen before the history is asked for.
     public void displayGamePlayKimCuong() {
         KimCuongManager.instance.gameObject.SetActive(true);
     }
@@ -72,7 +72,7 @@ public class DoProgress : MonoBehaviour {
         GameManager.instance.panelHisroryMiniCaoThap.SetActive(true);
     }
 
-    // Mở lịch sử Tài Xỉu của nicknameShow; GameManager.TAI_XIU_PLAY_HISTORY điền bảng.
+    // Opens the Tai Xiu history of nicknameShow; GameManager.TAI_XIU_PLAY_HISTORY fills the table.
     public void displayResultHistory(string nicknameShow) {
         PanelManager.instance.panelBackGround.SetActive(true);
         PanelManager.instance.currentPanel = 1;
@@ -92,7 +92,7 @@ public class DoProgress : MonoBehaviour {
         GameManager.instance.panelHistoryMiniPoker.SetActive(true);
     }
 
-    // Danh sách nổ hũ của một game: vào bảng hũ trong game (topHuListGame*) của MoneyTopHu.
+    // One game's jackpot winners, in MoneyTopHu's in-game jackpot list (topHuListGame*).
     public void get_no_hu_list(Socket socket, Packet packet, params object[] args) {
         JSONNode res = JSON.Parse(packet.ToString());
         MoneyTopHu top = MoneyTopHu.instance;
@@ -113,7 +113,7 @@ public class DoProgress : MonoBehaviour {
         top.topHuListGamePanel.SetActive(true);
     }
 
-    // Nhớ game đang hỏi: GameManager.slot35_get_free_spin chuyển câu trả lời cho game đó.
+    // Remembers the asking game: GameManager.slot35_get_free_spin passes the answer on to it.
     public void getFreeSpinGame(int gameType, int roomId) {
         typeGameGetFreeSpin = gameType;
         Dictionary<string, object> data = new Dictionary<string, object>();
@@ -122,13 +122,13 @@ public class DoProgress : MonoBehaviour {
         Managers.Instance.ClientSendEventToServer("slot35_get_free_spin", data);
     }
 
-    // Sau đăng nhập: số dây của mình và bảng top sự kiện dư dây.
+    // After log-in: the player's own streak and the streak event's top list.
     public void getInfomationDuDay() {
         Managers.Instance.ClientSendEventToServer("get_my_du_day", new Dictionary<string, object>());
         Managers.Instance.ClientSendEventToServer("get_top_du_day", new Dictionary<string, object>());
     }
 
-    // Mở bảng sự kiện ở tab index: con 0 của tab là dáng được chọn, con 1 là dáng thường.
+    // Opens the event panel at tab index: a tab's child 0 is its chosen look, child 1 its normal one.
     public void showTabEvent(int index) {
         panelEvent.SetActive(true);
         for (int i = 0; i < GameManager.instance.lstTabEvent.Length; i++) {
@@ -137,7 +137,7 @@ public class DoProgress : MonoBehaviour {
         }
     }
 
-    // Phòng Tài Xỉu (roomType 0) chơi bằng diamond: hiện số dư diamond của phòng.
+    // The Tai Xiu room (roomType 0) plays for diamonds: shows the room's diamond balance.
     public void taiXiuUpdateRoomTypeUI() {
         GameManager.instance.currentDiamond.text = GameManager.instance._toPrettyString(GameManager.instance.gold);
     }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class DragHandeler : MonoBehaviour {
 
     public static DragHandeler instance;
-    // Bát đang úp lên kết quả
+    // The bowl covers the result
     private bool isCover;
 
     void Awake() {
@@ -12,7 +12,7 @@ public class DragHandeler : MonoBehaviour {
         instance = this;
     }
 
-    // Mở bát (người chơi mở, autoHideBat, hoặc ván mới): kết quả hiện ra, tiền đang chờ được cập nhật.
+    // Lifts the bowl (by the player, autoHideBat or a new round): the result shows and the held money is updated.
     public void _HideBat() {
         if (isCover) {
             isCover = false;
@@ -25,7 +25,7 @@ public class DragHandeler : MonoBehaviour {
         return !isCover;
     }
 
-    // newResult: úp bát lên kết quả mới; false: giữ bát như đang có (úp hay đã mở).
+    // newResult: covers a new result; false: leaves the bowl as it is (covering or lifted).
     public void _ShowBat(bool newResult) {
         if (newResult) {
             isCover = true;

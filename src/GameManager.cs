@@ -222,7 +222,7 @@ public partial class GameManager : MonoBehaviour {
     public Text txtNoHu;
     public Text txtTimeCountDownCaoThap;
 
-    [Header("Tai Xiu - session details (chi tiet phien)")]
+    [Header("Tai Xiu - session details")]
     public Sprite[] bigFaceOfDice;
     public Image chiTietPhienDice1ImageView;
     public Image chiTietPhienDice2ImageView;
@@ -257,7 +257,7 @@ public partial class GameManager : MonoBehaviour {
     public GameObject[] btnGeneral;
     public GameObject[] btnSmallNumber;
 
-    [Header("Tai Xiu - top winners and du day (win/lose streak) event")]
+    [Header("Tai Xiu - top winners and win/lose streak event")]
     public GameObject btnDuDay;
     public GameObject contentEventXH;
     public long dayMaxThang;
@@ -275,7 +275,7 @@ public partial class GameManager : MonoBehaviour {
     public Text txtWinDuDay;
     public Text txtWinMaxDuDay;
 
-    [Header("Tai Xiu - soi cau (result history / road charts)")]
+    [Header("Tai Xiu - result history / road charts")]
     public GameObject btnSoiCau;
     public List<GameObject> col;
     public GameObject contentSoiCau;
@@ -320,7 +320,7 @@ public partial class GameManager : MonoBehaviour {
     public Text txtGold;
     public GameObject typeCharacter;
 
-    [Header("Jackpot (hu) money labels and updates")]
+    [Header("Jackpot money labels and updates")]
     public long huMoneyBaCay;
     public long huMoneyMiniPoker;
     public long moneyCaoThap;
@@ -866,7 +866,7 @@ public partial class GameManager : MonoBehaviour {
     void get_chat_thread(BestHTTP.SocketIO.Socket socket, Packet packet, params object[] args) {
     }
 
-    // Vàng chỉ hiện khi phiên bản máy chủ lưu lúc đăng nhập đạt VERSION, như các nút cửa hàng ở updateData.
+    // Gold shows only once the server version stored at log-in reaches VERSION, as for the shop buttons in updateData.
     public static bool _isShowGold() {
         return PlayerPrefs.GetInt("version") >= VERSION;
     }
@@ -885,7 +885,7 @@ public partial class GameManager : MonoBehaviour {
         Managers.Instance.ClientSendEventToServer("mini_poker_start", data);
     }
 
-    // Cấu hình ứng dụng mới: lưu các khóa như lúc đăng nhập.
+    // A new app config: stores the keys as at log-in.
     public void APP_CONFIG(Socket socket, Packet packet, params object[] args) {
         JSONNode res = JSON.Parse(packet.ToString());
         Utils.showLog(res[1].ToString());
@@ -901,7 +901,7 @@ public partial class GameManager : MonoBehaviour {
         }
     }
 
-    // Loại tài khoản đổi: lưu lại và cập nhật màn chuyển tiền theo loại mới.
+    // The account type changed: stores it and updates the transfer screen for the new type.
     public void CHANGE_USER_TYPE(Socket socket, Packet packet, params object[] args) {
         JSONNode res = JSON.Parse(packet.ToString());
         Utils.showLog(res[1].ToString());
@@ -914,7 +914,7 @@ public partial class GameManager : MonoBehaviour {
         }
     }
 
-    // Đổi tiền xong: lưu số dư mới và hiện lại số kim cương.
+    // Money converted: stores the new balance and shows the diamonds again.
     public void CONVERT_MONEY(Socket socket, Packet packet, params object[] args) {
         JSONNode res = JSON.Parse(packet.ToString());
         Utils.showLog(res[1].ToString());
@@ -927,7 +927,7 @@ public partial class GameManager : MonoBehaviour {
         }
     }
 
-    // GameManager không có bảng đại lý (ProfileUser vẽ bảng từ user_get_agency1_list): chỉ báo lỗi.
+    // GameManager has no agency table (ProfileUser draws it from user_get_agency1_list): errors only.
     public void GET_LIST_AGENCY(Socket socket, Packet packet, params object[] args) {
         JSONNode res = JSON.Parse(packet.ToString());
         Utils.showLog(res[1].ToString());
@@ -1053,7 +1053,7 @@ public partial class GameManager : MonoBehaviour {
         }
         JSONNode histories = res[1]["taiXiuPlayHistories"];
         logicHideShowBtnNextBack(res[1], panelActiveHistoryTaiXiu, res[1]["page"].AsInt);
-        // Các dòng có sẵn trong content của bảng: dòng thừa bị ẩn.
+        // The rows are already in the table's content: the spare ones are hidden.
         GameObject content = isMobile ? PanelManager.instance.contentHistoryTaiXiMobile : PanelManager.instance.contentHistoryTaiXiuWeb;
         for (int i = 0; i < content.transform.childCount; i++) {
             content.transform.GetChild(i).gameObject.SetActive(i < histories.Count);
@@ -1073,7 +1073,7 @@ public partial class GameManager : MonoBehaviour {
     public void TAI_XIU_SWITCH_ROOM(Socket socket, Packet packet, params object[] args) {
         JSONNode res = JSON.Parse(packet.ToString());
         if (res[1]["status"].AsInt == 0) {
-            // Phòng mới gửi về như khi vào phòng.
+            // The new room comes back as on joining a room.
             TAI_XIU_JOIN_OR_CREATE_ROOM(socket, packet, args);
         } else {
             ProfileUser.Instance.showAlertInfomationPanel(res[1]["message"]);
@@ -1084,13 +1084,13 @@ public partial class GameManager : MonoBehaviour {
         UIManager.instance._ClearContent(scrollViewCardKnow);
     }
 
-    // Như logicHideShowBtnNextBack, cho hai danh sách Tài và Xỉu của chi tiết phiên.
+    // As logicHideShowBtnNextBack, for the session details' two lists, Tai and Xiu.
     public void logicHideShowBtnNextBackSesstionTX(JSONNode data, GameObject panelAction) {
         panelAction.transform.GetChild(0).gameObject.SetActive(pageSesstionDetailTai > 1 || pageSesstionDetailXiu > 1);
         panelAction.transform.GetChild(1).gameObject.SetActive(pageSesstionDetailTai < data["totalPageTai"].AsInt || pageSesstionDetailXiu < data["totalPageXiu"].AsInt);
     }
 
-    // Như KimCuongManager.updateHuMoney: hũ của phòng đang chơi, Update hiện số tiền.
+    // As KimCuongManager.updateHuMoney: the jackpot of the room in play; Update shows the amount.
     public void updateHuMoneyMiniBaCay() {
         DG.Tweening.DOTween.To(() => huMoneyBaCay, x => huMoneyBaCay = x, MoneyTopHu.instance.huInfo.miniBaCayRoom[0][roomIDMini3Cay], 1f);
     }
@@ -1103,7 +1103,7 @@ public partial class GameManager : MonoBehaviour {
         DG.Tweening.DOTween.To(() => huMoneyMiniPoker, x => huMoneyMiniPoker = x, MoneyTopHu.instance.huInfo.miniPokerRoom[0][roomIDMiniPoker], 1f);
     }
 
-    // Con 0 của panelAction là nút lùi, con 1 là nút tiếp: lùi ẩn ở trang đầu, tiếp ẩn ở trang cuối.
+    // panelAction's child 0 is the back button, child 1 the next one: back hides on the first page, next on the last.
     public void logicHideShowBtnNextBack(JSONNode data, GameObject panelAction, int page) {
         panelAction.transform.GetChild(0).gameObject.SetActive(page > 1);
         panelAction.transform.GetChild(1).gameObject.SetActive(page < data["totalPage"].AsInt);

@@ -633,7 +633,7 @@ public class MoneyTopHu : MonoBehaviour
                 slot35RoomList1.Add(slot35Room1[i].AsLong);
             }
             slot35RoomList.Add(slot35RoomList1);
-            // Hàng 1 chép hàng 0, như Kỷ Băng Hà: ChangeMoney và bảng xếp hạng đọc cả hai hàng.
+            // Row 1 copies row 0, as below: ChangeMoney and the ranking read both rows.
             slot35RoomList.Add(slot35RoomList1);
             huInfo.gameQuangLac = slot35RoomList;
 

@@ -14,7 +14,7 @@ public class PlayerObj : MonoBehaviour {
     public Text txtMoneyWin;
     public GameObject imgHost;
 
-    // Xoa bai va ket qua van truoc
+    // Clears the last round's cards and result
     public void ResetPlayer() {
         transform.Find("Card").gameObject.SetActive(false);
         imgCard1.gameObject.SetActive(false);
@@ -24,7 +24,7 @@ public class PlayerObj : MonoBehaviour {
         txtMoneyWin.text = string.Empty;
     }
 
-    // Lat bai: hien mat bai va diem
+    // Turns the cards: shows their faces and the points
     public void SetCardPlayer(Sprite card1, Sprite card2, Sprite card3, JSONNode result) {
         imgCard1.sprite = card1;
         imgCard2.sprite = card2;
@@ -39,7 +39,7 @@ public class PlayerObj : MonoBehaviour {
         imgHost.SetActive(isBanker == 1);
     }
 
-    // resultType 1 la thang
+    // resultType 1 is a win
     public void SetResultPlayer(JSONNode moneyWin, int resultType) {
         txtMoneyWin.text = (resultType == 1 ? "+" : "") + Utils._toPrettyString(moneyWin.AsLong);
     }

@@ -9,7 +9,7 @@ public class QuangLacManager : MonoBehaviour {
 
     public static QuangLacManager instance;
 
-    [Header("Ket qua quay")]
+    [Header("Spin result")]
     public List<GameObject> slotElement;
     public List<Sprite> slotImage;
     public TextMeshProUGUI txtHu;
@@ -19,7 +19,7 @@ public class QuangLacManager : MonoBehaviour {
     public GameObject panelEvent;
     public GameObject[] lstRoomEvent;
 
-    [Header("Lich su")]
+    [Header("History")]
     public GameObject contentHistory;
     public GameObject itemHistory;
     public GameObject panelActionHistory;
@@ -59,7 +59,7 @@ public class QuangLacManager : MonoBehaviour {
         }
     }
 
-    // Kết quả lượt quay: biểu tượng các ô, tiền thắng và lượt quay miễn phí còn lại.
+    // A spin's result: the cells' symbols, the money won and the free spins left.
     public void OnQuangLacStart(Socket socket, Packet packet, params object[] args) {
         JSONNode data = JSON.Parse(packet.ToString());
         if (data[1]["status"].AsInt != 0) {
@@ -96,7 +96,7 @@ public class QuangLacManager : MonoBehaviour {
         txtFreeSpin.text = count + "";
     }
 
-    // Hũ phòng đầu của game: phần tử 0 của slot35Room (huInfo.gameQuangLac).
+    // The jackpot of the game's first room: entry 0 of slot35Room (huInfo.gameQuangLac).
     public void updateHuMoney() {
         if (MoneyTopHu.instance.huInfo.gameQuangLac.Count == 0)
             return;

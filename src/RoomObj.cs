@@ -14,7 +14,7 @@ public class RoomObj : MonoBehaviour {
         txtPlayer.text = currentPlayer + "/" + maxPlayer;
         imgLock.SetActive(isPassword == 1);
 
-        // Chon phong: phong co mat khau thi mo o nhap mat khau
+        // Choosing the room: a room with a password opens the password input
         GetComponent<Button>().onClick.RemoveAllListeners();
         GetComponent<Button>().onClick.AddListener(() => {
             UIManager.instance.id_JoinRoom = roomId;

@@ -4,7 +4,7 @@ public class ScrollSnapRect : MonoBehaviour {
 
     public static ScrollSnapRect instance;
     public int _currentPage;
-    // Nội dung các trang; mỗi trang rộng bằng khung cuộn.
+    // The pages' content; each page is as wide as the scroll view.
     public RectTransform _container;
     public float decelerationRate = 10f;
 

@@ -16,7 +16,7 @@ public class SlotMachine3x5Manager : MonoBehaviour {
     public GameObject panelMucCuoc_Silver;
     public Sprite SieuToc_ON;
 
-    [Header("Ket qua quay")]
+    [Header("Spin result")]
     public GameObject[] btnMucCuoc;
     public List<GameObject> slotElement;
     public List<Sprite> slotImage;
@@ -27,13 +27,13 @@ public class SlotMachine3x5Manager : MonoBehaviour {
     public GameObject panelEvent;
     public GameObject[] lstRoomEvent;
 
-    [Header("Lich su")]
+    [Header("History")]
     public GameObject panelHistory;
     public GameObject contentHistory;
     public GameObject itemHistory;
     public GameObject panelActionHistory;
 
-    // Mức cược 0..2: hũ của game là các phần tử 3..5 của slot35Room (huInfo.miniTamQuocRoom).
+    // Bet level 0..2: the game's jackpots are entries 3..5 of slot35Room (huInfo.miniTamQuocRoom).
     private int roomId;
     private long huMoney;
     private int pageHistory = 1;
@@ -50,7 +50,7 @@ public class SlotMachine3x5Manager : MonoBehaviour {
         }
     }
 
-    // Con 0 của nút mức cược là dấu chọn.
+    // A bet level button's child 0 is its chosen mark.
     public void btnChonMucCuoc(int index) {
         roomId = index;
         for (int i = 0; i < btnMucCuoc.Length; i++) {
@@ -79,7 +79,7 @@ public class SlotMachine3x5Manager : MonoBehaviour {
         }
     }
 
-    // Kết quả lượt quay: biểu tượng 15 ô, tiền thắng và lượt quay miễn phí còn lại.
+    // A spin's result: the 15 cells' symbols, the money won and the free spins left.
     public void OnTamQuocStart(Socket socket, Packet packet, params object[] args) {
         JSONNode data = JSON.Parse(packet.ToString());
         if (data[1]["status"].AsInt != 0) {

@@ -14,7 +14,7 @@ public class TaiXiuSoiCauManager1 : MonoBehaviour {
         lineChart = GetComponent<LineChart>();
     }
 
-    // Vẽ đường tổng điểm các phiên gần nhất từ dataSet.
+    // Draws the line of the latest sessions' totals from dataSet.
     public void showLineChart1() {
         lineChart.SetValues(ref dataSet);
     }

@@ -15,7 +15,7 @@ public class TaiXiuSoiCauManager2 : MonoBehaviour {
         lineChart = GetComponent<LineChart>();
     }
 
-    // GameManager thay dataSet mới mỗi lần có lịch sử phiên: đưa bộ xúc xắc mới lên biểu đồ.
+    // GameManager sets a new dataSet with each session history: puts the new dice on the chart.
     void Update() {
         if (dataSet != shown) {
             shown = dataSet;

@@ -11,7 +11,7 @@ public class ThongKeDaiLyManager : MonoBehaviour {
         instance = this;
     }
 
-    // Tab gift code: hỏi nhật ký gift code của loại đã chọn (Constant.GIFT_CODE_TYPE_*), như getPresentLogAdmin.
+    // Gift code tab: asks for the gift code log of the chosen type (Constant.GIFT_CODE_TYPE_*), as getPresentLogAdmin does.
     public void clickBtnGiftCode(int type) {
         Dictionary<string, object> data = new Dictionary<string, object>();
         data.Add("type", type);

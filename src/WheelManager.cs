@@ -16,7 +16,7 @@ public class WheelManager : MonoBehaviour {
         instance = this;
     }
 
-    // Kết quả vòng quay may mắn: tiền trúng và số lượt còn lại.
+    // The lucky wheel's result: the money won and the spins left.
     public void lucky_spin_start(Socket socket, Packet packet, params object[] args) {
         JSONNode res = JSON.Parse(packet.ToString());
         Utils.showLog(res[1].ToString());

@@ -7,7 +7,7 @@ public class XiDachManager : MonoBehaviour {
 
     public static XiDachManager instance;
 
-    // Xi dach la gameType 13
+    // Xi dach is gameType 13
     int gameType = 13;
 
     void Awake() {
@@ -20,7 +20,7 @@ public class XiDachManager : MonoBehaviour {
         Managers.Instance.ClientListenEventFromServer("game_room_list", OnGameRoomList);
     }
 
-    // Cac yeu cau phong giong ba cay: ThreeTreesManager gui kem UIManager.gameType (13 o day).
+    // Room requests as in ba cay: ThreeTreesManager sends them with UIManager.gameType (13 here).
     public void btnBack() {
         ThreeTreesManager.Instance.btnBack();
     }
@@ -70,7 +70,7 @@ public class XiDachManager : MonoBehaviour {
         ThreeTreesManager.Instance.GetRoomList(roomType);
     }
 
-    // Danh sach phong xi dach, hien o cac dong phong chung voi ba cay
+    // The xi dach room list, shown in the room rows shared with ba cay
     private void OnGameRoomList(Socket socket, Packet packet, params object[] args) {
         if (UIManager.instance.gameType != gameType) return;
         JSONNode data = JSON.Parse(packet.ToString());

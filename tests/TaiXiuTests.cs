@@ -30,7 +30,7 @@ public class TaiXiuTests {
         Assert.Equal("50,000", G.txtSumTai.text);
         Assert.Equal("20,000", G.txtSumXiu.text);
         Assert.Equal("25,000", G.currentDiamond.text);
-        // Vào giữa lúc có kết quả: bát không úp
+        // Joining while the result is out: the bowl does not cover it
         Assert.True(DragHandeler.instance._IsShowKetQua());
     }
 
@@ -62,7 +62,7 @@ public class TaiXiuTests {
             () => G.txtDepositsTai.text == "2,000");
         Assert.Equal("9,000", G.txtSumTai.text);
         Assert.Equal("4,000", G.txtSumXiu.text);
-        // Không có bát úp: số dư hiện ngay
+        // No bowl covers the result: the balance shows at once
         s.Receive("update_money", new { diamond = 8000 }, () => G.txtGold.text == "8,000");
         Assert.Equal("8000", PlayerPrefs.GetString("diamond"));
 
@@ -96,7 +96,7 @@ public class TaiXiuTests {
         Assert.False(DragHandeler.instance.gameObject.activeSelf);
         Assert.Equal("9,000", G.txtGold.text);
 
-        // Hết hoạt cảnh lắc: hiện ba mặt xúc xắc
+        // The shake animation over: the three dice faces show
         var dice = Dice.instance;
         dice.gameObject.SetActive(false);
         dice.transform.GetChild(2);
