@@ -1,10 +1,12 @@
 // The start: does the player's part for a user. Loads the scene "TaiXiu" with every manager, points
-// Managers at the server url given on the command line, runs frames (about 60 a second) until standard
-// input ends, prints each text that changes as "path: text", and applies each input line on the frame:
+// Managers at the server url given on the command line, keeps PlayerPrefs in prefs.json beside the
+// program between starts, runs frames (about 60 a second) until standard input ends, prints each text
+// that changes as "path: text", and applies each input line on the frame:
 //   Class.method [int]    calls that public method of the scene's instance of Class
 //   Class.field = text    types the text into that InputField or Text of the instance
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -15,6 +17,7 @@ using UnityPlayer;
 if (args.Length != 1) { Console.Error.WriteLine("usage: dotnet run --project host -- <server url>"); return 2; }
 var game = typeof(GameManager).Assembly;
 Player.TextChanged += (c, text) => Console.WriteLine($"{Player.PathOf(c.transform)}: {text}");
+Player.PrefsFile = Path.Combine(AppContext.BaseDirectory, "prefs.json");
 Player.LoadScene("TaiXiu", game, () => Player.Behaviours.OfType<Managers>().First().urlServer = args[0]);
 
 var ended = new ManualResetEventSlim();

@@ -206,7 +206,11 @@ public class LogIn : MonoBehaviour
     {
         Debug.Log("Conected !!!");
         GameManager.instance.loadingPanelNew.SetActive(false);
-        LoginListener();
+        // Only the first connect of a start: a reconnect keeps the "login_token" handler it registered.
+        if (countReLogin++ == 0)
+        {
+            LoginListener();
+        }
     }
 
     void OnServerDisconnect(Socket socket, Packet packet, params object[] args)

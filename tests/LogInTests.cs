@@ -61,8 +61,9 @@ public class LogInTests {
     public void LogInWithoutNicknameAsksForOneAndRegisteringItCompletesTheLogIn() {
         using var s = new Scene();
         LogIn.instance.panelNhapTen.SetActive(false);
-        s.Receive("login", new { status = 0, userInfo = User(null), appConfig = new { } }, () => LogIn.instance.panelNhapTen.activeSelf);
+        s.Receive("login", new { status = 0, userInfo = new { userId = 7, token = "tk" }, appConfig = new { } }, () => LogIn.instance.panelNhapTen.activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("LogInStatus"));
+        Assert.False(s.WasSent("tai_xiu_join_or_create_room"));
 
         foreach (var bad in new[] { "abc", "bob#1", "abcdefghijklmnopqrstu" }) {
             LogIn.instance.txtLogNhapTen.text = "";
@@ -139,6 +140,21 @@ public class LogInTests {
         LogIn.instance.panelNotLogin.SetActive(false);
         s.Receive("login_token", new { status = 1 }, () => PlayerPrefs.GetString("token") == "");
         Assert.True(LogIn.instance.panelNotLogin.activeSelf);
+    }
+
+    [Fact]
+    public void AReconnectHandlesALoginTokenReplyNoMoreOftenThanTheFirstConnect() {
+        using var s = new Scene(() => { PlayerPrefs.SetInt("LogInStatus", 1); PlayerPrefs.SetString("token", "tk"); });
+        s.Sent("login_token");
+        var reply = new { status = 0, userInfo = User("bob"), appConfig = new { } };
+        LogIn.instance.panelUserLogin.SetActive(false);
+        s.Receive("login_token", reply, () => LogIn.instance.panelUserLogin.activeSelf);
+        int first = s.Count("tai_xiu_join_or_create_room");
+
+        s.RestartServer();
+        LogIn.instance.panelUserLogin.SetActive(false);
+        s.Receive("login_token", reply, () => LogIn.instance.panelUserLogin.activeSelf);
+        Assert.Equal(first, s.Count("tai_xiu_join_or_create_room"));
     }
 
     [Fact]

@@ -18,13 +18,26 @@ using Xunit;
 // "TaiXiu" with Managers pointed at it, frames, events to send and the events the client sent.
 public sealed class Scene : IDisposable {
 
-    readonly Process server;
+    readonly int port = FreePort();
+    Process server;
     readonly ConcurrentQueue<JArray> sent = new ConcurrentQueue<JArray>();
     readonly List<JArray> seen = new List<JArray>();
     readonly ManualResetEventSlim listening = new ManualResetEventSlim();
 
     public Scene(Action beforeAwake = null) {
-        int port = FreePort();
+        StartServer();
+        Player.LoadScene("TaiXiu", typeof(GameManager).Assembly, () => { FindManagers().urlServer = "http://127.0.0.1:" + port; beforeAwake?.Invoke(); });
+        Frames(1);
+    }
+
+    // The server stopped and started again on its port: the client reconnects to it.
+    public void RestartServer() {
+        Dispose();
+        StartServer();
+    }
+
+    void StartServer() {
+        listening.Reset();
         var start = new ProcessStartInfo("node", "server.js " + port) {
             WorkingDirectory = Path.Combine(Root(), "stubs", "server"),
             RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
@@ -35,8 +48,6 @@ public sealed class Scene : IDisposable {
         server.BeginOutputReadLine();
         server.BeginErrorReadLine();
         Assert.True(listening.Wait(15000), "the stand-in server did not start");
-        Player.LoadScene("TaiXiu", typeof(GameManager).Assembly, () => { FindManagers().urlServer = "http://127.0.0.1:" + port; beforeAwake?.Invoke(); });
-        Frames(1);
     }
 
     static Managers FindManagers() {
@@ -81,6 +92,13 @@ public sealed class Scene : IDisposable {
     // Whether the client sent that event, after a few frames of waiting.
     public bool WasSent(string eventName, double seconds = 1) {
         return RunUntil(() => Take(eventName) != null, seconds);
+    }
+
+    // How many events of that name the client sent, after frames for that many seconds.
+    public int Count(string eventName, double seconds = 1) {
+        RunUntil(() => false, seconds);
+        while (sent.TryDequeue(out var e)) seen.Add(e);
+        return seen.RemoveAll(e => (string)e[0] == eventName);
     }
 
     JArray Take(string eventName) {

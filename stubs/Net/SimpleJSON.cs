@@ -18,7 +18,7 @@ namespace SimpleJSON
     }
 
 #pragma warning disable CS0660, CS0661
-    // A node wraps one JToken; a missing key or index wraps none and reads as null, 0, "" or false.
+    // A node wraps one JToken; a missing key or index wraps none and reads as a null string, 0 or false.
     public class JSONNode
     {
         JToken token;
@@ -27,8 +27,8 @@ namespace SimpleJSON
 
         bool IsNull => token == null || token.Type == JTokenType.Null;
 
-        // The value as text: a string unquoted, a number or bool as JSON, null for JSON null, "" when missing.
-        string Value => token == null ? "" : token.Type == JTokenType.Null ? null
+        // The value as text: a string unquoted, a number or bool as JSON, null for JSON null or when missing.
+        string Value => IsNull ? null
             : token.Type == JTokenType.String ? (string)token : token.ToString(Formatting.None);
 
         double Number => double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? d : 0;

@@ -3,6 +3,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -16,10 +18,22 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         internal static readonly Dictionary<string, object> values = new();
+        // The file that keeps them between starts, as Unity keeps them on the machine; null keeps them in memory only.
+        internal static string file;
         public static int GetInt(string key) => values.TryGetValue(key, out var v) && v is int i ? i : 0;
         public static string GetString(string key) => values.TryGetValue(key, out var v) && v is string s ? s : "";
-        public static void SetInt(string key, int value) => values[key] = value;
-        public static void SetString(string key, string value) => values[key] = value;
+        public static void SetInt(string key, int value) { values[key] = value; Save(); }
+        public static void SetString(string key, string value) { values[key] = value; Save(); }
+
+        internal static void Load()
+        {
+            values.Clear();
+            if (file == null || !File.Exists(file)) return;
+            foreach (var p in JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file)))
+                values[p.Key] = p.Value.ValueKind == JsonValueKind.Number ? p.Value.GetInt32() : p.Value.GetString();
+        }
+
+        static void Save() { if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(values)); }
     }
 
     public static class Debug

@@ -16,6 +16,8 @@ namespace UnityPlayer
         static readonly ConcurrentQueue<Action> posted = new();
         public static event Action<Component, string> TextChanged;
         public static HashSet<KeyCode> KeysHeld { get; } = new();
+        // Where PlayerPrefs are kept between starts (none: in memory, cleared at each scene load).
+        public static string PrefsFile { get => PlayerPrefs.file; set => PlayerPrefs.file = value; }
         public static RuntimePlatform Platform { get => Application.platform; set => Application.platform = value; }
         public static IEnumerable<MonoBehaviour> Behaviours => Engine.behaviours.Where(b => b != null);
         public static string AnimatorState(Animator a) => a.state;
@@ -46,7 +48,7 @@ namespace UnityPlayer
             Engine.roots.Clear();
             Engine.behaviours.Clear(); Engine.pending.Clear(); Engine.invokes.Clear();
             Engine.coroutines.Clear(); Engine.tweens.Clear(); Engine.toDestroy.Clear();
-            posted.Clear(); PlayerPrefs.values.Clear(); KeysHeld.Clear(); InputField.focused = null;
+            posted.Clear(); PlayerPrefs.Load(); KeysHeld.Clear(); InputField.focused = null;
             Engine.frame = 0; Engine.time = Engine.dt = 0; Engine.timeScale = 1;
             UnityEngine.SceneManagement.SceneManager.active = sceneName;
 
