@@ -1,14 +1,18 @@
 // The start: does the player's part for a user. Loads the scene "TaiXiu" with every manager, points
 // Managers at the server url given on the command line, runs frames (about 60 a second) until standard
 // input ends, prints each text that changes as "path: text", and applies each input line on the frame:
-//   Class.method [int]    calls that public method of the scene's instance of Class
+//   Class.method [arg]    calls that public method of the scene's instance of Class; the argument is
+//                         an int, a text or the printed path of a GameObject, as the parameter is
 //   Class.field = text    types the text into that InputField or Text of the instance
+//   click path            clicks the Button of the object at that printed path ("name#2": the second so named)
+//   key KeyCode           holds that key down for one frame
 using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
+using UnityEngine;
 using UnityEngine.UI;
 using UnityPlayer;
 
@@ -29,6 +33,7 @@ for (long n = 1; ; n++)
 {
     bool last = ended.IsSet;
     Player.RunFrame();
+    Player.KeysHeld.Clear();
     if (last) break;
     long wait = n * 1000 / 60 - clock.ElapsedMilliseconds;
     if (wait > 0) Thread.Sleep((int)wait);
@@ -39,11 +44,19 @@ return 0;
 void Apply(string line)
 {
     const BindingFlags S = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-    var m = Regex.Match(line, @"^(\w+)\.(\w+)\s*(?:=\s?(.*)|(-?\d+)?)$");
+    var c = Regex.Match(line, @"^(click|key)\s+(.+)$");
+    if (c.Success && c.Groups[1].Value == "click") { Player.Find(c.Groups[2].Value).GetComponent<Button>().onClick.Invoke(); return; }
+    if (c.Success)
+    {
+        if (Enum.TryParse<KeyCode>(c.Groups[2].Value, out var key)) Player.KeysHeld.Add(key);
+        else Console.Error.WriteLine($"{line}: keys are {string.Join(", ", Enum.GetNames<KeyCode>())}");
+        return;
+    }
+    var m = Regex.Match(line, @"^(\w+)\.(\w+)(?:\s*=\s?(.*)|\s+(.*))?$");
     var type = m.Success ? game.GetType(m.Groups[1].Value) : null;
     var target = type == null ? null : new[] { "instance", "Instance" }
         .Select(n => type.GetField(n, S)?.GetValue(null) ?? type.GetProperty(n, S)?.GetValue(null)).FirstOrDefault(o => o != null);
-    if (target == null) { Console.Error.WriteLine($"{line}: expected Class.method [int] or Class.field = text, of a class with an instance"); return; }
+    if (target == null) { Console.Error.WriteLine($"{line}: expected Class.method [arg], Class.field = text, click path or key KeyCode, of a class with an instance"); return; }
     string name = m.Groups[2].Value;
     if (m.Groups[3].Success)
     {
@@ -53,9 +66,20 @@ void Apply(string line)
         else Console.Error.WriteLine($"{line}: {type.Name} has no InputField or Text field {name}");
         return;
     }
-    var args1 = m.Groups[4].Success ? new object[] { int.Parse(m.Groups[4].Value) } : Array.Empty<object>();
+    string arg = m.Groups[4].Value;
+    object[] args1 = null;
     var method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == name
-        && x.GetParameters().Select(p => p.ParameterType).SequenceEqual(args1.Select(_ => typeof(int))));
-    if (method == null) Console.Error.WriteLine($"{line}: {type.Name} has no public method {name}({(args1.Length > 0 ? "int" : "")})");
+        && (args1 = Argument(x.GetParameters().Select(p => p.ParameterType).ToArray(), arg)) != null);
+    if (method == null) Console.Error.WriteLine($"{line}: {type.Name} has no public method {name} that takes {(arg == "" ? "no argument" : $"\"{arg}\"")}");
     else method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args1, null);
+}
+
+// The argument as the method takes it, or null if it takes another.
+object[] Argument(Type[] p, string arg)
+{
+    if (arg == "") return p.Length == 0 ? Array.Empty<object>() : null;
+    if (p.Length != 1) return null;
+    if (p[0] == typeof(int)) return int.TryParse(arg, out var i) ? new object[] { i } : null;
+    if (p[0] == typeof(string)) return new object[] { arg };
+    return p[0] == typeof(GameObject) ? new object[] { Player.Find(arg) } : null;
 }

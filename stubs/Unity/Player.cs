@@ -6,6 +6,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -22,6 +23,21 @@ namespace UnityPlayer
         public static bool AnimatorBool(Animator a, string name) => a.bools.TryGetValue(name, out var v) && v;
         public static CP.ProChart.ChartData2D ChartValues(CP.ProChart.LineChart c) => c.values;
         public static string PathOf(Transform t) => t.parentT is null ? t.name : PathOf(t.parentT) + "/" + t.name;
+
+        // The object at a path as PathOf prints it; "name#2" is the second of the siblings so named.
+        // A missing one is made blank, as Transform.Find makes it.
+        public static GameObject Find(string path)
+        {
+            Transform t = null;
+            foreach (var part in path.Split('/'))
+            {
+                var m = Regex.Match(part, @"^(.*?)(?:#([1-9]\d*))?$");
+                int n = m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : 1;
+                var same = (t is null ? Engine.roots : t.kids).Where(x => x.go.nm == m.Groups[1].Value).ToList();
+                t = same.Count >= n ? same[n - 1] : new GameObject(m.Groups[1].Value, t).tr;
+            }
+            return t.go;
+        }
 
         // Hands an action (e.g. a network event) to the next frame; safe from any thread.
         public static void Post(Action a) => posted.Enqueue(a);
