@@ -94,10 +94,6 @@ public class ThreeTreesManager : MonoBehaviour
     /// </summary>
     private float _time = 11f;
     private Vector3 posEnable = new Vector3(0, 0, 0);
-    /// <summary>
-    /// Panels are hidden by moving them 2000 units up, not by SetActive. Their GameObjects and
-    /// scripts stay active while off screen.
-    /// </summary>
     private Vector3 posDisable = new Vector3(0, 2000, 0);
     /// <summary>
     /// Drains the image over _t seconds, e.g. 5.5 s left of 11 gives a fill of 0.5. If _time has
@@ -1212,10 +1208,12 @@ public class ThreeTreesManager : MonoBehaviour
     {
         // Shows a panel by moving it back to the local origin. It must carry a RectTransform.
         _g.GetComponent<RectTransform>().transform.localPosition = posEnable;
+        _g.SetActive(true);
     }
 
     private void DeActiveObject(GameObject _g)
     {
-        _g.GetComponent<RectTransform>().transform.localPosition = posDisable;
+        // UIManager shows these panels with SetActive(true) only, so they are hidden the same way.
+        _g.SetActive(false);
     }
 }

@@ -15,10 +15,12 @@ public class TableGameTests {
     // Opens ba cây nhất ăn tất and sits at table 7 with "me" and the banker "boss".
     static void Join(Scene s, int state = 0, int meBanker = 0) {
         ui.btnGame_3cay_NhatAnTat();
-        ui.panel_3cay.SetActive(false);
         s.Receive("game_join_room", new { status = 0, state, gameRoomInfo = new { roomId = 7, bet = 1000, maxPlayer = 6, currentPlayer = 2 },
-            gamePlayerInfos = new[] { Player("me", 5000, meBanker), Player("boss", 9000, 1 - meBanker) } }, () => ui.panel_3cay.activeSelf);
+            gamePlayerInfos = new[] { Player("me", 5000, meBanker), Player("boss", 9000, 1 - meBanker) } }, () => !Shown(ui.panelSelectRoom));
     }
+
+    // On screen: active and not moved away.
+    static bool Shown(GameObject g) => g.activeSelf && g.transform.localPosition.y == 0;
 
     static string Seat(int i, string child) => t.lstPlayer[i].transform.Find(child).GetComponent<Text>().text;
 
@@ -65,6 +67,7 @@ public class TableGameTests {
         Assert.False(ui.lstSelectBet[0].activeSelf);
         ui.txtMKCreateRoom.text = "pw";
         ui.btnCreateRoom();
+        Assert.True(Shown(ui.panelLoading));
         var create = s.Sent("game_create_room");
         Assert.Equal(100000, (long)create["bet"]);
         Assert.Equal("pw", (string)create["password"]);
@@ -77,6 +80,12 @@ public class TableGameTests {
         Join(s);
         Assert.Equal("7", t.txtIdTable.text);
         Assert.Equal("boss", Seat(1, "Ten"));
+        ui.btnLeaveRoom();
+        Assert.Equal(7, (int)s.Sent("game_leave_room")["roomId"]);
+        ui.btnShowCreateRoom();
+        Assert.True(Shown(ui.panelCreateroom));
+        Join(s);
+        Assert.True(Shown(ui.panel_3cay));
     }
 
     [Fact]
@@ -156,27 +165,24 @@ public class TableGameTests {
         Join(s);
         s.Receive("game_update_section", new { state = 1, isReadyAll = 1, gamePlayerInfos = new[] { Player("me", 5000, 0), Player("boss", 9000, 1) } },
             () => !t.buttonReady.activeSelf);
-        ui.panelLeaveRoom.transform.localPosition = new Vector3(0, 2000, 0);
         ui.btnLeaveRoom();
-        Assert.Equal(0f, ui.panelLeaveRoom.transform.localPosition.y);
+        ui.btnHuy_LeaveRoom();
+        ui.btnLeaveRoom();
+        Assert.True(Shown(ui.panelLeaveRoom));
         Assert.False(s.WasSent("game_leave_room"));
-        ui.panelSelectRoom.SetActive(false);
         ui.btnLeaveRoom_OK();
         Assert.Equal(7, (int)s.Sent("game_leave_room")["roomId"]);
-        Assert.True(ui.panelSelectRoom.activeSelf);
+        Assert.True(Shown(ui.panelSelectRoom));
 
+        var kick = new { status = 0, message = "Bạn bị mời ra khỏi phòng" };
         Join(s);
-        ui.btnLeaveRoom();
-        Assert.Equal(7, (int)s.Sent("game_leave_room")["roomId"]);
-
-        ui.panelKickRoom.transform.localPosition = new Vector3(0, 2000, 0);
-        s.Receive("game_kick_room", new { status = 0, message = "Bạn bị mời ra khỏi phòng" }, () => ui.panelKickRoom.transform.localPosition.y == 0);
-        Assert.Equal("Bạn bị mời ra khỏi phòng", ui.txtLogKickRoom.text);
-        ui.panelSelectRoom.SetActive(false);
+        s.Receive("game_kick_room", kick, () => ui.txtLogKickRoom.text == kick.message);
         ui.btnKickroom();
         Assert.False(ui.panelKickRoom.activeSelf);
-        Assert.True(ui.panelSelectRoom.activeSelf);
-        Assert.Equal(2000f, ui.panel_3cay.transform.localPosition.y);
+        Assert.True(Shown(ui.panelSelectRoom));
+        Assert.False(ui.panel_3cay.activeSelf);
+        Join(s);
+        s.Receive("game_kick_room", kick, () => Shown(ui.panelKickRoom));
 
         ui.btnBack();
         Assert.False(ui.panelSelectRoom.activeSelf);
