@@ -903,5 +903,15 @@ public partial class GameManager : MonoBehaviour
         Managers.Instance.ClientSendEventToServer("mini_cao_thap_start", json);
     }
 
+    // The guess buttons: 1 for a higher next card (Cao), 0 for a lower one (Thấp).
+    public void ChoiceMiniCaoThap(int choice)
+    {
+        indexChoice = choice;
+        Dictionary<string, object> json = new Dictionary<string, object>();
+        json.Add("roomId", roomIDMiniCaoThap);
+        json.Add("choice", indexChoice);
+        Managers.Instance.ClientSendEventToServer("mini_cao_thap_choice", json);
+    }
+
     #endregion
 }

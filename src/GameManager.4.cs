@@ -669,6 +669,44 @@ public partial class GameManager : MonoBehaviour {
     public void eventToServerMini3Cay(){
         StartMini3Cay(roomIDMini3Cay, roomTypeMini3Cay);
     }
+    // The bet room buttons: the room that the spins send, with its jackpot; mini poker also asks for its free spins.
+    public void ChangeBetMiniPoker(int roomId)
+    {
+        roomIDMiniPoker = roomId;
+        DoProgress.instance.getFreeSpinGame(Constant.GAME_TYPE_MINI_POKER, roomIDMiniPoker);
+        updateHuMoneyMinpoker();
+    }
+    public void ChangeRoomMiniPoker()
+    {
+        roomTypeMiniPoker = roomTypeMiniPoker == 0 ? 1 : 0;
+    }
+    public void ChangeBetMini3Cay(int roomId)
+    {
+        roomIDMini3Cay = roomId;
+        updateHuMoneyMiniBaCay();
+    }
+    public void ChangeRoomMini3Cay()
+    {
+        roomTypeMini3Cay = roomTypeMini3Cay == 0 ? 1 : 0;
+    }
+    public void btnTuQuayMiniPoker()
+    {
+        checkAutoRotateMiniPoker = !checkAutoRotateMiniPoker;
+    }
+    public void btnQuayNhanhMiniPoker()
+    {
+        checkTangtocPoker = !checkTangtocPoker;
+    }
+    public void btnTuQuayMini3Cay()
+    {
+        checkAutoRotateMini3Cay = !checkAutoRotateMini3Cay;
+    }
+    public void btnQuayNhanhMini3Cay()
+    {
+        checkTangToc3Cay = !checkTangToc3Cay;
+        MiniBaCayManager.instance.btnSieuTocActive.SetActive(checkTangToc3Cay);
+        MiniBaCayManager.instance.btnSieuTocDeactive.SetActive(!checkTangToc3Cay);
+    }
 
     /// <summary>
     /// An id outside 1–9 leaves the previous text in place.

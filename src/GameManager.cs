@@ -817,10 +817,10 @@ public partial class GameManager : MonoBehaviour {
 
     }
 
-    public void JoinRoomMiniCaoThap(int roomId, int roomType) {
+    public void JoinRoomMiniCaoThap(int roomId) {
         Dictionary<string, object> data = new Dictionary<string, object>();
         data.Add("roomId", roomId);
-        data.Add("roomType", roomType);
+        data.Add("roomType", 0);
         roomIDMiniCaoThap = roomId;
         Managers.Instance.ClientSendEventToServer("mini_cao_thap_join_room",
         data);

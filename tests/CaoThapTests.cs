@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Mini cao thấp: the room, a round's turns and their reveal, the known cards, the aces and history.
+// Mini cao thấp: the room, a round's turns, the guess and their reveal, the known cards, the aces and history.
 public class CaoThapTests {
 
     static GameManager G => GameManager.instance;
@@ -15,10 +15,10 @@ public class CaoThapTests {
     [Fact]
     public void EnteringARoomAndStartingARoundSendTheRoom() {
         using var s = new Scene();
-        G.JoinRoomMiniCaoThap(2, 1);
+        G.JoinRoomMiniCaoThap(2);
         var join = s.Sent("mini_cao_thap_join_room");
         Assert.Equal(2, (int)join["roomId"]);
-        Assert.Equal(1, (int)join["roomType"]);
+        Assert.Equal(0, (int)join["roomType"]);
 
         G.StartMiniCaoThap();
         Assert.False(C.btnCaoActive.gameObject.activeSelf);
@@ -56,6 +56,20 @@ public class CaoThapTests {
         Assert.Equal("00:59", G.txtTimeCountDownCaoThap.text);
         Assert.True(G.BaAt[1].transform.GetChild(0).gameObject.activeSelf);
         Assert.False(G.BaAt[2].transform.GetChild(0).gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheHigherGuessSendsTheRoomAndTheChoiceAndTheRoundGoesOn() {
+        using var s = new Scene();
+        G.JoinRoomMiniCaoThap(1);
+        s.Receive("mini_cao_thap_turn_result", Result(10, 2, 10), () => G.checkCardAnimMiniCaoThap);
+        s.Frames(1.7f);
+        G.ChoiceMiniCaoThap(1);
+        var choice = s.Sent("mini_cao_thap_choice");
+        Assert.Equal(1, (int)choice["roomId"]);
+        Assert.Equal(1, (int)choice["choice"]);
+        s.Receive("mini_cao_thap_turn_result", Result(30, 2, 10, 30), () => G.checkCardAnimMiniCaoThap);
+        Assert.True(s.RunUntil(() => G.imgCardUp.GetComponent<Image>().sprite == G.lstCard[30]));
     }
 
     [Fact]

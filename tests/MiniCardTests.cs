@@ -1,23 +1,31 @@
+using System;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Mini poker and mini ba cây: spins, reveals, history, free spins and jackpot amounts.
+// Mini poker and mini ba cây: rooms, spins, auto and fast reveals, history, free spins and jackpot amounts.
 public class MiniCardTests {
 
     static GameManager G => GameManager.instance;
     static Sprite Face(GameObject card) => card.GetComponent<Image>().sprite;
+    static readonly object Poker = new { status = 0, cards = new[] { 1, 2, 3, 4, 5 }, result = 0, moneyWin = 0 };
+    static readonly object BaCay = new { status = 0, cards = new[] { 7, 8, 9 }, result = 0, moneyWin = 0 };
+
+    // The jackpots of every game, as after a log-in: room r of a game starting at a holds a + r.
+    static void Amounts(Scene s, Func<bool> shown) {
+        long[][] Room(long a) => new[] { new[] { a, a + 1, a + 2, a + 3, a + 4, a + 5 }, new long[6] };
+        s.Receive("update_mini_game_room_money", new {
+            status = 0, miniPokerRoom = Room(1000), miniBaCayRoom = Room(2000), miniCaoThapRoom = Room(3000),
+            miniKimCuongRoom = Room(4000), miniBomTanRoom = Room(5000), slot35Room = Room(6000)
+        }, shown);
+    }
 
     [Fact]
     public void PokerSpinTurnsTheFiveCardsAndShowsTheWinForAWhile() {
         using var s = new Scene();
-        G.roomIDMiniPoker = 2;
-        G.roomTypeMiniPoker = 1;
         G.eventToServerMiniPoker();
-        var start = s.Sent("mini_poker_start");
-        Assert.Equal(2, (int)start["roomId"]);
-        Assert.Equal(1, (int)start["roomType"]);
+        Assert.Equal(0, (int)s.Sent("mini_poker_start")["roomId"]);
 
         G.panelWinMiniPoker.SetActive(false);
         s.Receive("mini_poker_start", new { status = 0, cards = new[] { 1, 2, 3, 4, 5 }, result = 4, moneyWin = 1500 },
@@ -99,7 +107,11 @@ public class MiniCardTests {
     [Fact]
     public void FreeSpinsAndJackpotEventsShowOnTheirRooms() {
         using var s = new Scene();
-        DoProgress.instance.typeGameGetFreeSpin = Constant.GAME_TYPE_MINI_POKER;
+        Amounts(s, () => G.txtQuyThuong.text == "1,000");
+        G.ChangeBetMiniPoker(2);
+        var ask = s.Sent("slot35_get_free_spin");
+        Assert.Equal(Constant.GAME_TYPE_MINI_POKER, (int)ask["gameType"]);
+        Assert.Equal(2, (int)ask["roomId"]);
         G.panelFreeSpinMiniPoker.SetActive(false);
         var events = new object[] {
             new { bet = 100, isJackpotEvent = 0, multiplier = 2, nextEvent = 5 },
@@ -119,17 +131,53 @@ public class MiniCardTests {
     }
 
     [Fact]
-    public void JackpotAmountsFollowTheCurrentRooms() {
+    public void ChosenRoomsShowTheirJackpotsAndGoWithTheSpins() {
         using var s = new Scene();
-        G.roomIDMiniPoker = 1;
-        G.roomIDMini3Cay = 2;
-        G.JoinRoomMiniCaoThap(0, 0);
-        long[][] Room(long a) => new[] { new[] { a, a + 1, a + 2, a + 3, a + 4, a + 5 }, new long[6] };
-        s.Receive("update_mini_game_room_money", new {
-            status = 0, miniPokerRoom = Room(1000), miniBaCayRoom = Room(2000), miniCaoThapRoom = Room(3000),
-            miniKimCuongRoom = Room(4000), miniBomTanRoom = Room(5000), slot35Room = Room(6000)
-        }, () => G.txtQuyThuongCaoThap.text == "3,000");
-        Assert.Equal("1,001", G.txtQuyThuong.text);
-        Assert.Equal("2,002", G.txtMoneyMini3Cay.text);
+        G.JoinRoomMiniCaoThap(2);
+        Amounts(s, () => G.txtQuyThuongCaoThap.text == "3,002");
+        G.ChangeBetMiniPoker(1);
+        G.ChangeRoomMiniPoker();
+        G.ChangeBetMini3Cay(2);
+        G.ChangeRoomMini3Cay();
+        Assert.True(s.RunUntil(() => G.txtQuyThuong.text == "1,001" && G.txtMoneyMini3Cay.text == "2,002"));
+        G.eventToServerMiniPoker();
+        var poker = s.Sent("mini_poker_start");
+        Assert.Equal(1, (int)poker["roomId"]);
+        Assert.Equal(1, (int)poker["roomType"]);
+        G.eventToServerMini3Cay();
+        var baCay = s.Sent("mini_ba_cay_start");
+        Assert.Equal(2, (int)baCay["roomId"]);
+        Assert.Equal(1, (int)baCay["roomType"]);
+    }
+
+    [Fact]
+    public void AutoAsksForTheNextSpinWhenTheRevealEnds() {
+        using var s = new Scene();
+        G.btnTuQuayMiniPoker();
+        G.btnTuQuayMini3Cay();
+        s.Receive("mini_poker_start", Poker, () => G.checkCardAnimMiniPoker);
+        s.Receive("mini_ba_cay_start", BaCay, () => G.checkCardAnimMini3Cay);
+        s.Frames(3.6f);
+        Assert.True(s.WasSent("mini_poker_start"));
+        Assert.True(s.WasSent("mini_ba_cay_start"));
+    }
+
+    [Fact]
+    public void FastRevealsEndSooner() {
+        using var s = new Scene();
+        G.btnQuayNhanhMiniPoker();
+        G.btnQuayNhanhMini3Cay();
+        Assert.True(MiniBaCayManager.instance.btnSieuTocActive.activeSelf);
+        Assert.False(MiniBaCayManager.instance.btnSieuTocDeactive.activeSelf);
+        s.Receive("mini_poker_start", Poker, () => G.checkCardAnimMiniPoker);
+        s.Receive("mini_ba_cay_start", BaCay, () => G.checkCardAnimMini3Cay);
+        s.Frames(1.3f);
+        Assert.Same(G.lstCard[5], Face(G.allCardChildMiniPoker[4]));
+        Assert.Same(G.lstCard[9], Face(G.allCardChildMini3Cay[2]));
+        Assert.False(G.checkCardAnimMiniPoker || G.checkCardAnimMini3Cay);
+
+        G.btnQuayNhanhMini3Cay();
+        Assert.False(MiniBaCayManager.instance.btnSieuTocActive.activeSelf);
+        Assert.True(MiniBaCayManager.instance.btnSieuTocDeactive.activeSelf);
     }
 }
