@@ -36,6 +36,16 @@ public class BomTanManager : MonoBehaviour {
         Managers.Instance.ClientSendEventToServer("mini_bom_tan_start", new Dictionary<string, object>());
     }
 
+    // Auto: GameManager.RotateBonusBomTan asks for the next spin once the bonus reels stop.
+    public void btnTuQuay() {
+        enableTuQuay = !enableTuQuay;
+    }
+
+    // Fast: the reels and the bonus reels stop in half the frames.
+    public void btnSieuToc() {
+        enableSieuToc = !enableSieuToc;
+    }
+
     // The amounts come with update_mini_game_room_money; until then the list is empty.
     public void updateHuMoney() {
         if (MoneyTopHu.instance.huInfo.miniBomTanRoom.Count == 0)

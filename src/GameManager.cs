@@ -674,6 +674,16 @@ public partial class GameManager : MonoBehaviour {
 
     }
 
+    // One game's winners in its own panel: MoneyTopHu.get_no_hu_list hands the reply to DoProgress.
+    public void getTopTrungHuInGame(int service) {
+        typeShowNoHuList = 2;
+        Dictionary<string, object> data = new Dictionary<string, object>();
+        data.Add("service", service);
+        data.Add("page", 1);
+        data.Add("pageSize", 50);
+        Managers.Instance.ClientSendEventToServer("get_no_hu_list", data);
+    }
+
     private void get_no_hu_list_game(BestHTTP.SocketIO.Socket socket, Packet packet, params object[] args) {
         JSONNode res = JSON.Parse(packet.ToString());
     }

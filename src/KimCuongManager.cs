@@ -414,7 +414,8 @@ public class KimCuongManager : MonoBehaviour
 
     /// <summary>
     /// Puts the table in its idle state: auto spin off, no spin in flight, reels stopped and
-    /// hidden, and real cells and controls enabled. Start and every ChangeBet call it.
+    /// hidden, and real cells and controls enabled, then asks for the room's free spins. Start and
+    /// every ChangeBet call it.
     /// </summary>
     public void JoinRoom()
     {
@@ -438,6 +439,7 @@ public class KimCuongManager : MonoBehaviour
         _btnDongDatCuoc.GetComponent<Button>().enabled = true;
 
         updateHuMoney();
+        DoProgress.instance.getFreeSpinGame(Constant.GAME_TYPE_MINI_KIM_CUONG, roomId);
     }
 
     /// <summary>

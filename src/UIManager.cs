@@ -163,6 +163,12 @@ public class UIManager : MonoBehaviour {
         DoProgress.instance.getFreeSpinGame(Constant.GAME_TYPE_KY_BANG_HA, 3);
     }
 
+	// Su Club's rooms come first in slot35Room, so its room is 0 (Kỷ Băng Hà's is 3).
+	public void btnGame_SuClub() {
+		ActiveObject(QuangLacManager.instance.gameObject);
+		DoProgress.instance.getFreeSpinGame(Constant.GAME_TYPE_SU_CLUB, 0);
+	}
+
 	public void btnGame_XiDzach() {
 		roomType = 1;
 		gameType = 13;

@@ -62,7 +62,8 @@ public class JackpotTests {
         Assert.Equal(29, (int)sent["service"]);
         s.Receive("get_no_hu_list", list, () => content.childCount == 1 && !content.GetChild(0).Find("game").gameObject.activeSelf);
 
-        GameManager.instance.typeShowNoHuList = 2;
+        GameManager.instance.getTopTrungHuInGame(Constant.GAME_TYPE_MINI_BOM_TAN);
+        Assert.Equal(26, (int)s.Sent("get_no_hu_list")["service"]);
         top.topHuListGamePanel.SetActive(false);
         s.Receive("get_no_hu_list", list, () => top.topHuListGameContent.transform.childCount == 1);
         Assert.True(top.topHuListGamePanel.activeSelf);
@@ -101,6 +102,7 @@ public class JackpotTests {
         SignIn(s);
         var slot = SlotMachine3x5Manager.Instance;
         var suClub = QuangLacManager.instance;
+        s.Sent("slot35_get_free_spin"); // kim cương's, as it opens
         slot.panelFreeSpin.SetActive(false);
         UIManager.instance.btnGame_DieuThuyen3x5();
         var sent = s.Sent("slot35_get_free_spin");
@@ -110,8 +112,10 @@ public class JackpotTests {
         Assert.Equal("5", slot.txtFreeSpin.text);
 
         suClub.panelFreeSpin.SetActive(false);
-        DoProgress.instance.getFreeSpinGame(Constant.GAME_TYPE_SU_CLUB, 0);
-        Assert.Equal(28, (int)s.Sent("slot35_get_free_spin")["gameType"]);
+        UIManager.instance.btnGame_SuClub();
+        sent = s.Sent("slot35_get_free_spin");
+        Assert.Equal(28, (int)sent["gameType"]);
+        Assert.Equal(0, (int)sent["roomId"]);
         s.Receive("slot35_get_free_spin", new { status = 0, freeSpin = new { count = 2 } }, () => suClub.panelFreeSpin.activeSelf);
         Assert.Equal("2", suClub.txtFreeSpin.text);
         Assert.Equal("5", slot.txtFreeSpin.text);

@@ -60,8 +60,8 @@ public class SlotTests {
     public void BomTanFastModeHalvesTheSpinAndAutoModeAsksForTheNext() {
         using var s = BomTanScene();
         var gm = GameManager.instance;
-        BomTanManager.instance.enableSieuToc = true;
-        BomTanManager.instance.enableTuQuay = true;
+        BomTanManager.instance.btnSieuToc();
+        BomTanManager.instance.btnTuQuay();
         BomTanManager.instance._BatDauQuay();
         s.Sent("mini_bom_tan_start");
         s.Receive("mini_bom_tan_start", bomTanResult, () => !gm.diamondElement[8].activeSelf);
@@ -210,7 +210,8 @@ public class SlotTests {
     public void KimCuongFreeSpinsAndTheJackpotsOfBothGames() {
         using var s = new Scene();
         var k = KimCuongManager.instance;
-        DoProgress.instance.typeGameGetFreeSpin = Constant.GAME_TYPE_MINI_KIM_CUONG;
+        // the game asks as it opens (Start) and as a room is chosen
+        Assert.Equal(25, (int)s.Sent("slot35_get_free_spin")["gameType"]);
         k.panelFreeSpin.SetActive(false);
         k.panelEvent.SetActive(false);
         var events = new[] { new { bet = 1000, isJackpotEvent = 1, jackpot = 777 } };
@@ -229,6 +230,9 @@ public class SlotTests {
         s.Receive("update_mini_game_room_money", hu, () => k.txtHu.text == "2,000");
         Assert.True(s.RunUntil(() => bomTanHu.text == "3,000"));
         k.ChangeBet(1);
+        var sent = s.Sent("slot35_get_free_spin");
+        Assert.Equal(25, (int)sent["gameType"]);
+        Assert.Equal(1, (int)sent["roomId"]);
         Assert.True(s.RunUntil(() => k.txtHu.text == "20,000"));
     }
 
