@@ -108,6 +108,7 @@ public class MiniCardTests {
     public void FreeSpinsAndJackpotEventsShowOnTheirRooms() {
         using var s = new Scene();
         Amounts(s, () => G.txtQuyThuong.text == "1,000");
+        s.Sent("slot35_get_free_spin"); // kim cương's, as it opens
         G.ChangeBetMiniPoker(2);
         var ask = s.Sent("slot35_get_free_spin");
         Assert.Equal(Constant.GAME_TYPE_MINI_POKER, (int)ask["gameType"]);
