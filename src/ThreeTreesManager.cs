@@ -94,7 +94,6 @@ public class ThreeTreesManager : MonoBehaviour
     /// </summary>
     private float _time = 11f;
     private Vector3 posEnable = new Vector3(0, 0, 0);
-    private Vector3 posDisable = new Vector3(0, 2000, 0);
     /// <summary>
     /// Drains the image over _t seconds, e.g. 5.5 s left of 11 gives a fill of 0.5. If _time has
     /// been set above _t, the image is hidden and _time is put back to _t.
@@ -1206,7 +1205,7 @@ public class ThreeTreesManager : MonoBehaviour
     #endregion
     private void ActiveObject(GameObject _g)
     {
-        // Shows a panel by moving it back to the local origin. It must carry a RectTransform.
+        // Shows a panel: active, and back at the local origin. It must carry a RectTransform.
         _g.GetComponent<RectTransform>().transform.localPosition = posEnable;
         _g.SetActive(true);
     }
