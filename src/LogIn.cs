@@ -178,12 +178,15 @@ public class LogIn : MonoBehaviour
     }
 
     /// <summary>
-    /// Registers the "login_token" handler again and reads the stored LogInStatus before the
-    /// one-frame loading check.
+    /// Registers the "login_token" handler again on the first connect of a start only, then reads
+    /// the stored LogInStatus before the one-frame loading check.
     /// </summary>
     public void LoginListener()
     {
-        Managers.Instance.ClientListenEventFromServer("login_token", OnLogInToken);
+        if (countReLogin++ == 0)
+        {
+            Managers.Instance.ClientListenEventFromServer("login_token", OnLogInToken);
+        }
         LoginStatus = PlayerPrefs.GetInt("LogInStatus");
         StartCoroutine(CheckLogIn());
     }
@@ -206,11 +209,8 @@ public class LogIn : MonoBehaviour
     {
         Debug.Log("Conected !!!");
         GameManager.instance.loadingPanelNew.SetActive(false);
-        // Only the first connect of a start: a reconnect keeps the "login_token" handler it registered.
-        if (countReLogin++ == 0)
-        {
-            LoginListener();
-        }
+        // Every connect resumes a stored session.
+        LoginListener();
     }
 
     void OnServerDisconnect(Socket socket, Packet packet, params object[] args)

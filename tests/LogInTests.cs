@@ -152,6 +152,7 @@ public class LogInTests {
         int first = s.Count("tai_xiu_join_or_create_room");
 
         s.RestartServer();
+        Assert.Equal("tk", (string)s.Sent("login_token")["token"]);
         LogIn.instance.panelUserLogin.SetActive(false);
         s.Receive("login_token", reply, () => LogIn.instance.panelUserLogin.activeSelf);
         Assert.Equal(first, s.Count("tai_xiu_join_or_create_room"));
