@@ -44,11 +44,11 @@ public class CaoThapHistoryElement : MonoBehaviour {
     public string _toPrettyString(long number)
     {
         var prettyString = string.Empty;
-        // The "0,0" pattern would print zero as "00", so zero is handled separately. For example,
-        // 1234567 becomes "1,234,567", with the group separator taken from the current culture.
+        // "#,0" groups thousands with no leading zero. For example, 1234567 becomes "1,234,567",
+        // with the group separator taken from the current culture, and 5 becomes "5".
         if (number != 0)
         {
-            prettyString = string.Format("{0:0,0}", number);
+            prettyString = string.Format("{0:#,0}", number);
         }
         else
         {

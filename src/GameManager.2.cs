@@ -29,8 +29,8 @@ public partial class GameManager : MonoBehaviour
         // The payload sits at index 1 of the parsed packet array; every handler here reads from
         // gameInfo[1] or responsObject[1].
         JSONNode gameInfo = JSON.Parse(packet.ToString());
-        Utils.showLog(gameInfo[1].ToString());
         if (gameInfo == null) { return; }
+        Utils.showLog(gameInfo[1].ToString());
 
         if (topTaiXiuPanel == null) { return; }
 
@@ -152,7 +152,7 @@ public partial class GameManager : MonoBehaviour
 
             string txrs = string.Empty;
 
-            if (gameInfo[1]["resultHistorys"][0]["value"].AsInt == 1)
+            if (gameInfo[1]["resultHistorys"][0]["taiXiu"].AsInt == 2)
             {
                 txrs = "Xỉu";
             }
@@ -399,10 +399,10 @@ public partial class GameManager : MonoBehaviour
             }
 
             // Key 0 goes into col[countAllKey - 1] and later keys step down. Example: with 5 keys,
-            // keys 0 to 3 go to col[4] down to col[1].
+            // keys 0 to 4 go to col[4] down to col[0].
             int startColIndex = countAllKey - 1;
 
-            for (int i = 0; i < countAllKey - 1; i++)
+            for (int i = 0; i < countAllKey; i++)
             {
                 for (int j = dict[i].Count - 1; j >= 0; j--)
                 {
@@ -412,12 +412,12 @@ public partial class GameManager : MonoBehaviour
                     if (dts[i][j] == 1)
                     {
                         taiS++;
-                        col[startColIndex].transform.GetChild(j).GetChild(0).GetComponent<Text>().color = Color.white;
+                        col[startColIndex].transform.GetChild(j).GetChild(0).GetComponent<Text>().color = new Color32(255, 142, 0, 255);
                     }
                     else if (dts[i][j] == 2)
                     {
                         xiuS++;
-                        col[startColIndex].transform.GetChild(j).GetChild(0).GetComponent<Text>().color = new Color32(255, 142, 0, 255);
+                        col[startColIndex].transform.GetChild(j).GetChild(0).GetComponent<Text>().color = Color.white;
                     }
                 }
 
@@ -777,18 +777,17 @@ public partial class GameManager : MonoBehaviour
         {
             return;
         }
-        // The old rows are cleared before the status check, so a non-zero status leaves the list
-        // empty.
-        UIManager.instance._ClearContent(contentHistoryMini3Cay);
         var status = responsObject[1]["status"].AsInt;
         if (status == 0)
         {
             logicHideShowBtnNextBack(responsObject[1], panelActionHistory3Cay, pageHistoryGame3Cay);
             JSONNode miniBaCayPlayHistories = responsObject[1]["miniBaCayPlayHistories"];
 
-            // The list is not rebuilt when the first session equals sessionFakeMini3Cay.
+            // Old rows are cleared and rebuilt only when the first session differs from
+            // sessionFakeMini3Cay; otherwise the current rows stay.
             if (sessionFakeMini3Cay != miniBaCayPlayHistories[0]["session"])
             {
+                UIManager.instance._ClearContent(contentHistoryMini3Cay);
                 if (miniBaCayPlayHistories.Count > 0)
                 {
                     for (int i = 0; i < miniBaCayPlayHistories.Count; i++)

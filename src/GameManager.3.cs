@@ -527,11 +527,11 @@ public partial class GameManager : MonoBehaviour
     public void tai_xiu_get_details_section(Socket socket, Packet packet, params object[] args)
     {
         var N = JSON.Parse(packet.ToString());
-        Utils.showLog(N[1].ToString());
         if (N == null)
         {
             return;
         }
+        Utils.showLog(N[1].ToString());
         #region define text
         chiTietPhienTaiDatText.text = _toPrettyString(long.Parse(N[1]["puttedTai"]));
         chiTietPhienTaiHoanText.text = _toPrettyString(long.Parse(N[1]["backTai"]));
@@ -590,7 +590,10 @@ public partial class GameManager : MonoBehaviour
             return;
         }
 
-        DragHandeler.instance._ShowBat(true);
+        if (DragHandeler.instance != null)
+        {
+            DragHandeler.instance._ShowBat(true);
+        }
         
 
         if (bowl != null)
@@ -702,10 +705,14 @@ public partial class GameManager : MonoBehaviour
 
     public static string HandleCopyPaste(int controlID)
     {
+        // Only Ctrl/Cmd+V on this field while it has the focus is taken; any other event is left
+        // to the field, and null keeps its value.
+        if (controlID != GUIUtility.keyboardControl || Event.current.type != EventType.KeyDown || !(Event.current.control || Event.current.command) || Event.current.keyCode != KeyCode.V)
+            return null;
         // Marks the current event as used so later GUI controls ignore it.
         Event.current.Use();
         var editor = (TextEditor)GUIUtility.GetStateObject(typeof(TextEditor), GUIUtility.keyboardControl);
-        editor.Copy();
+        editor.Paste();
         Debug.Log("patse " + editor.text);
         return editor.text;
     }

@@ -321,16 +321,15 @@ public partial class GameManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// The "0,0" pattern forces at least two digits, so 5 becomes "05" and -5 becomes "-05". Zero
-    /// is handled separately so it shows "0" instead of "00". The group separator follows the
-    /// current culture, for example 1234567 becomes "1,234,567".
+    /// The "#,0" pattern adds no leading zero, so 5 becomes "5" and -5 becomes "-5". The group
+    /// separator follows the current culture, for example 1234567 becomes "1,234,567".
     /// </summary>
     public string _toPrettyString(long number)
     {
         string temp = string.Empty;
         if (number != 0)
         {
-            temp = string.Format("{0:0,0}", number);
+            temp = string.Format("{0:#,0}", number);
         }
         else
         {

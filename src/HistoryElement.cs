@@ -55,12 +55,13 @@ public class HistoryElement : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Same formatting as Utils._toPrettyString: 0 prints "0" and 50000 prints "50,000".
+	/// Same formatting as Utils._toPrettyString: 0 prints "0", 5 prints "5" and 50000 prints
+	/// "50,000".
 	/// </summary>
 	public string _toPrettyString(long number) {
 		string value = string.Empty;
 		if (number != 0)
-			value = string.Format("{0:0,0}", number);
+			value = string.Format("{0:#,0}", number);
 		else value = "0";
 		return value.Trim();
 	}

@@ -270,16 +270,15 @@ public class KimCuongManager : MonoBehaviour
     }
 
     /// <summary>
-    /// "{0:0,0}" adds group separators but also pads to two digits. For example, 1234567 gives
-    /// "1,234,567" (the separator comes from the current culture) and 7 gives "07". Zero is handled
-    /// separately because the pattern would render it as "00".
+    /// "{0:#,0}" adds group separators with no leading zero. For example, 1234567 gives
+    /// "1,234,567" (the separator comes from the current culture) and 7 gives "7".
     /// </summary>
     public string _toPrettyString(long number)
     {
         string _str = string.Empty;
         if (number != 0)
         {
-            _str = string.Format("{0:0,0}", (number));
+            _str = string.Format("{0:#,0}", (number));
         }
         else
         {
@@ -289,7 +288,8 @@ public class KimCuongManager : MonoBehaviour
     }
     /// <summary>
     /// Values other than 0, 1 or 2 fall back to room 0. The selected button copies its texture from
-    /// child 0/0 and the others from child 0/1. JoinRoom then resets the table for the new room.
+    /// child 0/0 and the others from child 0/1 (child 1/0 and 1/1 in room type 0, as ChangeRoom
+    /// sets them). JoinRoom then resets the table for the new room.
     /// </summary>
     public void ChangeBet(int numberbtn)
     {
@@ -325,12 +325,12 @@ public class KimCuongManager : MonoBehaviour
             {
                 if (i == roomId)
                 {
-                    _btnChangeBet[i].GetComponent<RawImage>().texture = _btnChangeBet[i].transform.GetChild(0).GetChild(0).GetComponent<RawImage>().texture;
+                    _btnChangeBet[i].GetComponent<RawImage>().texture = _btnChangeBet[i].transform.GetChild(1).GetChild(0).GetComponent<RawImage>().texture;
 
                 }
                 else
                 {
-                    _btnChangeBet[i].GetComponent<RawImage>().texture = _btnChangeBet[i].transform.GetChild(0).GetChild(1).GetComponent<RawImage>().texture;
+                    _btnChangeBet[i].GetComponent<RawImage>().texture = _btnChangeBet[i].transform.GetChild(1).GetChild(1).GetComponent<RawImage>().texture;
                 }
             }
         }
@@ -519,21 +519,17 @@ public class KimCuongManager : MonoBehaviour
         _btnDongDatCuoc.transform.GetChild(0).GetComponent<Text>().text = lstChoiceLines.Count + "";
     }
     /// <summary>
-    /// Line 0's buttons keep their state while lstChoiceLines is emptied, so the count label reads
-    /// 0.
+    /// Clears all 20 lines, so the count label reads 0.
     /// </summary>
     public void RemoveAll(int index)
     {
         lstChoiceLines.Clear();
         for (int i = 0; i < 20; i++)
         {
-            if (i != 0)
-            {
-                btnDuongElement[i].GetComponent<InfoNumberElement>().isChoice = false;
-                btnDuongElement[i].GetComponent<InfoNumberElement>().Click();
-                panelButtonDongDatCuocElement[i].GetComponent<InfoNumberElement>().isChoice = false;
-                panelButtonDongDatCuocElement[i].GetComponent<InfoNumberElement>().Click();
-            }
+            btnDuongElement[i].GetComponent<InfoNumberElement>().isChoice = false;
+            btnDuongElement[i].GetComponent<InfoNumberElement>().Click();
+            panelButtonDongDatCuocElement[i].GetComponent<InfoNumberElement>().isChoice = false;
+            panelButtonDongDatCuocElement[i].GetComponent<InfoNumberElement>().Click();
         }
         for (int i = 0; i <= 3; i++)
         {
@@ -738,13 +734,17 @@ public class KimCuongManager : MonoBehaviour
     }
     /// <summary>
     /// Turning auto spin on disables the manual spin button. Turning it off resets dem so that the
-    /// next time it is turned on, it spins immediately.
+    /// next time it is turned on, it spins immediately. A spin whose reels still turn keeps its
+    /// guards and its disabled spin button until Quay ends it.
     /// </summary>
     public void btnTuQuay()
     {
         isTuQuay = !isTuQuay;
-        isXong = true;
-        isGame = false;
+        if (!isGame || isXong)
+        {
+            isXong = true;
+            isGame = false;
+        }
         if (isTuQuay)
         {
             _btnTuQuay.transform.GetChild(0).gameObject.SetActive(true);
@@ -754,7 +754,7 @@ public class KimCuongManager : MonoBehaviour
         {
             dem = 0;
             _btnTuQuay.transform.GetChild(0).gameObject.SetActive(false);
-            _btnQuay.GetComponent<Button>().enabled = true;
+            _btnQuay.GetComponent<Button>().enabled = !isGame;
 
         }
     }
@@ -861,6 +861,8 @@ public class KimCuongManager : MonoBehaviour
             Managers.Instance.ClientSendEventToServer("mini_kim_cuong_leave_room", data);
 
             StopAllCoroutines();
+            // Reels stopped here no longer turn, so btnTuQuay may clear isXong again.
+            isGame = false;
             _btnTuQuay.transform.GetChild(0).gameObject.SetActive(false);
         }
     }

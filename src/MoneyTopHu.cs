@@ -62,6 +62,7 @@ public class MoneyTopHu : MonoBehaviour
     public GameObject itemImageEventDot;
     public JSONNode eventInfos; 
     public int countEvent = 0;
+    IEnumerator countdown;
 
     /// <summary>
     /// Display values that DOTween moves toward each new server amount. FixedUpdate copies them
@@ -141,8 +142,8 @@ public class MoneyTopHu : MonoBehaviour
     void GET_EVENT(Socket socket, Packet packet, params object[] args)
     {
         JSONNode data = JSON.Parse(packet.ToString());
-        Utils.showLog(data[1].ToString());
         if(data == null) return;
+        Utils.showLog(data[1].ToString());
         // Only status 0 touches the carousel. Any other status leaves the existing slides and
         // ScollerEvent as they are.
         int status = data[1]["status"].AsInt;
@@ -151,6 +152,11 @@ public class MoneyTopHu : MonoBehaviour
             if(data[1]["eventInfos"].Count > 0)
             { 
                 eventInfos = data[1]["eventInfos"];
+                // A new list replaces the slides, dots and countdown of the one before.
+                UIManager.instance._ClearContent(contentImageEvent);
+                UIManager.instance._ClearContent(contentImageEventDot);
+                countEvent = 0;
+                if(countdown != null) StopCoroutine(countdown);
 
                 for(int i = 0; i < eventInfos.Count; i++)
                 {
@@ -218,8 +224,9 @@ public class MoneyTopHu : MonoBehaviour
 
                 }
                 ScollerEvent.SetActive(true);
-                // A new countdown coroutine starts on every packet that has events.
-                StartCoroutine(StartCountdownBouns());
+                // Each packet with events starts a new countdown coroutine, in place of the last one.
+                countdown = StartCountdownBouns();
+                StartCoroutine(countdown);
             }  
             else 
             { 
@@ -295,7 +302,7 @@ public class MoneyTopHu : MonoBehaviour
 
     public IEnumerator setImageFromUrl(string url)
     {
-        WWW www = new WWW(url);
+        using WWW www = new WWW(url);
 
         yield return www;
 
@@ -391,9 +398,8 @@ public class MoneyTopHu : MonoBehaviour
             // refreshes.
             lstTopHuInfos.Sort((y, x) => x.moneyRoom[0][BetID].CompareTo(y.moneyRoom[0][BetID]));
 
-            // Reads lstTopHuInfos[i] for every display slot, so the list needs at least
-            // topHuElement.Length entries.
-            for(int i = topHuElement.Length - 1; i >= 0; i--)
+            // Fills as many display slots as there are entries; none before the amounts arrive.
+            for(int i = Math.Min(topHuElement.Length, lstTopHuInfos.Count) - 1; i >= 0; i--)
             {
                 topHuElement[i].GetComponent<TopHuElementInfo>().Clear();
                 topHuElement[i].GetComponent<TopHuElementInfo>().SetInfo(lstTopHuInfos[i].iconGame, lstTopHuInfos[i].gameName, _toPrettyString(long.Parse(lstTopHuInfos[i].moneyRoom[0][BetID].ToString())), long.Parse(lstTopHuInfos[i].moneyRoom[0][BetID].ToString()));
@@ -409,7 +415,7 @@ public class MoneyTopHu : MonoBehaviour
 
             lstTopHuInfos.Sort((y, x) => x.moneyRoom[1][BetID].CompareTo(y.moneyRoom[1][BetID]));
 
-            for(int i = topHuElement.Length - 1; i >= 0; i--)
+            for(int i = Math.Min(topHuElement.Length, lstTopHuInfos.Count) - 1; i >= 0; i--)
             {
                 topHuElement[i].GetComponent<TopHuElementInfo>().Clear();
                 topHuElement[i].GetComponent<TopHuElementInfo>().SetInfo(lstTopHuInfos[i].iconGame, lstTopHuInfos[i].gameName, _toPrettyString(long.Parse(lstTopHuInfos[i].moneyRoom[1][BetID].ToString())), long.Parse(lstTopHuInfos[i].moneyRoom[1][BetID].ToString()));
@@ -427,15 +433,14 @@ public class MoneyTopHu : MonoBehaviour
 
     /// <summary>
     /// Adds group separators, e.g. 1234567 -&gt; "1,234,567" (the separator follows the current
-    /// culture). Zero is special-cased because "0,0" would print "00". Other single digits still
-    /// get a leading zero: 5 -&gt; "05".
+    /// culture), and no leading zero: 5 -&gt; "5".
     /// </summary>
     public string _toPrettyString(long number)
     {
         string money = string.Empty;
         if (number != 0)
         {
-            money = string.Format("{0:0,0}", number);
+            money = string.Format("{0:#,0}", number);
         }
         else {
             money = "0";
@@ -479,11 +484,13 @@ public class MoneyTopHu : MonoBehaviour
                 btnButton[i].transform.GetChild(0).gameObject.SetActive(false);
             }
         }
-        lstTopHuInfos.Sort((y, x) => x.moneyRoom[0][BetID].CompareTo(y.moneyRoom[0][BetID]));
-        for(int i = topHuElement.Length - 1; i >= 0; i--)
+        // The money type shown: row 0, or row 1 after ChangeMoney.
+        int row = isChangeMoney ? 0 : 1;
+        lstTopHuInfos.Sort((y, x) => x.moneyRoom[row][BetID].CompareTo(y.moneyRoom[row][BetID]));
+        for(int i = Math.Min(topHuElement.Length, lstTopHuInfos.Count) - 1; i >= 0; i--)
         {
             topHuElement[i].GetComponent<TopHuElementInfo>().Clear();
-            topHuElement[i].GetComponent<TopHuElementInfo>().SetInfo(lstTopHuInfos[i].iconGame, lstTopHuInfos[i].gameName, _toPrettyString(long.Parse(lstTopHuInfos[i].moneyRoom[0][BetID].ToString())), long.Parse(lstTopHuInfos[i].moneyRoom[0][BetID].ToString()));
+            topHuElement[i].GetComponent<TopHuElementInfo>().SetInfo(lstTopHuInfos[i].iconGame, lstTopHuInfos[i].gameName, _toPrettyString(long.Parse(lstTopHuInfos[i].moneyRoom[row][BetID].ToString())), long.Parse(lstTopHuInfos[i].moneyRoom[row][BetID].ToString()));
 
         }
     }
@@ -727,8 +734,8 @@ public class MoneyTopHu : MonoBehaviour
         UIManager.instance._ClearContent(topHuListContent);
         
         JSONNode data = JSON.Parse(packet.ToString());
-        Utils.showLog(data[1].ToString());
         if(data == null) return;
+        Utils.showLog(data[1].ToString());
         if(topHuListPanel == null) return;
         // Mode 2 hands the whole reply to DoProgress and builds nothing here. Mode 0 shows the
         // game column. Any other mode hides it.

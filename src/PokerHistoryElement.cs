@@ -71,15 +71,15 @@ public class PokerHistoryElement : MonoBehaviour
     }
 
     /// <summary>
-    /// Zero is handled apart because the "0,0" pattern would print it as "00". Otherwise 1234567
-    /// gives "1,234,567", with the group separator taken from the current culture.
+    /// 1234567 gives "1,234,567", with the group separator taken from the current culture, and 5
+    /// gives "5" (no leading zero).
     /// </summary>
     public string _toPrettyString(long number)
     {
         string tmpScore = string.Empty;
         if (number != 0)
         {
-            tmpScore = string.Format("{0:0,0}", number);
+            tmpScore = string.Format("{0:#,0}", number);
         }
         else
         {

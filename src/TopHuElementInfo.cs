@@ -31,9 +31,9 @@ public class TopHuElementInfo : MonoBehaviour
 
     public string _toPrettyString( long number) {
 		string returnValue = string.Empty;
-		// Zero is special-cased because the "0,0" format would print "00".
+		// "#,0" groups thousands with no leading zero: 5 prints "5".
 		if(number != 0) {
-			returnValue = string.Format("{0:0,0}", number);
+			returnValue = string.Format("{0:#,0}", number);
 		} else {
 			returnValue = "0";
 		}

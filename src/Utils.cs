@@ -11,13 +11,13 @@ public class Utils  {
     private static bool isShowLog;
 
 	/// <summary>
-	/// Groups thousands with the current culture's separator, e.g. 1234567 gives "1,234,567" and
-	/// -1500 gives "-1,500". Zero is special-cased because the two-digit pattern would print "00".
+	/// Groups thousands with the current culture's separator, e.g. 1234567 gives "1,234,567",
+	/// -1500 gives "-1,500" and 5 gives "5".
 	/// </summary>
 	public static string _toPrettyString(long number) {
 		string value = string.Empty;
 		if (number != 0)
-			value = string.Format ("{0:0,0}", number);
+			value = string.Format ("{0:#,0}", number);
 		else value = "0";
 		return value.Trim();
 	}

@@ -37,6 +37,8 @@ public class JackpotTests {
         top.ChangeMoney();
         Assert.Equal("Su Club", first.nameGame.text);
         Assert.Equal("Kỷ Băng Hà", second.nameGame.text);
+        top.CheckBetID(2);
+        Assert.Equal("Su Club", first.nameGame.text);
 
         top.panelTopHu.SetActive(false);
         top.btnHu();
@@ -80,8 +82,12 @@ public class JackpotTests {
         var tab = GameManager.instance.lstTabEvent[1];
         tab.SetActive(false);
         top.ScollerEvent.SetActive(false);
-        s.Receive("get_event", new { status = 0, eventInfos = new[] { new { @event = 0, title = "" }, new { @event = 2, title = "Đua top" } } },
-            () => tab.activeSelf);
+        var events = new { status = 0, eventInfos = new[] { new { @event = 0, title = "" }, new { @event = 2, title = "Đua top" } } };
+        s.Receive("get_event", events, () => tab.activeSelf);
+        // The list again: it replaces the slides and their countdown.
+        tab.SetActive(false);
+        s.Receive("get_event", events, () => tab.activeSelf);
+        Assert.Equal((2, 2), (top.contentImageEvent.transform.childCount, top.countEvent));
         Assert.Equal("Đua top", tab.transform.GetChild(3).GetComponent<Text>().text);
         Assert.True(top.ScollerEvent.activeSelf);
         s.Frames(8.5f);

@@ -179,6 +179,22 @@ public class SlotTests {
     }
 
     [Fact]
+    public void KimCuongAutoToggledMidSpinWaitsForTheReels() {
+        using var s = new Scene();
+        var k = KimCuongManager.instance;
+        k.btnQuay();
+        s.Sent("mini_kim_cuong_start");
+        // Auto on, off and on again while the result is awaited: no second spin until the reels stop.
+        k.btnTuQuay();
+        k.btnTuQuay();
+        Assert.False(k._btnQuay.GetComponent<Button>().enabled);
+        k.btnTuQuay();
+        Assert.False(s.WasSent("mini_kim_cuong_start"));
+        s.Receive("mini_kim_cuong_start", kimCuongResult, () => !k.diamondElement[0].activeSelf);
+        s.Sent("mini_kim_cuong_start");
+    }
+
+    [Fact]
     public void KimCuongHistoryFillsTheRowsAndCloseLeavesTheRoom() {
         using var s = new Scene();
         var k = KimCuongManager.instance;

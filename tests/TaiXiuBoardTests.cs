@@ -41,6 +41,22 @@ public class TaiXiuBoardTests {
         Assert.Equal(6f, Player.ChartValues(TaiXiuSoiCauManager2.instance.GetComponent<LineChart>())[0, 23]);
     }
 
+    // 30 sessions in streaks of five, newest first: #2000 to #1996 Xỉu 1-2-3, then Tài 6-5-4: six columns.
+    [Fact]
+    public void ShortGridDrawsEveryColumnInTheLongGridsColoursAndTheTitleNamesXiu() {
+        using var s = new Scene();
+        LogIn(s);
+        var list = Enumerable.Range(0, 30).Select(i => {
+            bool xiu = i / 5 % 2 == 0;
+            return new { sectionId = 2000 - i, dice1 = xiu ? 1 : 6, dice2 = xiu ? 2 : 5, dice3 = xiu ? 3 : 4, value = xiu ? 6 : 15, taiXiu = xiu ? 2 : 1 };
+        });
+        s.Receive("tai_xiu_result_history", new { resultHistorys = list }, () => G.countSoiCauXiu.text == "15");
+        Assert.Equal("Phiên #2000    Xỉu (1-2-3)", G.titleSoiCauText.text);
+        Assert.Equal(("15", "6", "15"), (Cell(0), Cell(5), G.countSoiCauTai.text));
+        Color Colour(int col) => G.col[col].transform.GetChild(0).GetChild(0).GetComponent<Text>().color;
+        Assert.Equal(((Color)new Color32(255, 142, 0, 255), Color.white), (Colour(0), Colour(5)));
+    }
+
     [Fact]
     public void SessionDetailsOpenFromTheStripPageByPullingAndClose() {
         using var s = new Scene();

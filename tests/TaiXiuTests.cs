@@ -112,6 +112,16 @@ public class TaiXiuTests {
     }
 
     [Fact]
+    public void ResultRollsTheDiceWhenNoBowlIsInTheScene() {
+        using var s = new Scene();
+        DragHandeler.instance = null; // a scene with no bowl
+        G.animationDice.SetActive(false);
+        s.Receive("tai_xiu_result_notify", new { dice1 = 6, dice2 = 6, dice3 = 5 }, () => G.result == 17);
+        Assert.True(G.animationDice.activeSelf);
+        Assert.False(G.bowl.activeSelf);
+    }
+
+    [Fact]
     public void BowlLiftsItselfWithThreeSecondsLeft() {
         using var s = new Scene();
         s.Receive("tai_xiu_result_notify", new { dice1 = 1, dice2 = 2, dice3 = 3 }, () => G.result == 6);

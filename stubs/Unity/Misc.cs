@@ -51,7 +51,7 @@ namespace UnityEngine
         public static void ExternalEval(string script) { }
     }
 
-    public enum KeyCode { Tab = 9, Return = 13, KeypadEnter = 271 }
+    public enum KeyCode { Tab = 9, Return = 13, V = 118, KeypadEnter = 271 }
 
     public static class Input
     {
@@ -179,10 +179,16 @@ namespace UnityEngine
         void IDisposable.Dispose() { }
     }
 
+    public enum EventType { KeyDown = 4, Layout = 8 }
+
     public class Event
     {
         internal bool used;
         public static Event current { get; set; } = new Event();
+        public EventType type { get; set; } = EventType.Layout;
+        public KeyCode keyCode { get; set; }
+        public bool control { get; set; }
+        public bool command { get; set; }
         public void Use() => used = true;
     }
 
@@ -208,6 +214,7 @@ namespace UnityEngine
     {
         public string text { get; set; } = "";
         public void Copy() { }
+        public bool Paste() => false;
     }
 }
 
