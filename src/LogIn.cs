@@ -807,6 +807,10 @@ public class LogIn : MonoBehaviour
             msg.Add("userName", txtQuenMK_userName.text);
             Managers.Instance.ClientSendEventToServer("forgot_password", msg);
         }
+        else
+        {
+            GameManager.instance.loadingPanelNew.SetActive(false);
+        }
     }
 
     public void btnEnterCodeForgotPassword()
@@ -818,7 +822,7 @@ public class LogIn : MonoBehaviour
     void EnterCodeForgotPassword()
     {
         // The code and both passwords must be non-empty and the two passwords equal; otherwise
-        // only the dialog text is shown.
+        // the dialog text is shown and the loading panel hidden.
         if (txtNhapCode_QuenMK != null && txtNhapCode_QuenMK.text != string.Empty && txtNhapPass_QuenMK != null && txtNhapPass_QuenMK.text != string.Empty && txtNhapPass_QuenMK_NhapLai != null && txtNhapPass_QuenMK_NhapLai.text != string.Empty && txtNhapPass_QuenMK_NhapLai.text == txtNhapPass_QuenMK.text)
         {
             Dictionary<string, object> msg = new Dictionary<string, object>();
@@ -831,6 +835,7 @@ public class LogIn : MonoBehaviour
         }
         else
         {
+            GameManager.instance.loadingPanelNew.SetActive(false);
             if (panelDialog != null)
             {
                 ActiveObject(panelDialog);
@@ -916,8 +921,12 @@ public class LogIn : MonoBehaviour
     /// </summary>
     IEnumerator LoadCapchaImg(string _url, Image image)
     {
-        WWW www = new WWW(_url);
-        yield return www;
-        image.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+        // Each read of www.texture makes a new texture, so it is read once.
+        using (WWW www = new WWW(_url))
+        {
+            yield return www;
+            Texture2D texture = www.texture;
+            image.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+        }
     }
 }

@@ -1163,6 +1163,7 @@ public class ProfileUser : MonoBehaviour
         {
             panelStepTwoConfirmTransfer.SetActive(false);
             tenNguoiNhan.enabled = true;
+            currentTypeUserTransfer = 0;
             tenNguoiNhan.text = string.Empty;
             noiDungChuyenTienText.text = string.Empty;
             codeChuyenTienText.text = string.Empty;
@@ -1766,6 +1767,7 @@ public class ProfileUser : MonoBehaviour
         }
         catch (System.Exception)
         {
+            GameManager.instance.loadingData.SetActive(false);
             showAlertInfomationPanel("Thông tin không hợp lệ");
         }
     }
@@ -1841,8 +1843,7 @@ public class ProfileUser : MonoBehaviour
     }
 
     /// <summary>
-    /// The phone is read from the input box before it is cleared at the end of this block.
-    /// Reordering would store an empty number.
+    /// Stores soDT, the number that step two sent, not what is in the box now.
     /// </summary>
     private void OnEnterCodeRegisterPhone(Socket socket, Packet packet, params object[] args)
     {
@@ -1864,13 +1865,13 @@ public class ProfileUser : MonoBehaviour
                 showAlertInfomationPanel("Xác thực thành công !");
                 panelTotal.SetActive(false);
                 PlayerPrefs.SetInt("auth", 1);
-                PlayerPrefs.SetString("phone", txtNhapSoDTXacThuc.text);
-                txtPhoneNumberSe.text = txtNhapSoDTXacThuc.text;
+                PlayerPrefs.SetString("phone", soDT);
+                txtPhoneNumberSe.text = soDT;
 
                 btnXacThuc.SetActive(false);
                 btnRemoveSDT.SetActive(true);
                 panelTxtPhoneInfoTab.SetActive(true);
-                txtPhoneNumberInfoTab.text = txtNhapSoDTXacThuc.text;
+                txtPhoneNumberInfoTab.text = soDT;
                 txtStatus.text = "Tài khoản của bạn đã được xác thực số điện thoại";
                 txtNhapSoDTXacThuc.text = string.Empty;
                 txtNhapCodeXacThuc.text = string.Empty;
@@ -2166,13 +2167,15 @@ public class ProfileUser : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears nicknameShow so later history calls do not target the closed lookup.
+    /// Clears nicknameShow and the lookup mode so later history calls do not target the closed
+    /// lookup.
     /// </summary>
     public void _closeChiTietNicknamePanel()
     {
         chitTietNicknamePanel.SetActive(false);
         nicknameShow = string.Empty;
         typeShowChangeHistory = 1;
+        typeUserCurrent = 1;
     }
 
     /// <summary>

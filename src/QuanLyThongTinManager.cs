@@ -68,7 +68,7 @@ public class QuanLyThongTinManager : MonoBehaviour {
             ProfileUser.Instance.showAlertInfomationPanel("Thất bại, thử lại");
         }
     }
-    void Destroy() {
+    void OnDestroy() {
         // Remove listener
         QuanLyManager.instance.myDropdown.onValueChanged.RemoveAllListeners();
     }

@@ -77,6 +77,8 @@ public class ThreeTreesManager : MonoBehaviour
     /// same value.
     /// </summary>
     private float currCountdownValue;
+    // The running countdowns, as StartCoroutine was given them, so that they can be stopped.
+    private IEnumerator countdownLatBai, countdownReady, countdownStart;
 
 
     void Update()
@@ -309,7 +311,7 @@ public class ThreeTreesManager : MonoBehaviour
             imgCountDown.gameObject.SetActive(false);
         }
         _time = 11f;
-        StopCoroutine(StartCountdownReady());
+        if (countdownReady != null) StopCoroutine(countdownReady);
     }
 
     /// <summary>
@@ -327,7 +329,7 @@ public class ThreeTreesManager : MonoBehaviour
         Managers.Instance.ClientSendEventToServer("game_start", data);
         txtTimer.text = string.Empty;
 
-        StopCoroutine(StartCountdownStart());
+        if (countdownStart != null) StopCoroutine(countdownStart);
     }
 
     public void btnLatBai()
@@ -348,7 +350,7 @@ public class ThreeTreesManager : MonoBehaviour
             imgCountDown.gameObject.SetActive(false);
         }
         _time = 11f;
-        StopCoroutine(StartCountdownLatBai());
+        if (countdownLatBai != null) StopCoroutine(countdownLatBai);
     }
 
     public void btnHelp()
@@ -457,13 +459,14 @@ public class ThreeTreesManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs once per round. isShare is set after the deal and cleared only in OnGameFinish, so
+    /// Runs once per round. isShare is set as the deal starts and cleared only in OnGameFinish, so
     /// repeated section updates during play do not deal again.
     /// </summary>
     public IEnumerator ShareCard()
     {
         if (!isDangXem && !isShare)
         {
+            isShare = true;
             txtTimer.text = string.Empty;
 
             AnimChiaBai();
@@ -472,7 +475,6 @@ public class ThreeTreesManager : MonoBehaviour
             // appear.
             yield return new WaitForSeconds(1f);            //roi dung khoang vai giay moi lat bai
 
-            isShare = true;
             buttonLatBai.SetActive(true);                   //hien thi len 
             for (int i = 0; i < lstPlayer.Count; ++i)
             {
@@ -667,26 +669,32 @@ public class ThreeTreesManager : MonoBehaviour
         txtTimer.text = string.Empty;
         buttonBatDau.SetActive(false);
 
-        btnStartGame();
+        // Sent only when the count ran out with everyone still ready and the round not begun.
+        if (isReadyAll == 1 && gameState == 0)
+        {
+            btnStartGame();
+        }
     }
 
     private void Countdown_LatBai()
     {
         // Spectators never start countdowns, so no automatic requests are sent on their behalf.
         if (isDangXem) return;
-        StartCoroutine(StartCountdownLatBai());
+        StartCoroutine(countdownLatBai = StartCountdownLatBai());
     }
 
     private void Countdown_Ready()
     {
         if (isDangXem) return;
-        StartCoroutine(StartCountdownReady());
+        StartCoroutine(countdownReady = StartCountdownReady());
     }
 
     private void Countdown_Start()
     {
         if (isDangXem) return;
-        StartCoroutine(StartCountdownStart());
+        // A later room update restarts the start countdown, so only one of them sends game_start.
+        if (countdownStart != null) StopCoroutine(countdownStart);
+        StartCoroutine(countdownStart = StartCountdownStart());
     }
 
 
@@ -1049,7 +1057,7 @@ public class ThreeTreesManager : MonoBehaviour
                     return;
                 }
                 buttonBatDau.SetActive(true);
-                StopCoroutine(StartCountdownReady());
+                if (countdownReady != null) StopCoroutine(countdownReady);
                 Countdown_Start();
             }
         }

@@ -154,8 +154,8 @@ public class UIManager : MonoBehaviour {
 		gameType = 27;
         SlotMachine3x5Manager.Instance.imgGold.SetActive(true);
         SlotMachine3x5Manager.Instance.imgSilver.SetActive(true);
-        SlotMachine3x5Manager.Instance.panelMucCuoc_Gold.SetActive(true);
-        SlotMachine3x5Manager.Instance.panelMucCuoc_Silver.SetActive(false);
+        SlotMachine3x5Manager.Instance.panelMucCuoc_Gold.SetActive(roomType == 0);
+        SlotMachine3x5Manager.Instance.panelMucCuoc_Silver.SetActive(roomType == 1);
         SlotMachine3x5Manager.Instance.btnChonMucCuoc(0);
         SlotMachine3x5Manager.Instance.isSieuToc = false;
         SlotMachine3x5Manager.Instance.buttonSieuToc.GetComponent<Image>().sprite = SlotMachine3x5Manager.Instance.SieuToc_ON;
@@ -315,10 +315,11 @@ public class UIManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Panels are switched without waiting for a reply, so the game panel shows whatever the join
-	/// request leads to.
+	/// Joins the room whose id is in the id box. Panels are switched without waiting for a reply, so
+	/// the game panel shows whatever the join request leads to.
 	/// </summary>
 	public void btnJoinRoom_Pass() {
+		int.TryParse(idPhong_NhapMatKhau.text, out id_JoinRoom);
 		if (gameType == 11 || gameType == 24) {
 			DeActiveObject(panelSelectRoom);
 			DeActiveObject(panelNhapMatKhau_JoinRoom);

@@ -135,13 +135,19 @@ public class JackpotTests {
 
         SignIn(s);
         slot.isSieuToc = true;
-        slot.panelMucCuoc_Silver.SetActive(true);
+        slot.panelMucCuoc_Silver.SetActive(false);
         slot.btnMucCuoc[0].transform.GetChild(0).gameObject.SetActive(false);
         ui.btnGame_DieuThuyen3x5();
         Assert.True(ui.panel_DieuThuyen3x5.activeSelf);
-        Assert.False(slot.panelMucCuoc_Silver.activeSelf);
+        Assert.True(slot.panelMucCuoc_Silver.activeSelf);
+        Assert.False(slot.panelMucCuoc_Gold.activeSelf);
         Assert.True(slot.btnMucCuoc[0].transform.GetChild(0).gameObject.activeSelf);
         Assert.False(slot.isSieuToc);
+
+        PlayerPrefs.SetInt("version", GameManager.VERSION);
+        ui.btnGame_DieuThuyen3x5();
+        Assert.True(slot.panelMucCuoc_Gold.activeSelf);
+        Assert.False(slot.panelMucCuoc_Silver.activeSelf);
     }
 
     [Fact]

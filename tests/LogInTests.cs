@@ -134,6 +134,17 @@ public class LogInTests {
     }
 
     [Fact]
+    public void ForgotPasswordWithEmptyFieldsSendsNothingAndHidesTheLoadingPanel() {
+        using var s = new Scene();
+        LogIn.instance.btnShowForgotPassword();
+        LogIn.instance.btnForgotPassword();
+        Assert.False(GameManager.instance.loadingPanelNew.activeSelf);
+        LogIn.instance.btnEnterCodeForgotPassword();
+        Assert.False(GameManager.instance.loadingPanelNew.activeSelf);
+        Assert.False(s.WasSent("forgot_password") || s.WasSent("enter_code_forgot_password"));
+    }
+
+    [Fact]
     public void StoredSessionSendsItsTokenOnceConnectedAndARejectionClearsIt() {
         using var s = new Scene(() => { PlayerPrefs.SetInt("LogInStatus", 1); PlayerPrefs.SetString("token", "tk"); });
         Assert.Equal("tk", (string)s.Sent("login_token")["token"]);

@@ -195,6 +195,18 @@ public class ProfileTests {
     }
 
     [Fact]
+    public void TransferCodeWithANonNumericAmountHidesTheLoadingOverlay() {
+        using var s = new Scene();
+        P.tenNguoiNhan.text = "ann";
+        P.soDiamondChuyen.text = "abc";
+        P.codeChuyenTienText.text = "1234";
+        P._EnterCodeChuyenTienClick();
+        Assert.Equal("Thông tin không hợp lệ", Alert);
+        Assert.False(GameManager.instance.loadingData.activeSelf);
+        Assert.False(s.WasSent("enter_code_transfer_money"));
+    }
+
+    [Fact]
     public void SafeTakesDepositsAndGivesWithdrawalsWithACode() {
         using var s = new Scene();
         LogIn(0);

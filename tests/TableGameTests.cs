@@ -89,6 +89,19 @@ public class TableGameTests {
     }
 
     [Fact]
+    public void JoiningWithATypedRoomIdSendsThatId() {
+        using var s = new Scene();
+        ui.btnGame_3cay_NhatAnTat();
+        ui.btnComeRoom();
+        ui.idPhong_NhapMatKhau.text = "42";
+        ui.txtMatKhauRoom.text = "pw";
+        ui.btnJoinRoom_Pass();
+        var join = s.Sent("game_join_room");
+        Assert.Equal(42, (int)join["roomId"]);
+        Assert.Equal("pw", (string)join["password"]);
+    }
+
+    [Fact]
     public void XiDachSendsGameType13AndShowsItsRooms() {
         using var s = new Scene();
         ui.btnGame_XiDzach();
@@ -140,6 +153,42 @@ public class TableGameTests {
             () => me.txtMoneyWin.text == "+1,000");
         Assert.Equal("-1,000", t.lstPlayer[1].GetComponent<PlayerObj>().txtMoneyWin.text);
         Assert.Equal("6,000", Seat(0, "Tien"));
+    }
+
+    [Fact]
+    public void PressingReadyOrRevealStopsItsCountdownAndTwoUpdatesDealOnce() {
+        using var s = new Scene();
+        Join(s);
+        var me = t.lstPlayer[0].GetComponent<PlayerObj>();
+        s.Receive("game_finish", new { gamePlayerInfos = new[] { new { money = 6000, moneyWin = 1000, resultType = 1 } } }, () => me.txtMoneyWin.text == "+1,000");
+        s.Frames(2);
+        t.btnReady();
+        s.Frames(12);
+        Assert.Equal(1, s.Count("game_ready"));
+
+        var play = new { state = 1, isReadyAll = 1, gamePlayerInfos = new[] { Player("me", 5000, 0), Player("boss", 9000, 1) } };
+        s.Send("game_update_section", play);
+        s.Send("game_update_section", play);
+        Assert.True(s.RunUntil(() => t.buttonLatBai.activeSelf));
+        t.btnLatBai();
+        s.Frames(13);
+        Assert.Equal(1, s.Count("game_lat_bai"));
+    }
+
+    [Fact]
+    public void TheBankersCountdownSendsOneStartAndNoneOnceNotAllAreReady() {
+        using var s = new Scene();
+        Join(s, 0, 1);
+        void Update(int ready, long boss) => s.Receive("game_update_section", new { state = 0, isReadyAll = ready,
+            gamePlayerInfos = new[] { Player("me", 5000, 1), Player("boss", boss, 0) } }, () => Seat(1, "Tien") == Utils._toPrettyString(boss));
+        Update(1, 9100);
+        Update(1, 9200);
+        s.Frames(8);
+        Assert.Equal(1, s.Count("game_start"));
+        Update(1, 9300);
+        Update(0, 9400);
+        s.Frames(8);
+        Assert.Equal(0, s.Count("game_start"));
     }
 
     [Fact]
