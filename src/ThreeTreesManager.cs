@@ -188,15 +188,15 @@ public class ThreeTreesManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The "0,0" pattern groups thousands and always prints at least two digits, e.g. 1234567 gives
-    /// "1,234,567" and 5 gives "05". Zero is handled apart because the pattern would print "00".
+    /// The "#,0" pattern groups thousands with no leading zero, e.g. 1234567 gives "1,234,567" and 5
+    /// gives "5".
     /// </summary>
     public string _toPrettyString(long number)
     {
         string currency = string.Empty;
         if (number != 0)
         {
-            currency = string.Format("{0:0,0}", number);
+            currency = string.Format("{0:#,0}", number);
         }
         else
         {

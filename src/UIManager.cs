@@ -293,7 +293,7 @@ public class UIManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only fills the room id box. id_JoinRoom, which both join methods send, is not changed here.
+	/// Only fills the room id box, which btnJoinRoom_Pass reads.
 	/// </summary>
 	public void btnEnable_PanelNhapMatKhauRoom(int id) {
         txtLog.text = string.Empty;

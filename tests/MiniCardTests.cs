@@ -102,9 +102,8 @@ public class MiniCardTests {
         s.Receive("mini_ba_cay_play_history", new { status = 0, totalPage = 1, miniBaCayPlayHistories = new[] { play } },
             () => G.contentHistoryMini3Cay.transform.childCount == 1);
         Assert.Equal("1,000", G.contentHistoryMini3Cay.transform.GetChild(0).Find("tiendat").GetComponent<Text>().text);
-        // A page whose first session is the one kept leaves the rows shown.
-        G.sessionFakeMini3Cay = 78;
-        var kept = new { session = "78", time = "10:05", bet = 2000, result = 0, receiveMoney = 0, surplusMoney = 88000 };
+        // A page whose first session is the one kept (none yet, so 0) leaves the rows shown.
+        var kept = new { session = "0", time = "10:05", bet = 2000, result = 0, receiveMoney = 0, surplusMoney = 88000 };
         s.Receive("mini_ba_cay_play_history", new { status = 0, totalPage = 2, miniBaCayPlayHistories = new[] { kept } },
             () => G.panelActionHistory3Cay.transform.GetChild(1).gameObject.activeSelf);
         Assert.Equal(1, G.contentHistoryMini3Cay.transform.childCount);
