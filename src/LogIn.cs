@@ -921,12 +921,10 @@ public class LogIn : MonoBehaviour
     /// </summary>
     IEnumerator LoadCapchaImg(string _url, Image image)
     {
+        using WWW www = new WWW(_url);
+        yield return www;
         // Each read of www.texture makes a new texture, so it is read once.
-        using (WWW www = new WWW(_url))
-        {
-            yield return www;
-            Texture2D texture = www.texture;
-            image.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-        }
+        Texture2D texture = www.texture;
+        image.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
     }
 }
