@@ -51,7 +51,7 @@ public class ProfileTests {
         Assert.Equal("Xin chào", Alert);
     }
 
-    // showPanelTabProfile returns at once while GameManager._isShowGold() is false (issue 5 writes it).
+    // showPanelTabProfile returns at once while GameManager._isShowGold() is false (the app config's version sets it).
     [Fact]
     public void ProfileOpensWithTheAccountAndLooksUpTheTransferHistoryOfANickname() {
         using var s = new Scene();
