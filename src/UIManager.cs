@@ -106,7 +106,7 @@ public class UIManager : MonoBehaviour {
 	/// </summary>
 	public void btnGame_3cay_NhatAnTat() {
 		roomType = 1;
-		gameType = 11;
+		gameType = Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT;
 		if (roomType == 0) {
 			txtTittle.text = "Ba cây nhất ăn tất - VIP";
 			daClickGold.SetActive(true);
@@ -122,7 +122,7 @@ public class UIManager : MonoBehaviour {
 
 	public void btnGame_3cay_Chuong() {
 		roomType = 1;
-		gameType = 24;
+		gameType = Constant.GAME_TYPE_BA_CAY_CHUONG;
 		if (roomType == 0) {
 			txtTittle.text = "Ba cây chương - VIP";
 			daClickGold.SetActive(true);
@@ -171,7 +171,7 @@ public class UIManager : MonoBehaviour {
 
 	public void btnGame_XiDzach() {
 		roomType = 1;
-		gameType = 13;
+		gameType = Constant.GAME_TYPE_XI_DACH;
 		if (roomType == 0) {
 			txtTittle.text = "Xì Dzách - VIP";
 			daClickGold.SetActive(true);
@@ -200,21 +200,21 @@ public class UIManager : MonoBehaviour {
         {
             ActiveObject(panelLoading);
         }
-        if (gameType == 11 || gameType == 24) {
+        if (gameType == Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT || gameType == Constant.GAME_TYPE_BA_CAY_CHUONG) {
 			ThreeTreesManager.Instance.btnCreateRoom (roomType, bet_CreateRoom, txtMKCreateRoom.text);
 		}
 
-		if (gameType == 13) {
+		if (gameType == Constant.GAME_TYPE_XI_DACH) {
             XiDachManager.instance.GameCreateRoom(roomType, bet_CreateRoom, txtMKCreateRoom.text);
 		}
 	}
 
 	public void btnPlayNow() {
         txtLog.text = string.Empty;
-        if (gameType == 11 || gameType == 24) {
+        if (gameType == Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT || gameType == Constant.GAME_TYPE_BA_CAY_CHUONG) {
 			ThreeTreesManager.Instance.btnPlayNow (roomType);
 		}
-		if (gameType == 13) {
+		if (gameType == Constant.GAME_TYPE_XI_DACH) {
             XiDachManager.instance.btnPlayNow(roomType);
 		}
 	}
@@ -223,19 +223,19 @@ public class UIManager : MonoBehaviour {
         if(panelLoading != null) {
             ActiveObject(panelLoading);
         }
-        if (gameType == 11 || gameType == 24) {
+        if (gameType == Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT || gameType == Constant.GAME_TYPE_BA_CAY_CHUONG) {
 			ThreeTreesManager.Instance.btnRefresh ();
 		}
-		if (gameType == 13) {
+		if (gameType == Constant.GAME_TYPE_XI_DACH) {
             XiDachManager.instance.btnRefresh();
 		}
 	}
 
 	public void btnHelp() {
-		if (gameType == 11 || gameType == 24) {
+		if (gameType == Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT || gameType == Constant.GAME_TYPE_BA_CAY_CHUONG) {
 			ThreeTreesManager.Instance.btnHelp ();
 		}
-		if (gameType == 13) {
+		if (gameType == Constant.GAME_TYPE_XI_DACH) {
             XiDachManager.instance.btnHelp();
 		}
 	}
@@ -244,15 +244,15 @@ public class UIManager : MonoBehaviour {
 		roomType = 0;
 		daClickGold.SetActive(true);
 		daClickSilver.SetActive(false);
-		if (gameType == 11) {
+		if (gameType == Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT) {
 			txtTittle.text = "Ba cây nhất ăn tất - VIP";
 			ThreeTreesManager.Instance.GetRoomList(roomType);
 		}
-		if (gameType == 24) {
+		if (gameType == Constant.GAME_TYPE_BA_CAY_CHUONG) {
 			txtTittle.text = "Ba cây chương - VIP";
 			ThreeTreesManager.Instance.GetRoomList(roomType);
 		}
-		if (gameType == 13) {
+		if (gameType == Constant.GAME_TYPE_XI_DACH) {
 			txtTittle.text = "Xì Dzách - VIP";
             XiDachManager.instance.GameRoomList(roomType);
 		}
@@ -262,15 +262,15 @@ public class UIManager : MonoBehaviour {
 		roomType = 1;
 		daClickGold.SetActive(false);
 		daClickSilver.SetActive(true);
-		if (gameType == 11) {
+		if (gameType == Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT) {
 			txtTittle.text = "Ba cây nhất ăn tất - Thường";
 			ThreeTreesManager.Instance.GetRoomList(roomType);
 		}
-		if (gameType == 24) {
+		if (gameType == Constant.GAME_TYPE_BA_CAY_CHUONG) {
 			txtTittle.text = "Ba cây chương - Thường";
 			ThreeTreesManager.Instance.GetRoomList(roomType);
 		}
-		if (gameType == 13) {
+		if (gameType == Constant.GAME_TYPE_XI_DACH) {
 			txtTittle.text = "Xì Dzách - Thường";
             XiDachManager.instance.GameRoomList(roomType);
 		}
@@ -279,10 +279,10 @@ public class UIManager : MonoBehaviour {
 	public void btnBack() {
 		ActiveObject(panelLoading);
 		DeActiveObject(panelSelectRoom);
-		if (gameType == 11 || gameType == 24) {
+		if (gameType == Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT || gameType == Constant.GAME_TYPE_BA_CAY_CHUONG) {
 			ThreeTreesManager.Instance.btnBack();
 		}
-		if (gameType == 13) {
+		if (gameType == Constant.GAME_TYPE_XI_DACH) {
             XiDachManager.instance.btnBack();
 		}
 	}
@@ -305,11 +305,11 @@ public class UIManager : MonoBehaviour {
 	/// Sends id_JoinRoom, not the id typed into idPhong_NhapMatKhau.
 	/// </summary>
 	public void btnJoinRoom_NoPass() {
-		if (gameType == 11 || gameType == 24) {
+		if (gameType == Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT || gameType == Constant.GAME_TYPE_BA_CAY_CHUONG) {
 			ActiveObject(panel_3cay);
 			ThreeTreesManager.Instance.btnJoinRoom_NoPass (id_JoinRoom);
 		}
-		if (gameType == 13) {
+		if (gameType == Constant.GAME_TYPE_XI_DACH) {
             XiDachManager.instance.btnJoinRoom_NoPass(id_JoinRoom);
 		}
 	}
@@ -320,14 +320,14 @@ public class UIManager : MonoBehaviour {
 	/// </summary>
 	public void btnJoinRoom_Pass() {
 		int.TryParse(idPhong_NhapMatKhau.text, out id_JoinRoom);
-		if (gameType == 11 || gameType == 24) {
+		if (gameType == Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT || gameType == Constant.GAME_TYPE_BA_CAY_CHUONG) {
 			DeActiveObject(panelSelectRoom);
 			DeActiveObject(panelNhapMatKhau_JoinRoom);
 			ThreeTreesManager.Instance.btnJoinRoom_Pass (id_JoinRoom, txtMatKhauRoom.text);
 			ActiveObject(panel_3cay);
 		}
 
-		if (gameType == 13) {
+		if (gameType == Constant.GAME_TYPE_XI_DACH) {
             DeActiveObject(panelSelectRoom);
             DeActiveObject(panelNhapMatKhau_JoinRoom);
 			XiDachManager.instance.btnJoinRoom_Pass (id_JoinRoom, txtMatKhauRoom.text);
@@ -410,10 +410,10 @@ public class UIManager : MonoBehaviour {
 	public void btnKickroom() {
         DeActiveObject(panelKickRoom);
         ActiveObject(panelSelectRoom);
-        if (gameType == 11 || gameType == 24) {
+        if (gameType == Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT || gameType == Constant.GAME_TYPE_BA_CAY_CHUONG) {
 			ThreeTreesManager.Instance.btnKickRoom();
 		}
-		if (gameType == 13) {
+		if (gameType == Constant.GAME_TYPE_XI_DACH) {
             XiDachManager.instance.btnKickRoom();
             DeActiveObject(panel_XiDzach);
 		}
@@ -425,10 +425,10 @@ public class UIManager : MonoBehaviour {
     }
 
     public void btnLeaveRoom() {
-		if (gameType == 11 || gameType == 24) {
+		if (gameType == Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT || gameType == Constant.GAME_TYPE_BA_CAY_CHUONG) {
 			ThreeTreesManager.Instance.btnBackToSelectRoom();
 		}
-		if (gameType == 13) {
+		if (gameType == Constant.GAME_TYPE_XI_DACH) {
             XiDachManager.instance.btnBackToSelectRoom();
 		}
 	}
@@ -439,7 +439,7 @@ public class UIManager : MonoBehaviour {
 	public void btnLeaveRoom_OK() {
         ActiveObject(panelSelectRoom);
         DeActiveObject(panelLeaveRoom);
-        if (gameType == 11 || gameType == 24) {
+        if (gameType == Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT || gameType == Constant.GAME_TYPE_BA_CAY_CHUONG) {
 			ThreeTreesManager.Instance.btnBackToSelectRoom_OK();
 		}
 	}
