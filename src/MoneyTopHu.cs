@@ -69,29 +69,29 @@ public class MoneyTopHu : MonoBehaviour
     /// into the TaiXiu button labels, so the labels count up or down over the tween instead of
     /// jumping.
     /// </summary>
-    private long temp;
-    private long temp1;
-    private long temp2;
-    private long temp3;
-    private long temp4;
-    private long temp5;
-    private long temp6;
-    private long temp7;
-    private long temp8;
-    private long temp9;
-    private long temp10;
-    private long temp11;
-    private long temp12;
-    private long temp13;
-    private long temp14;
-    private long temp15;
-    private long temp16;
-    private long temp17;
-    private long temp18;
-    private long temp19;
-    private long temp20;
-    private long temp21;
-    private long temp22;
+    private long shownMiniPoker0;
+    private long shownMiniPoker1;
+    private long shownMiniPoker2;
+    private long shownMiniBaCay0;
+    private long shownMiniBaCay1;
+    private long shownMiniBaCay2;
+    private long shownCaoThap0;
+    private long shownCaoThap1;
+    private long shownCaoThap2;
+    private long shownKimCuong0;
+    private long shownKimCuong1;
+    private long shownKimCuong2;
+    private long shownBomTan0;
+    private long shownBomTan1;
+    private long shownBomTan2;
+    private long shownKyBangHa0;
+    private long shownKyBangHa1;
+    private long shownKyBangHa2;
+    private long shownCaoThap3;
+    private long shownCaoThap4;
+    private long shownSuClub0;
+    private long shownSuClub1;
+    private long shownSuClub2;
 
     /// <summary>
     /// Seconds each carousel slide stays before the next one. The countdown only fires on exact
@@ -323,55 +323,55 @@ public class MoneyTopHu : MonoBehaviour
         {
             if(btnOtherGame[0] != null)
             {
-                btnOtherGame[0].transform.GetChild(3).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp));
-                btnOtherGame[0].transform.GetChild(2).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp1));
-                btnOtherGame[0].transform.GetChild(1).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp2));
+                btnOtherGame[0].transform.GetChild(3).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownMiniPoker0));
+                btnOtherGame[0].transform.GetChild(2).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownMiniPoker1));
+                btnOtherGame[0].transform.GetChild(1).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownMiniPoker2));
             }
 
             if(btnOtherGame[1] != null)
             {
-                btnOtherGame[1].transform.GetChild(3).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp3));
-                btnOtherGame[1].transform.GetChild(2).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp4));
-                btnOtherGame[1].transform.GetChild(1).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp5));
+                btnOtherGame[1].transform.GetChild(3).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownMiniBaCay0));
+                btnOtherGame[1].transform.GetChild(2).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownMiniBaCay1));
+                btnOtherGame[1].transform.GetChild(1).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownMiniBaCay2));
             }
 
             if(btnOtherGame[2] != null)
             {
                 // Child 3 shows the tweened third value. Children 2 and 1 show values 3 and 4,
                 // which are assigned directly in OnUpdateMoneyHu and do not animate.
-                btnOtherGame[2].transform.GetChild(3).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp8));
-                btnOtherGame[2].transform.GetChild(2).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp18));
-                btnOtherGame[2].transform.GetChild(1).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp19));
+                btnOtherGame[2].transform.GetChild(3).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownCaoThap2));
+                btnOtherGame[2].transform.GetChild(2).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownCaoThap3));
+                btnOtherGame[2].transform.GetChild(1).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownCaoThap4));
             }
 
             if(btnOtherGame[3] != null)
             {
-                btnOtherGame[3].transform.GetChild(3).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp9));
-                btnOtherGame[3].transform.GetChild(2).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp10));
-                btnOtherGame[3].transform.GetChild(1).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp11));
+                btnOtherGame[3].transform.GetChild(3).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownKimCuong0));
+                btnOtherGame[3].transform.GetChild(2).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownKimCuong1));
+                btnOtherGame[3].transform.GetChild(1).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownKimCuong2));
             }
 
             if(btnOtherGame[4] != null)
             {
-                btnOtherGame[4].transform.GetChild(3).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp12));
-                btnOtherGame[4].transform.GetChild(2).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp13));
-                btnOtherGame[4].transform.GetChild(1).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp14));
+                btnOtherGame[4].transform.GetChild(3).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownBomTan0));
+                btnOtherGame[4].transform.GetChild(2).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownBomTan1));
+                btnOtherGame[4].transform.GetChild(1).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownBomTan2));
             }
 
             if(btnOtherGame[5] != null)
             {
                 // Values 3..5 of slot35Room, the same ones that make up the Kỷ Băng Hà entry.
-                btnOtherGame[5].transform.GetChild(3).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp15));
-                btnOtherGame[5].transform.GetChild(2).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp16));
-                btnOtherGame[5].transform.GetChild(1).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp17));
+                btnOtherGame[5].transform.GetChild(3).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownKyBangHa0));
+                btnOtherGame[5].transform.GetChild(2).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownKyBangHa1));
+                btnOtherGame[5].transform.GetChild(1).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownKyBangHa2));
             }
 
             if(btnOtherGame[6] != null)
             {
                 // Values 0..2 of slot35Room.
-                btnOtherGame[6].transform.GetChild(3).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp20));
-                btnOtherGame[6].transform.GetChild(2).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp21));
-                btnOtherGame[6].transform.GetChild(1).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(temp22));
+                btnOtherGame[6].transform.GetChild(3).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownSuClub0));
+                btnOtherGame[6].transform.GetChild(2).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownSuClub1));
+                btnOtherGame[6].transform.GetChild(1).GetComponent<TextMeshProUGUI>().SetText(_toPrettyString(shownSuClub2));
             }
         }
     }
@@ -526,9 +526,9 @@ public class MoneyTopHu : MonoBehaviour
             {
                 // 2-second tween from the value shown now to the new amount. FixedUpdate shows it
                 // frame by frame.
-                DOTween.To(()=> temp, x=> temp = x, miniPokerRoom1[0].AsLong, 2f);
-                DOTween.To(()=> temp1, x=> temp1 = x, miniPokerRoom1[1].AsLong, 2f);
-                DOTween.To(()=> temp2, x=> temp2 = x, miniPokerRoom1[2].AsLong, 2f);
+                DOTween.To(()=> shownMiniPoker0, x=> shownMiniPoker0 = x, miniPokerRoom1[0].AsLong, 2f);
+                DOTween.To(()=> shownMiniPoker1, x=> shownMiniPoker1 = x, miniPokerRoom1[1].AsLong, 2f);
+                DOTween.To(()=> shownMiniPoker2, x=> shownMiniPoker2 = x, miniPokerRoom1[2].AsLong, 2f);
             }
 
 
@@ -550,9 +550,9 @@ public class MoneyTopHu : MonoBehaviour
 
             if(SceneManager.GetActiveScene().name == "TaiXiu"  && btnOtherGame[1] != null)
             {
-                DOTween.To(()=> temp3, x=> temp3 = x, miniBaCayRoom1[0].AsLong, 2f);
-                DOTween.To(()=> temp4, x=> temp4 = x, miniBaCayRoom1[1].AsLong, 2f);
-                DOTween.To(()=> temp5, x=> temp5 = x, miniBaCayRoom1[2].AsLong, 2f);
+                DOTween.To(()=> shownMiniBaCay0, x=> shownMiniBaCay0 = x, miniBaCayRoom1[0].AsLong, 2f);
+                DOTween.To(()=> shownMiniBaCay1, x=> shownMiniBaCay1 = x, miniBaCayRoom1[1].AsLong, 2f);
+                DOTween.To(()=> shownMiniBaCay2, x=> shownMiniBaCay2 = x, miniBaCayRoom1[2].AsLong, 2f);
             }
 
             JSONNode miniCaoThapRoom = data[1]["miniCaoThapRoom"];
@@ -573,13 +573,13 @@ public class MoneyTopHu : MonoBehaviour
 
             if(SceneManager.GetActiveScene().name == "TaiXiu" && btnOtherGame[2] != null)
             {
-                DOTween.To(()=> temp6, x=> temp6 = x, miniCaoThapRoom1[0].AsLong, 2f);
-                DOTween.To(()=> temp7, x=> temp7 = x, miniCaoThapRoom1[1].AsLong, 2f);
-                DOTween.To(()=> temp8, x=> temp8 = x, miniCaoThapRoom1[2].AsLong, 2f);
+                DOTween.To(()=> shownCaoThap0, x=> shownCaoThap0 = x, miniCaoThapRoom1[0].AsLong, 2f);
+                DOTween.To(()=> shownCaoThap1, x=> shownCaoThap1 = x, miniCaoThapRoom1[1].AsLong, 2f);
+                DOTween.To(()=> shownCaoThap2, x=> shownCaoThap2 = x, miniCaoThapRoom1[2].AsLong, 2f);
 
                 // Entries 3 and 4 are assigned straight away, not tweened.
-                temp18 = miniCaoThapRoom1[3].AsLong;
-                temp19 = miniCaoThapRoom1[4].AsLong;
+                shownCaoThap3 = miniCaoThapRoom1[3].AsLong;
+                shownCaoThap4 = miniCaoThapRoom1[4].AsLong;
             }
 
             JSONNode miniKimCuongRoom = data[1]["miniKimCuongRoom"];
@@ -600,9 +600,9 @@ public class MoneyTopHu : MonoBehaviour
 
             if(SceneManager.GetActiveScene().name == "TaiXiu" && btnOtherGame[3] != null)
             {
-                DOTween.To(()=> temp9, x=> temp9 = x, miniKimCuongRoom1[0].AsLong, 2f);
-                DOTween.To(()=> temp10, x=> temp10 = x, miniKimCuongRoom1[1].AsLong, 2f);
-                DOTween.To(()=> temp11, x=> temp11 = x, miniKimCuongRoom1[2].AsLong, 2f);
+                DOTween.To(()=> shownKimCuong0, x=> shownKimCuong0 = x, miniKimCuongRoom1[0].AsLong, 2f);
+                DOTween.To(()=> shownKimCuong1, x=> shownKimCuong1 = x, miniKimCuongRoom1[1].AsLong, 2f);
+                DOTween.To(()=> shownKimCuong2, x=> shownKimCuong2 = x, miniKimCuongRoom1[2].AsLong, 2f);
             }
 
             JSONNode miniBomTanRoom = data[1]["miniBomTanRoom"];
@@ -623,9 +623,9 @@ public class MoneyTopHu : MonoBehaviour
 
             if(SceneManager.GetActiveScene().name == "TaiXiu"  && btnOtherGame[4] != null)
             {
-                DOTween.To(()=> temp12, x=> temp12 = x, miniBomTanRoom1[0].AsLong, 2f);
-                DOTween.To(()=> temp13, x=> temp13 = x, miniBomTanRoom1[1].AsLong, 2f);
-                DOTween.To(()=> temp14, x=> temp14 = x, miniBomTanRoom1[2].AsLong, 2f);
+                DOTween.To(()=> shownBomTan0, x=> shownBomTan0 = x, miniBomTanRoom1[0].AsLong, 2f);
+                DOTween.To(()=> shownBomTan1, x=> shownBomTan1 = x, miniBomTanRoom1[1].AsLong, 2f);
+                DOTween.To(()=> shownBomTan2, x=> shownBomTan2 = x, miniBomTanRoom1[2].AsLong, 2f);
             }
 
             // slot35Room has a single row. Su Club keeps all of its entries, while entries from
@@ -647,9 +647,9 @@ public class MoneyTopHu : MonoBehaviour
             
             if(SceneManager.GetActiveScene().name == "TaiXiu" && btnOtherGame[6] != null)
             {
-                DOTween.To(()=> temp20, x=> temp20 = x, slot35Room1[0].AsLong, 2f);
-                DOTween.To(()=> temp21, x=> temp21 = x, slot35Room1[1].AsLong, 2f);
-                DOTween.To(()=> temp22, x=> temp22 = x, slot35Room1[2].AsLong, 2f);
+                DOTween.To(()=> shownSuClub0, x=> shownSuClub0 = x, slot35Room1[0].AsLong, 2f);
+                DOTween.To(()=> shownSuClub1, x=> shownSuClub1 = x, slot35Room1[1].AsLong, 2f);
+                DOTween.To(()=> shownSuClub2, x=> shownSuClub2 = x, slot35Room1[2].AsLong, 2f);
             }
 
             List<List<long>> tq3x5RoomList = new List<List<long>>();
@@ -668,9 +668,9 @@ public class MoneyTopHu : MonoBehaviour
 
             if(SceneManager.GetActiveScene().name == "TaiXiu" && btnOtherGame[5] != null)
             {
-                DOTween.To(()=> temp15, x=> temp15 = x, slot35Room1[3].AsLong, 2f);
-                DOTween.To(()=> temp16, x=> temp16 = x, slot35Room1[4].AsLong, 2f);
-                DOTween.To(()=> temp17, x=> temp17 = x, slot35Room1[5].AsLong, 2f);
+                DOTween.To(()=> shownKyBangHa0, x=> shownKyBangHa0 = x, slot35Room1[3].AsLong, 2f);
+                DOTween.To(()=> shownKyBangHa1, x=> shownKyBangHa1 = x, slot35Room1[4].AsLong, 2f);
+                DOTween.To(()=> shownKyBangHa2, x=> shownKyBangHa2 = x, slot35Room1[5].AsLong, 2f);
             }
             lstTopHuInfos.Clear();
             lstTopHuInfos.Add(new TopHuInfo(iconGame[0], "Mini Poker", miniPokerRoomList));
