@@ -170,55 +170,55 @@ public class MoneyTopHu : MonoBehaviour
                     } 
                     else if (events == 1)
                     { 
-                        GameManager.instance.lstTabEvent[0].transform.gameObject.SetActive(true);
+                        GameManager.instance.lstTabEvent[0].SetActive(true);
                         GameManager.instance.lstTabEvent[0].transform.GetChild(3).GetComponent<UnityEngine.UI.Text>().text = eventInfos[i]["title"];
                         renderImageEvent(events,lstImageEvent[1]);
                     } 
                     else if (events == 2) 
                     {
                         renderImageEvent(events,lstImageEvent[2]);
-                        GameManager.instance.lstTabEvent[1].transform.gameObject.SetActive(true);
+                        GameManager.instance.lstTabEvent[1].SetActive(true);
                         GameManager.instance.lstTabEvent[1].transform.GetChild(3).GetComponent<UnityEngine.UI.Text>().text = eventInfos[i]["title"];
                     } 
                     else if (events == 3) 
                     {
                         renderImageEvent(events,lstImageEvent[3]);
-                        GameManager.instance.lstTabEvent[2].transform.gameObject.SetActive(true);
+                        GameManager.instance.lstTabEvent[2].SetActive(true);
                         GameManager.instance.lstTabEvent[2].transform.GetChild(3).GetComponent<UnityEngine.UI.Text>().text = eventInfos[i]["title"];
                     } 
                     else if (events == 4) 
                     {
                         renderImageEvent(events,lstImageEvent[4]);
-                        GameManager.instance.lstTabEvent[3].transform.gameObject.SetActive(true);
+                        GameManager.instance.lstTabEvent[3].SetActive(true);
                         GameManager.instance.lstTabEvent[3].transform.GetChild(3).GetComponent<UnityEngine.UI.Text>().text = eventInfos[i]["title"];
                     } 
                     else if (events == 5) {
                         renderImageEvent(events,lstImageEvent[5]);
-                        GameManager.instance.lstTabEvent[4].transform.gameObject.SetActive(true);
+                        GameManager.instance.lstTabEvent[4].SetActive(true);
                         GameManager.instance.lstTabEvent[4].transform.GetChild(3).GetComponent<UnityEngine.UI.Text>().text = eventInfos[i]["title"];
                     } 
                     else if (events == 6) 
                     {
                         renderImageEvent(events,lstImageEvent[6]);
-                        GameManager.instance.lstTabEvent[5].transform.gameObject.SetActive(true);
+                        GameManager.instance.lstTabEvent[5].SetActive(true);
                         GameManager.instance.lstTabEvent[5].transform.GetChild(3).GetComponent<UnityEngine.UI.Text>().text = eventInfos[i]["title"];
                     } 
                     else if (events == 7) 
                     {
                         renderImageEvent(events,lstImageEvent[7]);
-                        GameManager.instance.lstTabEvent[6].transform.gameObject.SetActive(true);
+                        GameManager.instance.lstTabEvent[6].SetActive(true);
                         GameManager.instance.lstTabEvent[6].transform.GetChild(3).GetComponent<UnityEngine.UI.Text>().text = eventInfos[i]["title"];
                     } 
                     else if (events == 8)
                     {
                         renderImageEvent(events,lstImageEvent[8]);
-                        GameManager.instance.lstTabEvent[7].transform.gameObject.SetActive(true);
+                        GameManager.instance.lstTabEvent[7].SetActive(true);
                         GameManager.instance.lstTabEvent[7].transform.GetChild(3).GetComponent<UnityEngine.UI.Text>().text = eventInfos[i]["title"];
                     } 
                     else if (events == 9) 
                     {
                         renderImageEvent(events,lstImageEvent[9]);
-                        GameManager.instance.lstTabEvent[8].transform.gameObject.SetActive(true);
+                        GameManager.instance.lstTabEvent[8].SetActive(true);
                         GameManager.instance.lstTabEvent[8].transform.GetChild(3).GetComponent<UnityEngine.UI.Text>().text = eventInfos[i]["title"];
                     }
 
@@ -272,17 +272,17 @@ public class MoneyTopHu : MonoBehaviour
     /// </summary>
     public void renderImageEvent(int index,Sprite img) 
     {   
-        GameObject lancbx = Instantiate(imgImageEvent);
-        lancbx.transform.SetParent(contentImageEvent.transform);
-        lancbx.transform.localScale = Vector3.one;
-        Vector3 positionlancbx = lancbx.transform.localPosition;
-        lancbx.transform.localPosition = new Vector3(0,0,0);
-        lancbx.transform.Find("item").GetComponent<Image> ().sprite = img;
+        GameObject slide = Instantiate(imgImageEvent);
+        slide.transform.SetParent(contentImageEvent.transform);
+        slide.transform.localScale = Vector3.one;
+        Vector3 slidePosition = slide.transform.localPosition;
+        slide.transform.localPosition = new Vector3(0,0,0);
+        slide.transform.Find("item").GetComponent<Image> ().sprite = img;
         if (index != 0)
         {
             // Slide code n opens tab n-1, matching the lstTabEvent index enabled in GET_EVENT. The
             // lambda captures this call's index.
-            lancbx.transform.Find("item").GetComponent<Button>().onClick.AddListener(() => DoProgress.instance.showTabEvent(index - 1));
+            slide.transform.Find("item").GetComponent<Button>().onClick.AddListener(() => DoProgress.instance.showTabEvent(index - 1));
         }
         countEvent++;
 
@@ -402,7 +402,7 @@ public class MoneyTopHu : MonoBehaviour
             for(int i = Math.Min(topHuElement.Length, lstTopHuInfos.Count) - 1; i >= 0; i--)
             {
                 topHuElement[i].GetComponent<TopHuElementInfo>().Clear();
-                topHuElement[i].GetComponent<TopHuElementInfo>().SetInfo(lstTopHuInfos[i].iconGame, lstTopHuInfos[i].gameName, _toPrettyString(long.Parse(lstTopHuInfos[i].moneyRoom[0][BetID].ToString())), long.Parse(lstTopHuInfos[i].moneyRoom[0][BetID].ToString()));
+                topHuElement[i].GetComponent<TopHuElementInfo>().SetInfo(lstTopHuInfos[i].iconGame, lstTopHuInfos[i].gameName, _toPrettyString(lstTopHuInfos[i].moneyRoom[0][BetID]), lstTopHuInfos[i].moneyRoom[0][BetID]);
             }
         }
         else 
@@ -418,7 +418,7 @@ public class MoneyTopHu : MonoBehaviour
             for(int i = Math.Min(topHuElement.Length, lstTopHuInfos.Count) - 1; i >= 0; i--)
             {
                 topHuElement[i].GetComponent<TopHuElementInfo>().Clear();
-                topHuElement[i].GetComponent<TopHuElementInfo>().SetInfo(lstTopHuInfos[i].iconGame, lstTopHuInfos[i].gameName, _toPrettyString(long.Parse(lstTopHuInfos[i].moneyRoom[1][BetID].ToString())), long.Parse(lstTopHuInfos[i].moneyRoom[1][BetID].ToString()));
+                topHuElement[i].GetComponent<TopHuElementInfo>().SetInfo(lstTopHuInfos[i].iconGame, lstTopHuInfos[i].gameName, _toPrettyString(lstTopHuInfos[i].moneyRoom[1][BetID]), lstTopHuInfos[i].moneyRoom[1][BetID]);
             }
         }
 
@@ -490,7 +490,7 @@ public class MoneyTopHu : MonoBehaviour
         for(int i = Math.Min(topHuElement.Length, lstTopHuInfos.Count) - 1; i >= 0; i--)
         {
             topHuElement[i].GetComponent<TopHuElementInfo>().Clear();
-            topHuElement[i].GetComponent<TopHuElementInfo>().SetInfo(lstTopHuInfos[i].iconGame, lstTopHuInfos[i].gameName, _toPrettyString(long.Parse(lstTopHuInfos[i].moneyRoom[row][BetID].ToString())), long.Parse(lstTopHuInfos[i].moneyRoom[row][BetID].ToString()));
+            topHuElement[i].GetComponent<TopHuElementInfo>().SetInfo(lstTopHuInfos[i].iconGame, lstTopHuInfos[i].gameName, _toPrettyString(lstTopHuInfos[i].moneyRoom[row][BetID]), lstTopHuInfos[i].moneyRoom[row][BetID]);
 
         }
     }
@@ -692,7 +692,7 @@ public class MoneyTopHu : MonoBehaviour
                     if(topHuElement[i] != null)
                     {
                         topHuElement[i].GetComponent<TopHuElementInfo>().Clear();
-                        topHuElement[i].GetComponent<TopHuElementInfo>().SetInfo(lstTopHuInfos[i].iconGame, lstTopHuInfos[i].gameName, _toPrettyString(long.Parse(lstTopHuInfos[i].moneyRoom[0][BetID].ToString())), long.Parse(lstTopHuInfos[i].moneyRoom[0][BetID].ToString()));
+                        topHuElement[i].GetComponent<TopHuElementInfo>().SetInfo(lstTopHuInfos[i].iconGame, lstTopHuInfos[i].gameName, _toPrettyString(lstTopHuInfos[i].moneyRoom[0][BetID]), lstTopHuInfos[i].moneyRoom[0][BetID]);
                     }
                 }
             }
@@ -705,7 +705,7 @@ public class MoneyTopHu : MonoBehaviour
                     if(topHuElement[i] != null)
                     {
                         topHuElement[i].GetComponent<TopHuElementInfo>().Clear();
-                        topHuElement[i].GetComponent<TopHuElementInfo>().SetInfo(lstTopHuInfos[i].iconGame, lstTopHuInfos[i].gameName, _toPrettyString(long.Parse(lstTopHuInfos[i].moneyRoom[1][BetID].ToString())), long.Parse(lstTopHuInfos[i].moneyRoom[1][BetID].ToString()));
+                        topHuElement[i].GetComponent<TopHuElementInfo>().SetInfo(lstTopHuInfos[i].iconGame, lstTopHuInfos[i].gameName, _toPrettyString(lstTopHuInfos[i].moneyRoom[1][BetID]), lstTopHuInfos[i].moneyRoom[1][BetID]);
                     }
                 }
             }
@@ -746,11 +746,11 @@ public class MoneyTopHu : MonoBehaviour
         }
         if(GameManager.instance.typeShowNoHuList == 0)
         {
-            topHuListItemTitle.transform.Find("game").transform.gameObject.SetActive(true);
+            topHuListItemTitle.transform.Find("game").gameObject.SetActive(true);
         }
         else 
         {
-            topHuListItemTitle.transform.Find("game").transform.gameObject.SetActive(false);
+            topHuListItemTitle.transform.Find("game").gameObject.SetActive(false);
         }
 
         if(data[1]["noHuInfos"].Count == 0)
@@ -762,36 +762,36 @@ public class MoneyTopHu : MonoBehaviour
 
             for(int i = 0; i < data[1]["noHuInfos"].Count; i++)
             {
-                GameObject item_xyz = Instantiate(topHuListItem);
-                item_xyz.transform.SetParent(topHuListContent.transform);
-                item_xyz.transform.localScale = Vector3.one;
+                GameObject item = Instantiate(topHuListItem);
+                item.transform.SetParent(topHuListContent.transform);
+                item.transform.localScale = Vector3.one;
 
                 // Rank is 1-based: the first entry shows "1".
-                item_xyz.transform.Find("STT").GetComponent<Text> ().text = i + 1 + string.Empty;
-                item_xyz.transform.Find("money").GetComponent<Text> ().text = GameManager.instance._toPrettyString(data[1]["noHuInfos"][i]["money"].AsLong);
+                item.transform.Find("STT").GetComponent<Text> ().text = i + 1 + string.Empty;
+                item.transform.Find("money").GetComponent<Text> ().text = GameManager.instance._toPrettyString(data[1]["noHuInfos"][i]["money"].AsLong);
                 if(GameManager.instance.typeShowNoHuList == 0)
                 {
-                    item_xyz.transform.Find("game").transform.gameObject.SetActive(true);
-                    topHuListItemTitle.transform.Find("game").transform.gameObject.SetActive(true);
-                    item_xyz.transform.Find("game").GetComponent<Text> ().text = data[1]["noHuInfos"][i]["game"];
+                    item.transform.Find("game").gameObject.SetActive(true);
+                    topHuListItemTitle.transform.Find("game").gameObject.SetActive(true);
+                    item.transform.Find("game").GetComponent<Text> ().text = data[1]["noHuInfos"][i]["game"];
                 }
                 else 
                 {
-                    topHuListItemTitle.transform.Find("game").transform.gameObject.SetActive(false);
-                    item_xyz.transform.Find("game").transform.gameObject.SetActive(false);
+                    topHuListItemTitle.transform.Find("game").gameObject.SetActive(false);
+                    item.transform.Find("game").gameObject.SetActive(false);
                 }
-                item_xyz.transform.Find("nickname").GetComponent<Text> ().text = data[1]["noHuInfos"][i]["nickname"];
-                item_xyz.transform.Find("time").GetComponent<Text> ().text = data[1]["noHuInfos"][i]["time"];
+                item.transform.Find("nickname").GetComponent<Text> ().text = data[1]["noHuInfos"][i]["nickname"];
+                item.transform.Find("time").GetComponent<Text> ().text = data[1]["noHuInfos"][i]["time"];
 
                 // Alternating row shades: even indices (1st, 3rd, ...) get the lighter colour and
                 // odd indices the darker one.
                 if(i % 2 != 0)
                 {
-                    item_xyz.GetComponent<Image>().color = new Color32((byte)3, (byte)23, (byte)43, (byte)255);
+                    item.GetComponent<Image>().color = new Color32(3, 23, 43, 255);
                 }
                 else 
                 {
-                    item_xyz.GetComponent<Image>().color = new Color32((byte)4, (byte)31, (byte)57, (byte)255);
+                    item.GetComponent<Image>().color = new Color32(4, 31, 57, 255);
                 }
             }
         }
