@@ -1052,7 +1052,7 @@ public class KimCuongManager : MonoBehaviour
 
         if (moneyWin != 0)
         {
-            txtMoneyWin.SetText("+" + Utils._toPrettyString(long.Parse(moneyWin.ToString())));
+            txtMoneyWin.SetText("+" + Utils._toPrettyString(moneyWin));
             txtMoneyWin.gameObject.SetActive(true);
             txtMoneyWin.GetComponent<Animator>().Play("txtMoneyWin");
             // In auto mode the per-line display below is skipped. This pause is what keeps the win
@@ -1226,7 +1226,7 @@ public class KimCuongManager : MonoBehaviour
 
         if (moneyWin != 0)
         {
-            txtMoneyWin.SetText("+" + Utils._toPrettyString(long.Parse(moneyWin.ToString())));
+            txtMoneyWin.SetText("+" + Utils._toPrettyString(moneyWin));
             txtMoneyWin.gameObject.SetActive(true);
             txtMoneyWin.GetComponent<Animator>().Play("txtMoneyWin");
         }
@@ -1314,92 +1314,92 @@ public class KimCuongManager : MonoBehaviour
         for (int i = 0; i < lstReceiveChoiceLines.Count; i++)
         {
             int line = lstReceiveChoiceLines[i];
-            DiamondLineElement _d = new DiamondLineElement();
+            DiamondLineElement lineElement = new DiamondLineElement();
             // A line index outside 0–19 matches no case, and the default-constructed element is
             // still added.
             switch (line)
             {
                 case 0:
-                    _d = new DiamondLineElement(line, 0, 1, 2, lstWinSlot[0], lstWinSlot[1], lstWinSlot[2]);
+                    lineElement = new DiamondLineElement(line, 0, 1, 2, lstWinSlot[0], lstWinSlot[1], lstWinSlot[2]);
                     break;
                 case 1:
-                    _d = new DiamondLineElement(line, 3, 4, 5, lstWinSlot[3], lstWinSlot[4], lstWinSlot[5]);
+                    lineElement = new DiamondLineElement(line, 3, 4, 5, lstWinSlot[3], lstWinSlot[4], lstWinSlot[5]);
 
                     break;
                 case 2:
-                    _d = new DiamondLineElement(line, 6, 7, 8, lstWinSlot[6], lstWinSlot[7], lstWinSlot[8]);
+                    lineElement = new DiamondLineElement(line, 6, 7, 8, lstWinSlot[6], lstWinSlot[7], lstWinSlot[8]);
 
                     break;
                 case 3:
-                    _d = new DiamondLineElement(line, 0, 7, 2, lstWinSlot[0], lstWinSlot[7], lstWinSlot[2]);
+                    lineElement = new DiamondLineElement(line, 0, 7, 2, lstWinSlot[0], lstWinSlot[7], lstWinSlot[2]);
 
                     break;
                 case 4:
-                    _d = new DiamondLineElement(line, 6, 1, 8, lstWinSlot[6], lstWinSlot[1], lstWinSlot[8]);
+                    lineElement = new DiamondLineElement(line, 6, 1, 8, lstWinSlot[6], lstWinSlot[1], lstWinSlot[8]);
 
                     break;
                 case 5:
-                    _d = new DiamondLineElement(line, 0, 4, 2, lstWinSlot[0], lstWinSlot[4], lstWinSlot[2]);
+                    lineElement = new DiamondLineElement(line, 0, 4, 2, lstWinSlot[0], lstWinSlot[4], lstWinSlot[2]);
 
                     break;
                 case 6:
-                    _d = new DiamondLineElement(line, 0, 4, 8, lstWinSlot[0], lstWinSlot[4], lstWinSlot[8]);
+                    lineElement = new DiamondLineElement(line, 0, 4, 8, lstWinSlot[0], lstWinSlot[4], lstWinSlot[8]);
 
                     break;
                 case 7:
-                    _d = new DiamondLineElement(line, 6, 4, 2, lstWinSlot[6], lstWinSlot[4], lstWinSlot[2]);
+                    lineElement = new DiamondLineElement(line, 6, 4, 2, lstWinSlot[6], lstWinSlot[4], lstWinSlot[2]);
 
                     break;
                 case 8:
-                    _d = new DiamondLineElement(line, 3, 7, 5, lstWinSlot[3], lstWinSlot[7], lstWinSlot[5]);
+                    lineElement = new DiamondLineElement(line, 3, 7, 5, lstWinSlot[3], lstWinSlot[7], lstWinSlot[5]);
 
                     break;
                 case 9:
-                    _d = new DiamondLineElement(line, 3, 1, 5, lstWinSlot[3], lstWinSlot[1], lstWinSlot[5]);
+                    lineElement = new DiamondLineElement(line, 3, 1, 5, lstWinSlot[3], lstWinSlot[1], lstWinSlot[5]);
 
                     break;
                 case 10:
-                    _d = new DiamondLineElement(line, 6, 4, 8, lstWinSlot[6], lstWinSlot[4], lstWinSlot[8]);
+                    lineElement = new DiamondLineElement(line, 6, 4, 8, lstWinSlot[6], lstWinSlot[4], lstWinSlot[8]);
 
                     break;
                 case 11:
-                    _d = new DiamondLineElement(line, 0, 1, 5, lstWinSlot[0], lstWinSlot[1], lstWinSlot[5]);
+                    lineElement = new DiamondLineElement(line, 0, 1, 5, lstWinSlot[0], lstWinSlot[1], lstWinSlot[5]);
 
                     break;
                 case 12:
-                    _d = new DiamondLineElement(line, 3, 4, 8, lstWinSlot[3], lstWinSlot[4], lstWinSlot[8]);
+                    lineElement = new DiamondLineElement(line, 3, 4, 8, lstWinSlot[3], lstWinSlot[4], lstWinSlot[8]);
 
                     break;
                 case 13:
-                    _d = new DiamondLineElement(line, 3, 4, 2, lstWinSlot[3], lstWinSlot[4], lstWinSlot[2]);
+                    lineElement = new DiamondLineElement(line, 3, 4, 2, lstWinSlot[3], lstWinSlot[4], lstWinSlot[2]);
 
                     break;
                 case 14:
-                    _d = new DiamondLineElement(line, 6, 7, 5, lstWinSlot[6], lstWinSlot[7], lstWinSlot[5]);
+                    lineElement = new DiamondLineElement(line, 6, 7, 5, lstWinSlot[6], lstWinSlot[7], lstWinSlot[5]);
 
                     break;
                 case 15:
-                    _d = new DiamondLineElement(line, 3, 1, 2, lstWinSlot[3], lstWinSlot[1], lstWinSlot[2]);
+                    lineElement = new DiamondLineElement(line, 3, 1, 2, lstWinSlot[3], lstWinSlot[1], lstWinSlot[2]);
 
                     break;
                 case 16:
-                    _d = new DiamondLineElement(line, 6, 4, 5, lstWinSlot[6], lstWinSlot[4], lstWinSlot[5]);
+                    lineElement = new DiamondLineElement(line, 6, 4, 5, lstWinSlot[6], lstWinSlot[4], lstWinSlot[5]);
 
                     break;
                 case 17:
-                    _d = new DiamondLineElement(line, 0, 4, 5, lstWinSlot[0], lstWinSlot[4], lstWinSlot[5]);
+                    lineElement = new DiamondLineElement(line, 0, 4, 5, lstWinSlot[0], lstWinSlot[4], lstWinSlot[5]);
 
                     break;
                 case 18:
-                    _d = new DiamondLineElement(line, 3, 7, 8, lstWinSlot[3], lstWinSlot[7], lstWinSlot[8]);
+                    lineElement = new DiamondLineElement(line, 3, 7, 8, lstWinSlot[3], lstWinSlot[7], lstWinSlot[8]);
 
                     break;
                 case 19:
-                    _d = new DiamondLineElement(line, 0, 7, 5, lstWinSlot[0], lstWinSlot[7], lstWinSlot[5]);
+                    lineElement = new DiamondLineElement(line, 0, 7, 5, lstWinSlot[0], lstWinSlot[7], lstWinSlot[5]);
 
                     break;
             }
-            listLineElement.Add(_d);
+            listLineElement.Add(lineElement);
 
         }
     }
