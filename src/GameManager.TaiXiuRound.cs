@@ -292,7 +292,7 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     public void update22()
     {
-        panelSoiCau22.transform.gameObject.GetComponent<ScrollRect>().enabled = false;
+        panelSoiCau22.GetComponent<ScrollRect>().enabled = false;
         if (soiCauContent.transform.childCount > 0)
         {
             for (int i = 0; i < soiCauContent.transform.childCount; ++i)
@@ -300,7 +300,6 @@ public partial class GameManager : MonoBehaviour
                 Destroy(soiCauContent.transform.GetChild(i).gameObject);
             }
         }
-        var json = jSONNode;
         try
         {
             for (int i = 0; i <= 15; ++i)
@@ -312,48 +311,48 @@ public partial class GameManager : MonoBehaviour
                     item.transform.localScale = Vector3.one;
                     Vector3 vector3 = item.transform.localPosition;
                     item.transform.localPosition = new Vector3(vector3.x, vector3.y, 0);
-                    string tmp = "";
+                    string taiXiuLabel = "";
                     Image itemImage = item.transform.GetComponent<Image>();
                     // A taiXiu of 1 uses sprite 1 and the Tài label; any other value uses sprite 0
                     // and Xỉu.
-                    if (json[1]["resultHistorys"][i]["taiXiu"].AsInt == 1)
+                    if (jSONNode[1]["resultHistorys"][i]["taiXiu"].AsInt == 1)
                     {
                         itemImage.sprite = imgDayKq[1];
-                        tmp = "Tài";
+                        taiXiuLabel = "Tài";
                     }
                     else
                     {
                         itemImage.sprite = imgDayKq[0];
-                        tmp = "Xỉu";
+                        taiXiuLabel = "Xỉu";
                     }
                     // Each loop pass declares a new local, so every click handler keeps its own
                     // section id instead of sharing i.
-                    int sectionId = json[1]["resultHistorys"][i]["sectionId"].AsInt;
+                    int sectionId = jSONNode[1]["resultHistorys"][i]["sectionId"].AsInt;
                     item.transform.GetComponent<Button>().onClick.AddListener(() => openDetailsSection(sectionId));
-                    item.transform.GetChild(0).transform.GetChild(0).GetComponent<Text>().text = "#" + sectionId + " " + tmp + " " + json[1]["resultHistorys"][i]["value"] + " (" + json[1]["resultHistorys"][i]["dice1"] + "#" + json[1]["resultHistorys"][i]["dice2"] + "#" + json[1]["resultHistorys"][i]["dice3"] + ")";
+                    item.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "#" + sectionId + " " + taiXiuLabel + " " + jSONNode[1]["resultHistorys"][i]["value"] + " (" + jSONNode[1]["resultHistorys"][i]["dice1"] + "#" + jSONNode[1]["resultHistorys"][i]["dice2"] + "#" + jSONNode[1]["resultHistorys"][i]["dice3"] + ")";
                 }
                 else
                 {
-                    soiCauItemLast.transform.gameObject.SetActive(true);
-                    soiCauItemLast.transform.gameObject.GetComponent<Animator>().Play("taixiu-last");
-                    string tmp = "";
-                    if (json[1]["resultHistorys"][i]["taiXiu"].AsInt == 1)
+                    soiCauItemLast.SetActive(true);
+                    soiCauItemLast.GetComponent<Animator>().Play("taixiu-last");
+                    string taiXiuLabel = "";
+                    if (jSONNode[1]["resultHistorys"][i]["taiXiu"].AsInt == 1)
                     {
 
-                        soiCauItemLast.transform.gameObject.GetComponent<Image>().sprite = imgDayKq[1];
-                        tmp = "Tài";
+                        soiCauItemLast.GetComponent<Image>().sprite = imgDayKq[1];
+                        taiXiuLabel = "Tài";
                     }
                     else
                     {
-                        soiCauItemLast.transform.gameObject.GetComponent<Image>().sprite = imgDayKq[0];
-                        tmp = "Xỉu";
+                        soiCauItemLast.GetComponent<Image>().sprite = imgDayKq[0];
+                        taiXiuLabel = "Xỉu";
                     }
-                    int sectionId = json[1]["resultHistorys"][i]["sectionId"].AsInt;
+                    int sectionId = jSONNode[1]["resultHistorys"][i]["sectionId"].AsInt;
                     // This item is reused on every rebuild, so old listeners must go; otherwise
                     // one click would open several sections.
                     soiCauItemLast.transform.GetComponent<Button>().onClick.RemoveAllListeners();
                     soiCauItemLast.transform.GetComponent<Button>().onClick.AddListener(() => openDetailsSection(sectionId));
-                    soiCauItemLast.transform.GetChild(0).transform.GetChild(0).GetComponent<Text>().text = "#" + sectionId + " " + tmp + " " + json[1]["resultHistorys"][i]["value"] + " (" + json[1]["resultHistorys"][i]["dice1"] + "#" + json[1]["resultHistorys"][i]["dice2"] + "#" + json[1]["resultHistorys"][i]["dice3"] + ")";
+                    soiCauItemLast.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "#" + sectionId + " " + taiXiuLabel + " " + jSONNode[1]["resultHistorys"][i]["value"] + " (" + jSONNode[1]["resultHistorys"][i]["dice1"] + "#" + jSONNode[1]["resultHistorys"][i]["dice2"] + "#" + jSONNode[1]["resultHistorys"][i]["dice3"] + ")";
                 }
             }
         }
@@ -406,13 +405,13 @@ public partial class GameManager : MonoBehaviour
             if (!isShowCauTo)
             {
                 isShowCauTo = true;
-                panelSoiCau22.transform.gameObject.GetComponent<Animator>().Play("show-cau");
+                panelSoiCau22.GetComponent<Animator>().Play("show-cau");
             }
             else
             {
                 openDetailsSectionRequestNextPre(sectionId);
                 isShowCauTo = false;
-                panelSoiCau22.transform.gameObject.GetComponent<Animator>().Play("show-cau-be");
+                panelSoiCau22.GetComponent<Animator>().Play("show-cau-be");
             }
         }
         else
@@ -449,7 +448,7 @@ public partial class GameManager : MonoBehaviour
         data.Add("pageSize", 50);
         Managers.Instance.ClientSendEventToServer("tai_xiu_get_details_section", data);
         isShowCauTo = false;
-        panelSoiCau22.transform.gameObject.GetComponent<Animator>().Play("show-cau-be");
+        panelSoiCau22.GetComponent<Animator>().Play("show-cau-be");
         // The section must already be in taiXiuResultDic. A missing key throws
         // KeyNotFoundException after the request has been sent.
         TaiXiuResult taiXiuResult = taiXiuResultDic[sectionId];
