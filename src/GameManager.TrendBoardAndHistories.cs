@@ -150,19 +150,19 @@ public partial class GameManager : MonoBehaviour
                 TaiXiuSoiCauManager1.instance.showLineChart1();
             }
 
-            string txrs = string.Empty;
+            string taiXiuLabel = string.Empty;
 
             if (gameInfo[1]["resultHistorys"][0]["taiXiu"].AsInt == 2)
             {
-                txrs = "Xỉu";
+                taiXiuLabel = "Xỉu";
             }
             else
             {
-                txrs = "Tài";
+                taiXiuLabel = "Tài";
             }
 
             // The title is built from entry 0: its sectionId, label and three dice.
-            instance.titleSoiCauText.text = "Phiên #" + gameInfo[1]["resultHistorys"][0]["sectionId"] + "    " + txrs + " (" + gameInfo[1]["resultHistorys"][0]["dice1"] + "-" + gameInfo[1]["resultHistorys"][0]["dice2"] + "-" + gameInfo[1]["resultHistorys"][0]["dice3"] + ")";
+            instance.titleSoiCauText.text = "Phiên #" + gameInfo[1]["resultHistorys"][0]["sectionId"] + "    " + taiXiuLabel + " (" + gameInfo[1]["resultHistorys"][0]["dice1"] + "-" + gameInfo[1]["resultHistorys"][0]["dice2"] + "-" + gameInfo[1]["resultHistorys"][0]["dice3"] + ")";
 
             #region Soi CaU Common
 
@@ -482,15 +482,15 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     public void displayCharacter()
     {
-        string str = string.Empty;
+        string greeting = string.Empty;
 
         if (LogIn.instance != null && LogIn.instance.isLogin)
         {
-            str = "Chúc các bạn chơi game vui vẻ!";
+            greeting = "Chúc các bạn chơi game vui vẻ!";
         }
         else
         {
-            str = "Hãy đăng nhập để chơi game, Cổng game tốt nhất Việt Nam!";
+            greeting = "Hãy đăng nhập để chơi game, Cổng game tốt nhất Việt Nam!";
         }
 
         // checkMess makes mess take new text only once per pass, not on every call.
@@ -499,7 +499,7 @@ public partial class GameManager : MonoBehaviour
             if (!checkMessage)
             {
                 mess.gameObject.SetActive(true);
-                mess.text = str;
+                mess.text = greeting;
             }
             else if (this._lstString.Count > 0 && checkMessage)
             {
@@ -535,7 +535,7 @@ public partial class GameManager : MonoBehaviour
             {
                 if (!checkMessage)
                 {
-                    mess1.text = str;
+                    mess1.text = greeting;
                 }
                 else if (this._lstString.Count > 0 && checkMessage)
                 {
