@@ -584,13 +584,13 @@ public partial class GameManager : MonoBehaviour {
                 listRoom[0].transform.localScale = new Vector3(1f, 1f, 1f);
                 if (info["isJackpotEvent"].AsInt == 1) {
                     listRoom[0].transform.GetChild(0).GetComponent<TextMeshProUGUI>().SetText(instance._toPrettyString(info["jackpot"].AsInt));
-                    listRoom[0].transform.GetChild(0).transform.gameObject.SetActive(true);
-                    listRoom[0].transform.GetChild(1).transform.gameObject.SetActive(false);
+                    listRoom[0].transform.GetChild(0).gameObject.SetActive(true);
+                    listRoom[0].transform.GetChild(1).gameObject.SetActive(false);
                     
                 } else {
                     
-                    listRoom[0].transform.GetChild(0).transform.gameObject.SetActive(false);
-                    listRoom[0].transform.GetChild(1).transform.gameObject.SetActive(true);
+                    listRoom[0].transform.GetChild(0).gameObject.SetActive(false);
+                    listRoom[0].transform.GetChild(1).gameObject.SetActive(true);
                     listRoom[0].transform.GetChild(1).GetComponent<Text>().text =
                     "<color=#ffcc00>X" + info["multiplier"] + "</color> sau <color=#96FF00>" + info["nextEvent"] + "</color> hũ";
                 }
@@ -598,13 +598,13 @@ public partial class GameManager : MonoBehaviour {
                 listRoom[1].transform.localScale = new Vector3(1f, 1f, 1f);
                 if (info["isJackpotEvent"].AsInt == 1) {
                     listRoom[1].transform.GetChild(0).GetComponent<TextMeshProUGUI>().SetText(instance._toPrettyString(info["jackpot"].AsInt));
-                    listRoom[1].transform.GetChild(0).transform.gameObject.SetActive(true);
-                    listRoom[1].transform.GetChild(1).transform.gameObject.SetActive(false);
+                    listRoom[1].transform.GetChild(0).gameObject.SetActive(true);
+                    listRoom[1].transform.GetChild(1).gameObject.SetActive(false);
                     
                 } else {
                     
-                    listRoom[1].transform.GetChild(0).transform.gameObject.SetActive(false);
-                    listRoom[1].transform.GetChild(1).transform.gameObject.SetActive(true);
+                    listRoom[1].transform.GetChild(0).gameObject.SetActive(false);
+                    listRoom[1].transform.GetChild(1).gameObject.SetActive(true);
                     listRoom[1].transform.GetChild(1).GetComponent<Text>().text =
                     "<color=#ffcc00>X" + info["multiplier"] + "</color> sau <color=#96FF00>" + info["nextEvent"] + "</color> hũ";
                 }
@@ -612,13 +612,13 @@ public partial class GameManager : MonoBehaviour {
                 listRoom[2].transform.localScale = new Vector3(1f, 1f, 1f);
                 if (info["isJackpotEvent"].AsInt == 1) {
                     listRoom[2].transform.GetChild(0).GetComponent<TextMeshProUGUI>().SetText(instance._toPrettyString(info["jackpot"].AsInt));
-                    listRoom[2].transform.GetChild(0).transform.gameObject.SetActive(true);
-                    listRoom[2].transform.GetChild(1).transform.gameObject.SetActive(false);
+                    listRoom[2].transform.GetChild(0).gameObject.SetActive(true);
+                    listRoom[2].transform.GetChild(1).gameObject.SetActive(false);
                     
                 } else {
                     
-                    listRoom[2].transform.GetChild(0).transform.gameObject.SetActive(false);
-                    listRoom[2].transform.GetChild(1).transform.gameObject.SetActive(true);
+                    listRoom[2].transform.GetChild(0).gameObject.SetActive(false);
+                    listRoom[2].transform.GetChild(1).gameObject.SetActive(true);
                     listRoom[2].transform.GetChild(1).GetComponent<Text>().text =
                     "<color=#ffcc00>X" + info["multiplier"] + "</color> sau <color=#96FF00>" + info["nextEvent"] + "</color> hũ";
                 }
@@ -769,11 +769,11 @@ public partial class GameManager : MonoBehaviour {
     /// </summary>
     public void ScrollViewListGameListen(Vector2 value) {
         if (value.x < 1) {
-            dotListGameOne.transform.GetChild(0).transform.gameObject.SetActive(true);
-            dotListGameTwo.transform.GetChild(0).transform.gameObject.SetActive(false);
+            dotListGameOne.transform.GetChild(0).gameObject.SetActive(true);
+            dotListGameTwo.transform.GetChild(0).gameObject.SetActive(false);
         } else {
-            dotListGameOne.transform.GetChild(0).transform.gameObject.SetActive(false);
-            dotListGameTwo.transform.GetChild(0).transform.gameObject.SetActive(true);
+            dotListGameOne.transform.GetChild(0).gameObject.SetActive(false);
+            dotListGameTwo.transform.GetChild(0).gameObject.SetActive(true);
         }
     }
 
