@@ -101,8 +101,8 @@ public partial class GameManager : MonoBehaviour {
         // Degrees per frame come from rotationsPerMinute × deltaTime, which keeps the spin
         // independent of frame rate. For example, a value of 6 at 60 fps gives about 0.1 degree
         // per frame. Speed2 is 10× that, and the loading spinners below are 40×.
-        float rotationsPerSecondSpeed1InSecond = (float)(1 * rotationsPerMinute * Time.deltaTime);
-        float rotationsPerSecondSpeed2InSecond = (float)(10 * rotationsPerMinute * Time.deltaTime);
+        float rotationsPerSecondSpeed1InSecond = 1 * rotationsPerMinute * Time.deltaTime;
+        float rotationsPerSecondSpeed2InSecond = 10 * rotationsPerMinute * Time.deltaTime;
         imgLightOne.transform.Rotate(0, 0, rotationsPerSecondSpeed1InSecond);
         imgLightTwo.transform.Rotate(0, 0, rotationsPerSecondSpeed1InSecond);
         lightBtnTopHu.transform.Rotate(0, 0, -rotationsPerSecondSpeed2InSecond);
@@ -110,7 +110,7 @@ public partial class GameManager : MonoBehaviour {
         // is therefore not scaled per frame. At 60 fps in state 0 it is about 1.67 × 3 ≈ 5 degrees
         // per frame, and state 1 is five times that.
         cricleTaiXiu.transform.Rotate(0, 0, -valueCricleTaiXiu*3);
-        float rotationsPerSecondSpeed10InSecond = (float)(40 * rotationsPerMinute * Time.deltaTime);
+        float rotationsPerSecondSpeed10InSecond = 40 * rotationsPerMinute * Time.deltaTime;
         imageLoadingNew.transform.Rotate(0, 0, -rotationsPerSecondSpeed10InSecond);
         imgAniSpinWheel.transform.Rotate(0, 0, -rotationsPerSecondSpeed2InSecond*5);
         imageLoadingData.transform.Rotate(0, 0, -rotationsPerSecondSpeed10InSecond);
@@ -258,7 +258,7 @@ public partial class GameManager : MonoBehaviour {
 
     public void animImageTaiXiu()
     {
-        float rotationsPerSecondSpeed1InSecond = (float)(50 * rotationsPerMinute * Time.deltaTime);
+        float rotationsPerSecondSpeed1InSecond = 50 * rotationsPerMinute * Time.deltaTime;
         // Only in indexState 2 are the TAI/XIU animators driven by the result and their lights
         // spun at 50× rate. In any other state both animator flags are forced false every frame.
         if (indexState == 2)
@@ -354,7 +354,7 @@ public partial class GameManager : MonoBehaviour {
     public string convertNumber(long number)
     {
         string temp = string.Empty;
-        long hundred = 0;
+        long thousands = 0;
         if (number < 1000 && number >= 0)
         {
             temp = number.ToString();
@@ -369,8 +369,8 @@ public partial class GameManager : MonoBehaviour {
         }
         else
         {
-            hundred = number / 1000;
-            temp = _toPrettyString(hundred) + "K";
+            thousands = number / 1000;
+            temp = _toPrettyString(thousands) + "K";
         }
         return temp.Trim();
 
@@ -554,7 +554,7 @@ public partial class GameManager : MonoBehaviour {
             if (timeCheckCardAnim >= timeWaitCardFour)
             {
                 allCardInGameMiniPoker[3].GetComponent<Animator>().Play("default");
-                allCardChildMiniPoker[3].GetComponent<Image>().GetComponent<Image>().sprite = lstCard[lstResultIndexCard[3]];
+                allCardChildMiniPoker[3].GetComponent<Image>().sprite = lstCard[lstResultIndexCard[3]];
                 allCardChildMiniPoker[3].GetComponent<Image>().color = new Color32(255, 255, 255, 255);
             }
             // This block, including the win panel, its Invoke and updateMoney, runs on each frame
@@ -634,7 +634,7 @@ public partial class GameManager : MonoBehaviour {
             if (timeCheckCardAnim >= timeWaitCardFour)
             {
                 allCardInGameMiniPoker[3].GetComponent<Animator>().Play("default");
-                allCardChildMiniPoker[3].GetComponent<Image>().GetComponent<Image>().sprite = lstCard[lstResultIndexCard[3]];
+                allCardChildMiniPoker[3].GetComponent<Image>().sprite = lstCard[lstResultIndexCard[3]];
                 allCardChildMiniPoker[3].GetComponent<Image>().color = new Color32(255, 255, 255, 255);
             }
             if (timeCheckCardAnim >= timeWaitCardFive)
