@@ -431,7 +431,7 @@ public partial class GameManager : MonoBehaviour {
         if (res[1]["status"].AsInt == 0) {
             btnFanPageLink.SetActive(true);
             if (res[1]["appConfig"]["fanPageLink"] != null) {
-                linkFanpage = (string)res[1]["appConfig"]["fanPageLink"];
+                linkFanpage = res[1]["appConfig"]["fanPageLink"];
             } else {
                 btnFanPageLink.SetActive(false);
             }
@@ -505,8 +505,8 @@ public partial class GameManager : MonoBehaviour {
                  item.transform.localPosition = new Vector3(pos.x, pos.y, 0);             
                 item.transform.Find("STT").GetComponent<Text>().text = (i + 1) + "";
                 item.transform.Find("money").GetComponent<Text>().text = instance._toPrettyString(res[1]["duDayTops"][i]["money"].AsLong);
-                item.transform.Find("Day").GetComponent<Text>().text = (string)res[1]["duDayTops"][i]["value"];
-                item.transform.Find("NAME").GetComponent<Text>().text = (string)res[1]["duDayTops"][i]["nickname"];
+                item.transform.Find("Day").GetComponent<Text>().text = res[1]["duDayTops"][i]["value"];
+                item.transform.Find("NAME").GetComponent<Text>().text = res[1]["duDayTops"][i]["nickname"];
                 
             }
         }
@@ -901,9 +901,9 @@ public partial class GameManager : MonoBehaviour {
         Utils.showLog(res[1].ToString());
         if (res[1]["status"].AsInt == 0) {
             JSONNode appConfig = res[1]["appConfig"];
-            PlayerPrefs.SetString("fanPageLink", (string)appConfig["fanPageLink"]);
-            PlayerPrefs.SetString("messageLink", (string)appConfig["messageLink"]);
-            PlayerPrefs.SetString("phoneNumber", (string)appConfig["phoneNumber"]);
+            PlayerPrefs.SetString("fanPageLink", appConfig["fanPageLink"]);
+            PlayerPrefs.SetString("messageLink", appConfig["messageLink"]);
+            PlayerPrefs.SetString("phoneNumber", appConfig["phoneNumber"]);
             PlayerPrefs.SetInt("isShowAgency", appConfig["isShowAgency"].AsInt);
             PlayerPrefs.SetInt("version", appConfig["version"].AsInt);
         } else {
