@@ -8,7 +8,7 @@ public class XiDachManager : MonoBehaviour {
     public static XiDachManager instance;
 
     // Xi dach is gameType 13
-    int gameType = 13;
+    int gameType = Constant.GAME_TYPE_XI_DACH;
 
     void Awake() {
         if (instance != null)
