@@ -13,7 +13,7 @@ public class ThreeTreesManager : MonoBehaviour
     /// starts non-null, and Awake returns early whenever Instance is already set.
     /// </summary>
     public static ThreeTreesManager Instance = new ThreeTreesManager();
-    int gameType = 11;
+    int gameType = Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT;
 
 
 
@@ -713,7 +713,7 @@ public class ThreeTreesManager : MonoBehaviour
     private void OnGameRoomList(Socket socket, Packet packet, params object[] args)
     {
         // Events are shared by several games. Only game types 11 and 24 are handled here.
-        if (UIManager.instance.gameType != 11 && UIManager.instance.gameType != 24) return;
+        if (UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT && UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_CHUONG) return;
         JSONNode data = JSON.Parse(packet.ToString());
 
         if (data == null)
@@ -773,7 +773,7 @@ public class ThreeTreesManager : MonoBehaviour
     }
     private void OnGameCreateRoom(Socket socket, Packet packet, params object[] args)
     {
-        if (UIManager.instance.gameType != 11 && UIManager.instance.gameType != 24) return;
+        if (UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT && UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_CHUONG) return;
 
         JSONNode data = JSON.Parse(packet.ToString());
         int status = data[1]["status"].AsInt;
@@ -789,7 +789,7 @@ public class ThreeTreesManager : MonoBehaviour
 
     private void OnGameJoinRoom(Socket socket, Packet packet, params object[] args)
     {
-        if (UIManager.instance.gameType != 11 && UIManager.instance.gameType != 24) return;
+        if (UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT && UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_CHUONG) return;
         JSONNode data = JSON.Parse(packet.ToString());
 
         if (data == null)
@@ -919,7 +919,7 @@ public class ThreeTreesManager : MonoBehaviour
 
     private void OnGameStart(Socket socket, Packet packet, params object[] args)
     {
-        if (UIManager.instance.gameType != 11 && UIManager.instance.gameType != 24) return;
+        if (UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT && UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_CHUONG) return;
         JSONNode data = JSON.Parse(packet.ToString());
 
         if (data == null)
@@ -931,7 +931,7 @@ public class ThreeTreesManager : MonoBehaviour
 
     private void OnGameStartNotify(Socket socket, Packet packet, params object[] args)
     {
-        if (UIManager.instance.gameType != 11 && UIManager.instance.gameType != 24) return;
+        if (UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT && UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_CHUONG) return;
         JSONNode data = JSON.Parse(packet.ToString());
         if (data == null)
         {
@@ -945,7 +945,7 @@ public class ThreeTreesManager : MonoBehaviour
 
     private void OnGameLeaveRoom(Socket socket, Packet packet, params object[] args)
     {
-        if (UIManager.instance.gameType != 11 && UIManager.instance.gameType != 24) return;
+        if (UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT && UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_CHUONG) return;
         JSONNode data = JSON.Parse(packet.ToString());
         if (UIManager.instance.panelLeaveRoom != null)
         {
@@ -961,7 +961,7 @@ public class ThreeTreesManager : MonoBehaviour
 
     private void OnGameReady(Socket socket, Packet packet, params object[] args)
     {
-        if (UIManager.instance.gameType != 11 && UIManager.instance.gameType != 24) return;
+        if (UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT && UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_CHUONG) return;
         JSONNode data = JSON.Parse(packet.ToString());
         // Setting isReadyPlayer ends the ready countdown loop on its next tick.
         isReadyPlayer = true;
@@ -977,13 +977,13 @@ public class ThreeTreesManager : MonoBehaviour
 
     private void OnGameChangeBet(Socket socket, Packet packet, params object[] args)
     {
-        if (UIManager.instance.gameType != 11 && UIManager.instance.gameType != 24) return;
+        if (UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT && UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_CHUONG) return;
         JSONNode data = JSON.Parse(packet.ToString());
     }
 
     private void OnGameKickRoom(Socket socket, Packet packet, params object[] args)
     {
-        if (UIManager.instance.gameType != 11 && UIManager.instance.gameType != 24) return;
+        if (UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT && UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_CHUONG) return;
 
         JSONNode data = JSON.Parse(packet.ToString());
 
@@ -1007,7 +1007,7 @@ public class ThreeTreesManager : MonoBehaviour
     // den khi nguoi khac thay doi trang thai phong
     private void OnGameUpdateSection(Socket socket, Packet packet, params object[] args)
     {
-        if (UIManager.instance.gameType != 11 && UIManager.instance.gameType != 24) return;
+        if (UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT && UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_CHUONG) return;
         if (UIManager.instance.panelLoading != null)
         {
             DeActiveObject(UIManager.instance.panelLoading);
@@ -1163,7 +1163,7 @@ public class ThreeTreesManager : MonoBehaviour
 
     private void OnGameLatBai(Socket socket, Packet packet, params object[] args)
     {
-        if (UIManager.instance.gameType != 11 && UIManager.instance.gameType != 24) return;
+        if (UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT && UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_CHUONG) return;
         JSONNode data = JSON.Parse(packet.ToString());
 
         if (data == null)
@@ -1176,7 +1176,7 @@ public class ThreeTreesManager : MonoBehaviour
 
     private void OnGameFinish(Socket socket, Packet packet, params object[] args)
     {
-        if (UIManager.instance.gameType != 11 && UIManager.instance.gameType != 24) return;
+        if (UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT && UIManager.instance.gameType != Constant.GAME_TYPE_BA_CAY_CHUONG) return;
 
         JSONNode data = JSON.Parse(packet.ToString());
 
