@@ -167,21 +167,21 @@ public class ThreeTreesManager : MonoBehaviour
     public string convertNumber(long number)
     {
         string result = string.Empty;
-        long result2 = 0;
+        long thousands = 0;
         if (number < 1000 && number >= 0)
         {
             result = number.ToString();
         }
         else if (number < 10000 && number >= 1000)
         {
-            string temp = string.Empty;
-            temp = number.ToString();
-            result = ((long)((float)number / 1000f)).ToString() + "," + temp.Substring(1, temp.Length - 1);
+            string digits = string.Empty;
+            digits = number.ToString();
+            result = ((long)((float)number / 1000f)).ToString() + "," + digits.Substring(1, digits.Length - 1);
         }
         else
         {
-            result2 = (long)(number / 1000);
-            result = _toPrettyString(result2) + "K";
+            thousands = number / 1000;
+            result = _toPrettyString(thousands) + "K";
         }
 
         return result.Trim();
@@ -743,7 +743,7 @@ public class ThreeTreesManager : MonoBehaviour
             {
                 for (int i = 0; i < num; ++i)
                 {
-                    GameObject _g = Instantiate(UIManager.instance.roomPrefabs, UIManager.instance.contentRoom, false).gameObject;
+                    GameObject _g = Instantiate(UIManager.instance.roomPrefabs, UIManager.instance.contentRoom, false);
                     UIManager.instance.lstRoom.Add(_g);
                 }
             }
@@ -844,7 +844,7 @@ public class ThreeTreesManager : MonoBehaviour
 
             // Entry 0 of gamePlayerInfos is treated as the local player, here and in
             // OnGameUpdateSection.
-            isBanker = (int)gamePlayerInfos[0]["isBanker"].AsInt;
+            isBanker = gamePlayerInfos[0]["isBanker"].AsInt;
 
             if (gameState == 1)
             {
@@ -1214,7 +1214,7 @@ public class ThreeTreesManager : MonoBehaviour
     private void ActiveObject(GameObject _g)
     {
         // Shows a panel: active, and back at the local origin. It must carry a RectTransform.
-        _g.GetComponent<RectTransform>().transform.localPosition = posEnable;
+        _g.GetComponent<RectTransform>().localPosition = posEnable;
         _g.SetActive(true);
     }
 
