@@ -766,7 +766,6 @@ public class ProfileUser : MonoBehaviour
             panelTxtPhoneInfoTab.SetActive(false);
         }
 
-        int auth = PlayerPrefs.GetInt("auth");
         txtAccountNameInfoTab.text = PlayerPrefs.GetString("username");
         txtNickNameInfoTab.text = PlayerPrefs.GetString("name");
         txtPhoneNumberInfoTab.text = PlayerPrefs.GetString("phone");
@@ -809,12 +808,12 @@ public class ProfileUser : MonoBehaviour
         {
             if (index == i)
             {
-                listPanelProfileTab[i].transform.gameObject.SetActive(true);
+                listPanelProfileTab[i].SetActive(true);
 
             }
             else
             {
-                listPanelProfileTab[i].transform.gameObject.SetActive(false);
+                listPanelProfileTab[i].SetActive(false);
             }
         }
 
@@ -848,7 +847,6 @@ public class ProfileUser : MonoBehaviour
         {
             btnShowTabBaoMatProfile(1);
 
-            int auth = PlayerPrefs.GetInt("auth");
             if (PlayerPrefs.GetString("phone") != null && !PlayerPrefs.GetString("phone").Equals(string.Empty))
             {
                 btnRemoveSDT.SetActive(true);
@@ -1023,11 +1021,11 @@ public class ProfileUser : MonoBehaviour
         {
             if (index == i)
             {
-                listTabBaoMatProfile[i].transform.gameObject.SetActive(true);
+                listTabBaoMatProfile[i].SetActive(true);
             }
             else
             {
-                listTabBaoMatProfile[i].transform.gameObject.SetActive(false);
+                listTabBaoMatProfile[i].SetActive(false);
             }
         }
     }
@@ -1125,12 +1123,12 @@ public class ProfileUser : MonoBehaviour
         {
             if (index == i)
             {
-                listPanelTransferTab[i].transform.gameObject.SetActive(true);
+                listPanelTransferTab[i].SetActive(true);
 
             }
             else
             {
-                listPanelTransferTab[i].transform.gameObject.SetActive(false);
+                listPanelTransferTab[i].SetActive(false);
             }
         }
 
@@ -1214,11 +1212,11 @@ public class ProfileUser : MonoBehaviour
         {
             if (index == i)
             {
-                listPanelContentTransferTab[i].transform.gameObject.SetActive(true);
+                listPanelContentTransferTab[i].SetActive(true);
             }
             else
             {
-                listPanelContentTransferTab[i].transform.gameObject.SetActive(false);
+                listPanelContentTransferTab[i].SetActive(false);
             }
         }
     }
@@ -1253,12 +1251,12 @@ public class ProfileUser : MonoBehaviour
         {
             if (index == i)
             {
-                listPanelTabKetSat[i].transform.gameObject.SetActive(true);
+                listPanelTabKetSat[i].SetActive(true);
 
             }
             else
             {
-                listPanelTabKetSat[i].transform.gameObject.SetActive(false);
+                listPanelTabKetSat[i].SetActive(false);
             }
         }
     }
@@ -1374,13 +1372,13 @@ public class ProfileUser : MonoBehaviour
                 string facebook = dataPacket[1]["agency1Infos"][i]["facebook"];
                 if (facebook != null)
                 {
-                    obj.transform.Find("facebook").transform.localScale = new Vector3(1, 1, 1);
+                    obj.transform.Find("facebook").localScale = new Vector3(1, 1, 1);
                     obj.transform.Find("facebook").GetComponent<Button>().onClick.AddListener(() => openFacebook(facebook));
 
                 }
                 else
                 {
-                    obj.transform.Find("facebook").transform.localScale = new Vector3(0, 0, 0);
+                    obj.transform.Find("facebook").localScale = new Vector3(0, 0, 0);
                 }
 
             }
@@ -1606,7 +1604,7 @@ public class ProfileUser : MonoBehaviour
         {
             GameManager.instance.panelDialogTranferMoney.SetActive(true);
             string msg = "Người nhận: " + tenNguoiNhan.text;
-            long sotienChuyen = long.Parse(soDiamondChuyen.text.ToString());
+            long sotienChuyen = long.Parse(soDiamondChuyen.text);
             msg += "\nSố Bon chuyển: " + GameManager.instance._toPrettyString(sotienChuyen);
 
             long sotiennhan;
@@ -2422,12 +2420,12 @@ public class ProfileUser : MonoBehaviour
         // Levels below 4 show the next rank, so listImgRank must contain index level + 1.
         if (dataPacket[1]["vipLevel"].AsInt != 4)
         {
-            Instance.imgRankNext.transform.gameObject.SetActive(true);
+            Instance.imgRankNext.SetActive(true);
             Instance.imgRankNext.transform.GetComponent<Image>().sprite = Instance.listImgRank[dataPacket[1]["vipLevel"].AsInt + 1];
         }
         else
         {
-            Instance.imgRankNext.transform.gameObject.SetActive(false);
+            Instance.imgRankNext.SetActive(false);
         }
 
         imgRankCurrent.transform.GetComponent<Image>().sprite = listImgRank[dataPacket[1]["vipLevel"].AsInt];
