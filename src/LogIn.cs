@@ -110,7 +110,7 @@ public class LogIn : MonoBehaviour
         // inspector.
         if (txtLog == null)
         {
-            txtLog = GameObject.Find("txtLog").gameObject.GetComponent<Text>();
+            txtLog = GameObject.Find("txtLog").GetComponent<Text>();
         }
 
         // GetInt returns 0 when the key was never written, so a first launch also takes the
@@ -341,14 +341,14 @@ public class LogIn : MonoBehaviour
             ProfileUser.Instance.imgRankCurrent.transform.GetComponent<Image>().sprite = ProfileUser.Instance.listImgRank[vipLevel];
             if (vipLevel != 4)
             {
-                ProfileUser.Instance.imgRankNext.transform.gameObject.SetActive(true);
+                ProfileUser.Instance.imgRankNext.SetActive(true);
                 // Reaches index vipLevel + 1, so listImgRank needs at least five entries when
                 // vipLevel is 3.
                 ProfileUser.Instance.imgRankNext.transform.GetComponent<Image>().sprite = ProfileUser.Instance.listImgRank[vipLevel + 1];
             }
             else
             {
-                ProfileUser.Instance.imgRankNext.transform.gameObject.SetActive(false);
+                ProfileUser.Instance.imgRankNext.SetActive(false);
             }
             ProfileUser.Instance.imgRankCurrentText.transform.GetComponent<Image>().sprite = ProfileUser.Instance.listTxtImgRank[vipLevel];
             ProfileUser.Instance.imgRankUser.transform.GetComponent<Image>().sprite = ProfileUser.Instance.listTxtImgRank[vipLevel];
@@ -489,12 +489,12 @@ public class LogIn : MonoBehaviour
             // Rank 4 hides the next-rank image; lower ranks read listImgRank at vipLevel + 1.
             if (vipLevel != 4)
             {
-                ProfileUser.Instance.imgRankNext.transform.gameObject.SetActive(true);
+                ProfileUser.Instance.imgRankNext.SetActive(true);
                 ProfileUser.Instance.imgRankNext.transform.GetComponent<Image>().sprite = ProfileUser.Instance.listImgRank[vipLevel + 1];
             }
             else
             {
-                ProfileUser.Instance.imgRankNext.transform.gameObject.SetActive(false);
+                ProfileUser.Instance.imgRankNext.SetActive(false);
             }
             ProfileUser.Instance.imgRankCurrentText.transform.GetComponent<Image>().sprite = ProfileUser.Instance.listTxtImgRank[vipLevel];
             ProfileUser.Instance.imgRankUser.transform.GetComponent<Image>().sprite = ProfileUser.Instance.listTxtImgRank[vipLevel];
@@ -585,7 +585,7 @@ public class LogIn : MonoBehaviour
             {
                 // Falls back to a scene lookup by name when the inspector reference is empty. This
                 // needs an active object named "PanelRegister".
-                panelRegister = GameObject.Find("PanelRegister").gameObject;
+                panelRegister = GameObject.Find("PanelRegister");
                 panelRegister.SetActive(false);
             }
 
@@ -596,7 +596,7 @@ public class LogIn : MonoBehaviour
             }
             else
             {
-                txtTenDN = GameObject.FindGameObjectWithTag("txtTenDN").gameObject.GetComponent<InputField>();
+                txtTenDN = GameObject.FindGameObjectWithTag("txtTenDN").GetComponent<InputField>();
                 txtTenDN.text = PlayerPrefs.GetString("username");
             }
 
