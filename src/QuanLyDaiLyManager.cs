@@ -150,7 +150,7 @@ public class QuanLyDaiLyManager : MonoBehaviour {
     public void showDS2(string nickname)
     {
         this.nickname = nickname;
-        QuanLyManager.instance.showTab(2);
+        QuanLyManager.instance.showTab(QuanLyManager.TAB_DAI_LY_CAP2);
     }
 
     public void showPanelAddAgency()
