@@ -6,12 +6,12 @@ public class PointerUI : MonoBehaviour
     public void PointerEnter()
     {
         // GetChild throws if this transform has fewer than two children.
-        gameObject.transform.GetChild(1).gameObject.SetActive(true);
+        transform.GetChild(1).gameObject.SetActive(true);
     }
 
     public void PointerExit()
     {
-        gameObject.transform.GetChild(1).gameObject.SetActive(false);
+        transform.GetChild(1).gameObject.SetActive(false);
     }
 
     public void btnDuong(int t){
