@@ -13,7 +13,6 @@ public class ThreeTreesManager : MonoBehaviour
     /// starts non-null, and Awake returns early whenever Instance is already set.
     /// </summary>
     public static ThreeTreesManager Instance = new ThreeTreesManager();
-    int gameType = Constant.GAME_TYPE_BA_CAY_NHAT_AN_TAT;
 
 
 

@@ -7,7 +7,6 @@ public class XiDachManager : MonoBehaviour {
 
     public static XiDachManager instance;
 
-    // Xi dach is gameType 13
     int gameType = Constant.GAME_TYPE_XI_DACH;
 
     void Awake() {
